@@ -1,0 +1,6 @@
+public enum ArenaPickupType
+{
+    SPEED,
+    HEALTH,
+    SHIELD
+}

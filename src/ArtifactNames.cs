@@ -1,0 +1,8 @@
+public enum ArtifactNames
+{
+    Natori,
+    Ea,
+    Gawirond,
+    Omikron,
+    Sharaf
+}

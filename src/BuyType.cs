@@ -1,0 +1,7 @@
+public enum BuyType
+{
+	DOLLAR,
+	ERIDIUM,
+	GOLD,
+	FREE
+}

@@ -1,0 +1,8 @@
+public enum CheaterKeys
+{
+    GOD_MODE,
+    NO_OVERHEAT,
+    UNLIMITED_AMMO,
+    NOT_CONSUME_ENERGY,
+    UNLOCK_ALL_MISSIONS
+}

@@ -1,0 +1,15 @@
+using System;
+
+using UnityEngine;
+using UnityEngine.AI;
+
+using InputKit.Scripts;
+
+/// <summary>
+/// Serializable wrapper so a collectable item can be edited in the inspector.
+/// </summary>
+[Serializable]
+public class CollectableElements
+{
+	public InventoryItem item;
+}

@@ -1,0 +1,5 @@
+public enum EMoveAction
+{
+	REACH_WAYPOINT,
+	CHANGE_DIRECTION,
+}

@@ -1,0 +1,5 @@
+public enum ERotationAxis
+{
+    Y,
+    X_Y,
+}

@@ -1,0 +1,5 @@
+public enum EShieldBehavior
+{
+    VISIBLE,            
+    INVISIBLE
+}

@@ -1,0 +1,5 @@
+public enum EquipmentType
+{
+    PRIMARY_WEAPON,  
+    SECONDARY_WEAPON
+}

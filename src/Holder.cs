@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class Holder : MonoBehaviour
+{
+    public int holderID;
+    public Weapon weapon;
+}

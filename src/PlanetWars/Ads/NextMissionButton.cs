@@ -1,0 +1,55 @@
+using PlanetWars.GameCore.Energy;
+using PlanetWars.GUI;
+using ElsaFen.Ads;
+using ElsaFen.Popups;
+using UnityEngine;
+using PlanetWars.LoadingScreen;
+using PlanetWars.Data;
+using UnityEngine.SceneManagement;
+
+namespace PlanetWars.Ads
+{
+    public class NextMissionButton : MonoBehaviour
+    {
+        [SerializeField]
+        private LoadingButton loadingButton;
+        [SerializeField]
+        private AdsHelper adsHelper;
+
+        public void OnClick()
+        {
+            // The cost is looked up through the current mission's energyCostIndex before
+            // SetupNextMission changes the mission.
+            int enrgyCost = DataCenter.coreData.Get.energy.energyMissionCost[RefsCenter.CurrentMission.energyCostIndex];
+            if (EnergyController.IsEnoughEnergy(enrgyCost))
+            {
+                // Runs before the ad so that LoadNextLevelCallback loads the new CurrentMission
+                // scene.
+                Universe.SetupNextMission();
+                adsHelper.OnFinishedAdProcess = LoadNextLevelCallback;
+                adsHelper.ShowAd();
+            }
+            else
+            {
+                NoFuelPopup popup = PopupsManager.noFuelPopup.Get;
+                // Retry calls OnClick again, so the energy check repeats after the popup.
+                popup.Setup(OnClick, GoToMenu);
+                // Resets the loading state on the button, because no scene load follows.
+                loadingButton.OnLoadFinished(true);
+            }
+        }
+
+        public void LoadNextLevelCallback(string error)
+        {
+            // The ad error is ignored; the next level loads whether or not the ad played.
+            LoadingScreen.LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
+        }
+
+        public void GoToMenu()
+        {
+            // Unpauses before the direct scene load so that the menu does not start paused.
+            Singleton<LevelManager>.Instance.UnPause();
+            SceneManager.LoadScene("MainMenu");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace PlanetWars.Enemies.AI {
+    public class EnemyStartPoint : MonoBehaviour {
+        public EnemyStartMove startModule;
+    }
+}
