@@ -2,4 +2,5 @@ public enum EMoveAction
 {
 	REACH_WAYPOINT,
 	CHANGE_DIRECTION,
+	MOVE_ACTION_EXECUTE,
 }

@@ -36,14 +36,14 @@ public class MoveActionListener : MonoBehaviour
         {
             if (waypointsArray[j].waypoint == waypoint)
             {
-                if (waypointsArray[j].moveAction == MoveOnPathEnums.EMoveAction.MOVE_ACTION_EXECUTE)
+                if (waypointsArray[j].moveAction == EMoveAction.MOVE_ACTION_EXECUTE)
                 {
                     if (waypointsArray[j].moveActionExecute == EMoveActionExecute.STOP)
                     {
                         Stop();
                         return;
                     }
-                    if (waypointsArray[j].moveActionExecute == EMoveActionExecute.Jump_TO_PATH)
+                    if (waypointsArray[j].moveActionExecute == EMoveActionExecute.JUMP_TO_PATH)
                     {
                         JumpToPath(j);
                         return;

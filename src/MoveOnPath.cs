@@ -416,7 +416,7 @@ public class Pathway : MonoBehaviour
 
         Vector3 waypoint1Position, waypoint2Position, cp1Position,cp2Position;
 
-        if (startDirection[childNumber] == EStartDirection.FORWARD)
+        if (startDirection[childNumber] == EStartDirection.START_DIRECTION_FORWARD)
         {
             for (int a = 0; a < pd_asset.pathPositions[startWaypoint[childNumber]].positions.next.Count(); a++)
             {				

@@ -33,7 +33,7 @@ public class SideObjectivePanel : MonoBehaviour
         }
         else
         {
-            List<Objective> sideObjectives = Singleton<ObjectiveManager>.Instance.currentObjectivesGroup.sideObjectives;
+            List<PlanetWars.ObjectiveSystem.SideObjectives.SideObjective> sideObjectives = Singleton<ObjectiveManager>.Instance.currentObjectivesGroup.sideObjectives;
 
             // Assumes objectivesTexts and objectivesTicks are at least as long as the side
             // objectives list.

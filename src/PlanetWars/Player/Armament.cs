@@ -10,8 +10,8 @@ namespace PlanetWars.Player
         [Space(3)]
         public Transform weaponSpawnTransfrom;
         [Space(3)]
-        public List<PlanetWars.Player.Holder> primaryWeapons = new List<PlanetWars.Player.Holder>();
-        public List<PlanetWars.Player.Holder> specialWeapons = new List<PlanetWars.Player.Holder>();
+        public List<Holder> primaryWeapons = new List<Holder>();
+        public List<Holder> specialWeapons = new List<Holder>();
 
         void Start()
         {
@@ -19,7 +19,7 @@ namespace PlanetWars.Player
             SpawnWeapons(PlayerData.Data.secondaryWeapons, specialWeapons);
         }
 
-        void SpawnWeapons(List<WeaponType> serializationData, List<PlanetWars.Player.Holder> armamentType)
+        void SpawnWeapons(List<WeaponType> serializationData, List<Holder> armamentType)
         {
             // The loop index becomes gunID, so NONE entries still use up a slot and IDs stay
             // aligned with the saved list.

@@ -21,7 +21,7 @@ namespace PlanetWars.Player
         protected bool isSpecial;
 
         // Input mode settings:
-        private InputModeBase inputModeBase;
+        private InputControl.InputModeBase inputModeBase;
 
         public delegate void onSpecialStateChanged(bool state);
         public static onSpecialStateChanged OnSpecialStateChanged;

@@ -1,0 +1,93 @@
+using System;
+using System.Reflection;
+using PlanetWars.GUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ElsaFen.Localization;
+
+namespace Host
+{
+    /// <summary>
+    /// Does the part of the engine's scene files, which are not written: when the code loads a scene
+    /// by name, fills it with the objects that scene holds.
+    /// </summary>
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            SceneManager.sceneLoaded -= Fill;
+            SceneManager.sceneLoaded += Fill;
+        }
+
+        static void Fill(Scene scene, LoadSceneMode mode)
+        {
+            Console.WriteLine("[host] scene loaded: " + scene.name + " (" + mode + ")");
+            switch (scene.name)
+            {
+                case "TitleScreen":
+                    FillTitleScreen();
+                    break;
+                case "SCENES/LoadingScreen":
+                    FillLoadingScreen();
+                    break;
+                default:
+                    NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+                    break;
+            }
+        }
+
+        static void FillTitleScreen()
+        {
+            NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+            TitleScreen title = NewObject("TitleScreen").AddComponent<TitleScreen>();
+            Button tap = NewObject("TapToStart", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+            tap.onClick.AddListener(title.LoadIntro);
+        }
+
+        static void FillLoadingScreen()
+        {
+            // Built inactive, so the serialized fields are set before Awake, as a scene file does.
+            GameObject root = new GameObject("LoadingScreen");
+            root.SetActive(false);
+            PlanetWars.LoadingScreen.LoadingScreen overlay = root.AddComponent<PlanetWars.LoadingScreen.LoadingScreen>();
+            overlay.fadeTime = 0.5f;
+            overlay.camera = Child(root, "Camera", typeof(Camera)).GetComponent<Camera>();
+            overlay.audioListener = overlay.camera.gameObject.AddComponent<AudioListener>();
+            overlay.audioListener.enabled = false;
+            GameObject canvas = Child(root, "Canvas", typeof(Canvas), typeof(Animator));
+            overlay.fadeImage = new[] { Child(canvas, "Fade", typeof(Image)).GetComponent<Image>() };
+            overlay.scroll = Child(canvas, "Description", typeof(ScrollRect)).GetComponent<ScrollRect>();
+            overlay.missionDescription = Child(overlay.scroll.gameObject, "Text", typeof(Text), typeof(LocalizationText)).GetComponent<LocalizationText>();
+            Set(overlay, "canvasAnimation", canvas.GetComponent<Animator>());
+            Set(overlay, "animations", new[] { new AnimationClip(), new AnimationClip(), new AnimationClip() });
+            Set(overlay, "tapToContinue", Child(canvas, "TapToContinue").SetActiveAnd(false));
+            Set(overlay, "loadingText", Child(canvas, "LoadingText").SetActiveAnd(false));
+            Set(overlay, "touchPanel", Child(canvas, "TouchPanel").SetActiveAnd(false));
+            root.SetActive(true);
+        }
+
+        public static GameObject NewObject(string name, params Type[] components)
+        {
+            return new GameObject(name, components);
+        }
+
+        static GameObject Child(GameObject parent, string name, params Type[] components)
+        {
+            GameObject child = new GameObject(name, components);
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        static GameObject SetActiveAnd(this GameObject go, bool active)
+        {
+            go.SetActive(active);
+            return go;
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+    }
+}

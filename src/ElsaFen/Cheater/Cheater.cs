@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ElsaFen.Cheater
+{
+    /// <summary>
+    /// Base of the game's cheat tool.
+    /// </summary>
+    public class Cheater : MonoBehaviour
+    {
+    }
+}

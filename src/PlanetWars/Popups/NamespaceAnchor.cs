@@ -1,0 +1,9 @@
+namespace PlanetWars.Popups
+{
+    /// <summary>
+    /// Only a using names this namespace; this type lets it exist.
+    /// </summary>
+    internal static class NamespaceAnchor
+    {
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+namespace PlanetWars.Tutorial
+{
+    /// <summary>
+    /// Runs the tutorial level's control test for the input mode the player has chosen.
+    /// </summary>
+    public class TutorialManager : MonoBehaviour
+    {
+        public static Action OnRunRocketAction = () => { };
+        public static Action OnInputModeSelected = () => { };
+
+        [SerializeField]
+        private GyroTest gyroTest;
+        [SerializeField]
+        private JoystickTest joystickTest;
+
+        private void OnEnable()
+        {
+            OnInputModeSelected += HandleOnInputModeSelected;
+        }
+
+        private void OnDisable()
+        {
+            OnInputModeSelected -= HandleOnInputModeSelected;
+        }
+
+        /// <summary>
+        /// Mode 0 is the tilt test, any other mode the joystick test.
+        /// </summary>
+        private void HandleOnInputModeSelected()
+        {
+            if (PlayerData.Data.inputMode == 0)
+            {
+                gyroTest.gameObject.SetActive(true);
+                gyroTest.Init(this);
+            }
+            else
+            {
+                joystickTest.Init(this);
+            }
+        }
+
+        /// <summary>
+        /// Called by the control test once the player has passed it.
+        /// </summary>
+        public void OnInputModePass()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The game event that starts a dialog line marked START_AFTER_EVENT.
+/// </summary>
+public enum StartEvent
+{
+    START_EVENT_OBJECTIVE_COMPLETED,
+    START_EVENT_OBJECTIVE_BEGAN,
+    START_EVENT_ON_TRIGGER_ENTER,
+    START_EVENT_ON_COLLECT,
+    START_EVENT_ON_DESTROY_OBJECTS,
+    START_EVENT_SIDE_OBJECTIVE_SUCCED,
+}

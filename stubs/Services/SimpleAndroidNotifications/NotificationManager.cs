@@ -1,0 +1,39 @@
+// Stand-in for Simple Android Notifications' NotificationManager (device not available here): keeps the scheduled notifications.
+using System;
+using System.Collections.Generic;
+
+namespace Assets.SimpleAndroidNotifications
+{
+    /// <summary>
+    /// Like the device, a notification sent with the id of a scheduled one replaces it.
+    /// </summary>
+    public static class NotificationManager
+    {
+        private static readonly List<NotificationParams> scheduled = new List<NotificationParams>();
+
+        public static IReadOnlyList<NotificationParams> Scheduled
+        {
+            get { return scheduled; }
+        }
+
+        public static int SendCustom(NotificationParams notificationParams)
+        {
+            if (notificationParams == null)
+                throw new ArgumentNullException("notificationParams");
+
+            scheduled.RemoveAll(n => n.Id == notificationParams.Id);
+            scheduled.Add(notificationParams);
+            return notificationParams.Id;
+        }
+
+        public static void Cancel(int id)
+        {
+            scheduled.RemoveAll(n => n.Id == id);
+        }
+
+        internal static void Clear()
+        {
+            scheduled.Clear();
+        }
+    }
+}

@@ -1,0 +1,117 @@
+// Stand-in for Unity's UnityEngine.UI.Toggle (engine not available here).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField]
+        private ToggleGroup m_Group;
+        [SerializeField]
+        private bool m_IsOn;
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { SetToggleGroup(value, true); }
+        }
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { Set(value, true); }
+        }
+
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            Set(value, false);
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            SetToggleGroup(m_Group, false);
+        }
+
+        protected override void OnDisable()
+        {
+            SetToggleGroup(null, false);
+            base.OnDisable();
+        }
+
+        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        {
+            ToggleGroup oldGroup = m_Group;
+            if (m_Group != null)
+            {
+                m_Group.UnregisterToggle(this);
+            }
+            if (setMemberValue)
+            {
+                m_Group = newGroup;
+            }
+            if (newGroup != null && IsActive())
+            {
+                newGroup.RegisterToggle(this);
+                if (newGroup != oldGroup && m_IsOn)
+                {
+                    newGroup.NotifyToggleOn(this);
+                }
+            }
+        }
+
+        private void Set(bool value, bool sendCallback)
+        {
+            if (m_IsOn == value)
+            {
+                return;
+            }
+            m_IsOn = value;
+            // In a group that may not be all off, the last toggle on stays on.
+            if (m_Group != null && IsActive())
+            {
+                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this, sendCallback);
+                }
+            }
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(m_IsOn);
+            }
+        }
+
+        private void InternalToggle()
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            isOn = !isOn;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            InternalToggle();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            InternalToggle();
+        }
+    }
+}
