@@ -24,8 +24,8 @@ namespace Host
 
             bool arrived = Engine.RunUntil(() => IsNextSceneUp(), 30f);
             Console.WriteLine("[host] active scene: " + SceneManager.GetActiveScene().name);
-            Engine.RunUntil(() => !SceneManager.GetSceneByName("SCENES/LoadingScreen").isLoaded, 10f);
-            Console.WriteLine("[host] loading overlay closed: " + !SceneManager.GetSceneByName("SCENES/LoadingScreen").isLoaded);
+            Engine.RunUntil(() => !SceneManager.GetSceneByName("LoadingScreen").isLoaded, 10f);
+            Console.WriteLine("[host] loading overlay closed: " + !SceneManager.GetSceneByName("LoadingScreen").isLoaded);
             return arrived ? 0 : 1;
         }
 

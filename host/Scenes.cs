@@ -28,7 +28,7 @@ namespace Host
                 case "TitleScreen":
                     FillTitleScreen();
                     break;
-                case "SCENES/LoadingScreen":
+                case "LoadingScreen":
                     FillLoadingScreen();
                     break;
                 default:

@@ -43,7 +43,7 @@ public class ObjectiveIcon : MonoBehaviour
 		globalData = Resources.Load("DATA/OBJECTIVE_GLOBAL_DATA", typeof(ObjectiveGlobalData)) as ObjectiveGlobalData;
 		if (globalData == null)
 		{
-			Debug.LogError("OBJECTIVE_GLOBAL_DATA Not found!");
+			UnityEngine.Debug.LogError("OBJECTIVE_GLOBAL_DATA Not found!");
 		}
 
 		IconStartScale = Icon.transform.localScale;

@@ -20,13 +20,13 @@ namespace Game.Tests
 
             GameObject.Find("TapToStart").GetComponent<Button>().onClick.Invoke();
             Engine.Step();
-            Assert.True(SceneManager.GetSceneByName("SCENES/LoadingScreen").isLoaded);
+            Assert.True(SceneManager.GetSceneByName("LoadingScreen").isLoaded);
 
             Assert.True(Engine.RunUntil(Program.IsNextSceneUp, 30f));
             Assert.Equal(next, SceneManager.GetActiveScene().name);
             Assert.Equal("TitleScreen", LoadingScreen.lastLevel);
             Assert.False(SceneManager.GetSceneByName("TitleScreen").isLoaded);
-            Assert.True(Engine.RunUntil(() => !SceneManager.GetSceneByName("SCENES/LoadingScreen").isLoaded, 10f));
+            Assert.True(Engine.RunUntil(() => !SceneManager.GetSceneByName("LoadingScreen").isLoaded, 10f));
         }
     }
 }

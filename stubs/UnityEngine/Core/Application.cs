@@ -36,6 +36,7 @@ namespace UnityEngine
     public static class Application
     {
         static string s_persistentDataPath;
+        static string s_defaultPath;
 
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
@@ -68,6 +69,7 @@ namespace UnityEngine
             get { return Path.Combine(persistentDataPath, "Cache"); }
         }
 
+        // the env var UNITY_PERSISTENT_DATA_PATH (read again at Engine.Reset), else a fresh folder under the temp dir for this process
         public static string persistentDataPath
         {
             get
@@ -76,7 +78,11 @@ namespace UnityEngine
                 {
                     var env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
                     if (string.IsNullOrEmpty(env))
-                        env = Path.Combine(Path.GetTempPath(), "unity-persistent-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+                    {
+                        if (s_defaultPath == null)
+                            s_defaultPath = Path.Combine(Path.GetTempPath(), "unity-persistent-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+                        env = s_defaultPath;
+                    }
                     Directory.CreateDirectory(env);
                     s_persistentDataPath = env.TrimEnd('/', '\\');
                 }

@@ -24,7 +24,16 @@ namespace UnityEngine
             s_constructingFor = owner;
             try
             {
-                var c = (Component)Serialization.Construct(type);
+                Component c;
+                try
+                {
+                    c = (Component)Serialization.Construct(type);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    c = (Component)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+                }
                 c.m_gameObject = owner;
                 return c;
             }
@@ -93,7 +102,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool m_enabled = true;
+        internal bool m_disabled;        // so that an object made without its constructor is enabled
+
+        internal bool m_enabled
+        {
+            get { return !m_disabled; }
+            set { m_disabled = !value; }
+        }
 
         public bool enabled
         {

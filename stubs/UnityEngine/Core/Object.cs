@@ -21,7 +21,7 @@ namespace UnityEngine
     public class Object
     {
         static int s_nextId;
-        readonly int m_instanceId = --s_nextId;
+        int m_instanceId;                // given on first use (objects made without their constructor have none)
         string m_name = "";
         internal bool m_destroyed;
         internal bool m_destroyQueued;
@@ -33,12 +33,17 @@ namespace UnityEngine
             set { SetObjectName(value); }
         }
 
-        internal virtual string GetObjectName() { return m_name; }
+        internal virtual string GetObjectName() { return m_name ?? ""; }
         internal virtual void SetObjectName(string value) { m_name = value ?? ""; }
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return m_instanceId; }
+        public int GetInstanceID()
+        {
+            if (m_instanceId == 0)
+                m_instanceId = System.Threading.Interlocked.Decrement(ref s_nextId);
+            return m_instanceId;
+        }
 
         internal bool IsAlive { get { return !m_destroyed; } }
 
@@ -47,7 +52,7 @@ namespace UnityEngine
             return (m_destroyed ? "null" : name) + " (" + GetType().FullName + ")";
         }
 
-        public override int GetHashCode() { return m_instanceId; }
+        public override int GetHashCode() { return GetInstanceID(); }
 
         public override bool Equals(object other)
         {

@@ -136,14 +136,21 @@ namespace UnityEngine
         {
             if (type == null) type = typeof(Object);
             path = Normalize(path);
-            Object found = null;
+            var key = "load:" + type.FullName + ":" + path;
+            Object found;
+            if (s_cache.TryGetValue(key, out found) && found.IsAlive) return found;
+            found = null;
             foreach (var file in FilesFor(path))
             {
                 var obj = LoadFile(file, path);
                 var match = Match(obj, type);
                 if (!ReferenceEquals(match, null)) { found = match; break; }
             }
-            if (!ReferenceEquals(found, null)) return found;
+            if (!ReferenceEquals(found, null))
+            {
+                s_cache[key] = found;
+                return found;
+            }
             if (IsArtType(type))
                 return Placeholder(type, path);
             return null;
@@ -358,6 +365,8 @@ namespace UnityEngine
                     var f = Serialization.FindField(type, p.Name);
                     if (f != null)
                     {
+                        if (!Serialization.IsStandIn(f.DeclaringType) && !Serialization.IsSerializedField(f))
+                            Debug.LogWarning("Resources: " + type.Name + "." + p.Name + " is not a field Unity serializes (" + (ctx != null ? ctx.file : "") + ")");
                         var current = f.GetValue(target);
                         f.SetValue(target, Convert(p.Value, f.FieldType, ctx, current));
                         continue;

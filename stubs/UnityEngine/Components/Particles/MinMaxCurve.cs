@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.ParticleSystem.MinMaxCurve (engine not available here).
+// Stand-in for Unity's UnityEngine.ParticleSystem.MinMaxCurve and MinMaxGradient (engine not available here).
 using System;
 
 namespace UnityEngine
