@@ -18,6 +18,8 @@ namespace Host
             Console.WriteLine("[host] opening TitleScreen");
             SceneManager.LoadScene("TitleScreen");
             Engine.Run(1f);
+            Console.WriteLine("[host] signed in: " + Social.localUser.authenticated + " as " + Social.localUser.userName);
+            Console.WriteLine("[host] ads started with publisher id: " + Heyzap.HeyzapAds.PublisherId);
 
             Console.WriteLine("[host] tap on the title screen");
             GameObject.Find("TapToStart").GetComponent<Button>().onClick.Invoke();

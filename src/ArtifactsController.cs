@@ -7,10 +7,10 @@ using ElsaFen.Serialization;
 /// </summary>
 public static class ArtifactsController
 {
-    public const float MultiplierPerLevel = 0.01f;
-    public const int ScrapCostPerLevel = 1000;
-    public const int EridiumCostPerLevel = 10;
-    public const int ResearchMinutesPerLevel = 10;
+    private const float MultiplierPerLevel = 0.01f;
+    private const int ScrapCostPerLevel = 1000;
+    private const int EridiumCostPerLevel = 10;
+    private const int ResearchMinutesPerLevel = 10;
 
     /// <summary>
     /// 0 for an artifact not yet researched.

@@ -12,10 +12,10 @@ namespace ElsaFen.Serialization
     [Serializable]
     public class GameData
     {
-        public const int BogaczGoldNeeded = 100000;
-        public const int WyposazonyLevelNeeded = 10;
-        public const int CodziennaRutynaDaysNeeded = 7;
-        public const int PanIWladcaDestroyedNeeded = 1000;
+        private const int BogaczGoldNeeded = 100000;
+        private const int WyposazonyLevelNeeded = 10;
+        private const int CodziennaRutynaDaysNeeded = 7;
+        private const int PanIWladcaDestroyedNeeded = 1000;
 
         public PlayerSerializationData playerData = new PlayerSerializationData();
         public Dictionary<ShipType, ShipSerializationData> shipData = new Dictionary<ShipType, ShipSerializationData>();

@@ -53,6 +53,12 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } }
 
+        [Obsolete("Property rigidbody has been deprecated. Use GetComponent<Rigidbody>() instead.", true)]
+        public Component rigidbody { get { throw new NotSupportedException("rigidbody property has been deprecated"); } }
+
+        [Obsolete("Property collider has been deprecated. Use GetComponent<Collider>() instead.", true)]
+        public Component collider { get { throw new NotSupportedException("collider property has been deprecated"); } }
+
         public Transform transform { get { return m_gameObject != null ? m_gameObject.m_transform : null; } }
 
         public string tag

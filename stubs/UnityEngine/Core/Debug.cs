@@ -33,6 +33,8 @@ namespace UnityEngine
             }
             lock (s_lock)
                 Console.Out.WriteLine(prefix + text);
+            try { Application.RaiseLog(text, "", type); }
+            catch (Exception) { }
         }
 
         static string Str(object message) { return message == null ? "Null" : message.ToString(); }

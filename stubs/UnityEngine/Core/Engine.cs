@@ -30,6 +30,8 @@ namespace UnityEngine
             Application.ResetPaths();
             s_time = s_unscaledTime = s_fixedTime = 0;
             s_inFrame = false;
+            var reset = PhysicsHooks.Reset;
+            if (reset != null) reset();
         }
 
         // Runs one frame of deltaTime seconds (unscaled).

@@ -20,7 +20,7 @@ namespace UnityEngine
                 foreach (var t in chain)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsStatic && !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttributes(typeof(SerializeField), true).Length > 0)
-                            && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                            && !typeof(Delegate).IsAssignableFrom(f.FieldType) && !typeof(Object).IsAssignableFrom(f.FieldType))
                             list.Add(f);
                 return list;
             }
@@ -63,9 +63,7 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json)) return null;
-            var result = JsonConvert.DeserializeObject(json, type, s_settings);
-            if (result != null) Serialization.FillDefaults(result);
-            return result;
+            return JsonConvert.DeserializeObject(json, type, s_settings);
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

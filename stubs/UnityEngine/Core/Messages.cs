@@ -196,6 +196,10 @@ namespace UnityEngine
 
     internal static class PhysicsHooks
     {
+        // one physics step of the given seconds, after each FixedUpdate
         internal static Action<float> Step;
+
+        // at Engine.Reset, after every object is destroyed
+        internal static Action Reset;
     }
 }
