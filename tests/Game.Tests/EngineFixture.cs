@@ -20,6 +20,7 @@ namespace Game.Tests
             Directory.CreateDirectory(dataPath);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
             Engine.Reset();
+            ElsaFen.Serialization.SerializationSystem.SetData(null);
             Host.Scenes.Register();
         }
 
