@@ -1,67 +1,7 @@
 // Stand-in for Heyzap's HZIncentivizedAd (ads SDK not available here): rewarded video ads.
-using System.Collections.Generic;
-
 namespace Heyzap
 {
-    public class HZIncentivizedAd
+    public class HZIncentivizedAd : HZFullscreenAd<HZIncentivizedAd, HZIncentivizedShowOptions>
     {
-        public delegate void AdDisplayListener(string state, string tag);
-
-        public static event AdDisplayListener adDisplayListener;
-
-        private static readonly AdInventory ads = new AdInventory();
-
-        public static IReadOnlyList<string> ShownTags
-        {
-            get { return ads.Shown; }
-        }
-
-        public static void SetDisplayListener(AdDisplayListener listener)
-        {
-            adDisplayListener = listener;
-        }
-
-        public static void Fetch()
-        {
-            Fetch(null);
-        }
-
-        public static void Fetch(string tag)
-        {
-            ads.Fetch(tag, Report);
-        }
-
-        public static bool IsAvailable()
-        {
-            return IsAvailable(null);
-        }
-
-        public static bool IsAvailable(string tag)
-        {
-            return ads.IsAvailable(tag);
-        }
-
-        public static void Show()
-        {
-            ShowWithOptions(null);
-        }
-
-        public static void ShowWithOptions(HZIncentivizedShowOptions options)
-        {
-            ads.Show(options == null ? null : options.Tag, true, Report);
-        }
-
-        internal static void Clear()
-        {
-            ads.Clear();
-            adDisplayListener = null;
-        }
-
-        private static void Report(string state, string tag)
-        {
-            var listener = adDisplayListener;
-            if (listener != null)
-                listener(state, tag);
-        }
     }
 }
