@@ -1,14 +1,17 @@
 using System;
-using PlanetWars.GUI;
+using System.Collections.Generic;
+using System.Globalization;
+using ElsaFen.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host
 {
     /// <summary>
-    /// The start: does the engine's part. Opens the TitleScreen scene, runs frames, taps the title
-    /// screen's button and runs until the loading overlay has brought up the next scene.
+    /// The start: does the engine's part. Opens the TitleScreen scene, then does what a player's
+    /// device does, from commands on standard input, one a line, until the input ends.
     /// </summary>
     public static class Program
     {
@@ -21,20 +24,138 @@ namespace Host
             Console.WriteLine("[host] signed in: " + Social.localUser.authenticated + " as " + Social.localUser.userName);
             Console.WriteLine("[host] ads started with publisher id: " + Heyzap.HeyzapAds.PublisherId);
 
-            Console.WriteLine("[host] tap on the title screen");
-            GameObject.Find("TapToStart").GetComponent<Button>().onClick.Invoke();
-
-            bool arrived = Engine.RunUntil(() => IsNextSceneUp(), 30f);
-            Console.WriteLine("[host] active scene: " + SceneManager.GetActiveScene().name);
-            Engine.RunUntil(() => !SceneManager.GetSceneByName("LoadingScreen").isLoaded, 10f);
-            Console.WriteLine("[host] loading overlay closed: " + !SceneManager.GetSceneByName("LoadingScreen").isLoaded);
-            return arrived ? 0 : 1;
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (line.Trim().Length > 0)
+                    Run(line);
+            }
+            Console.WriteLine("[host] the input ends: the app goes to the background");
+            Engine.ApplicationPause(true);
+            return 0;
         }
 
         public static bool IsNextSceneUp()
         {
             string name = SceneManager.GetActiveScene().name;
             return name == "MainMenu" || name == "Intro";
+        }
+
+        /// <summary>
+        /// Runs one command: run, tap, hold, release, type, key, axis, tilt, mouse, screen, where.
+        /// </summary>
+        public static void Run(string line)
+        {
+            Console.WriteLine("> " + line);
+            string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg = words.Length > 1 ? words[1] : null;
+            string rest = words.Length > 2 ? words[2] : "";
+            try
+            {
+                switch (words[0])
+                {
+                    case "run": Engine.Run(Number(arg)); break;
+                    case "tap": Pointer(Find(arg, true), true, true); break;
+                    case "hold": Pointer(Find(arg, true), true, false); break;
+                    case "release": Pointer(Find(arg, true), false, true); break;
+                    case "type": Find(arg, true).GetComponent<InputField>().text = rest; break;
+                    case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true), rest == "down"); break;
+                    case "axis": Input.SetAxis(arg, Number(rest)); break;
+                    case "tilt": Input.SetAcceleration(Vector(arg + " " + rest)); break;
+                    case "mouse": Input.SetMousePosition(Vector(arg + " " + rest)); break;
+                    case "screen": Screen(); break;
+                    case "where": Where(Find(arg, false)); break;
+                    default: Console.WriteLine("[host] commands: run S, tap/hold/release NAME, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[host] " + words[0] + " failed: " + e.Message);
+            }
+        }
+
+        static float Number(string s)
+        {
+            return float.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        static Vector3 Vector(string s)
+        {
+            string[] p = s.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            return new Vector3(Number(p[0]), Number(p[1]), p.Length > 2 ? Number(p[2]) : 0f);
+        }
+
+        /// <summary>
+        /// The object of that name, or whose path ends with it; only active ones when a player
+        /// acts on it.
+        /// </summary>
+        public static GameObject Find(string name, bool activeOnly)
+        {
+            foreach (Transform t in AllTransforms())
+            {
+                if ((!activeOnly || t.gameObject.activeInHierarchy) && (t.name == name || PathOf(t).EndsWith("/" + name)))
+                    return t.gameObject;
+            }
+            throw new Exception("no " + (activeOnly ? "active " : "") + "object '" + name + "'");
+        }
+
+        static IEnumerable<Transform> AllTransforms()
+        {
+            HashSet<Transform> all = new HashSet<Transform>();
+            for (int i = 0; i < SceneManager.sceneCount; i++)
+                foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects())
+                    foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+                        if (all.Add(t))
+                            yield return t;
+            foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if (all.Add(t))
+                    yield return t;
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        /// <summary>
+        /// A finger down and up on the object: the pointer handlers of its components (Button,
+        /// Toggle, ProButton, EventTrigger), or OnMouseDown for an object of the 3D world.
+        /// </summary>
+        static void Pointer(GameObject go, bool down, bool up)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            bool handled = false;
+            if (down)
+                handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+            if (up)
+                handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+            if (down && up)
+                handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler);
+            if (!handled && down)
+                go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        }
+
+        static void Screen()
+        {
+            Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+            Console.WriteLine("panel: " + (PanelSwitcher.currentPanel ? PanelSwitcher.currentPanel.panelType.ToString() : "none"));
+            foreach (Transform t in AllTransforms())
+            {
+                if (!t.gameObject.activeInHierarchy)
+                    continue;
+                Text text = t.GetComponent<Text>();
+                if (text && text.enabled)
+                    Console.WriteLine("  " + PathOf(t) + ": \"" + text.text + "\"");
+                Selectable selectable = t.GetComponent<Selectable>();
+                if ((selectable is Button || selectable is Toggle) && selectable.enabled)
+                    Console.WriteLine("  [" + PathOf(t) + "]" + (selectable is Toggle ? (((Toggle)selectable).isOn ? " on" : " off") : "")
+                        + (selectable.IsInteractable() ? "" : " (not interactable)"));
+            }
+        }
+
+        static void Where(GameObject go)
+        {
+            Console.WriteLine("  " + PathOf(go.transform) + ": position " + go.transform.position + " rotation " + go.transform.eulerAngles + (go.activeInHierarchy ? " active" : " inactive"));
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
+using ElsaFen.UI;
 using System.Reflection;
 using PlanetWars.GUI;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ElsaFen.Localization;
@@ -31,6 +34,14 @@ namespace Host
                 case "LoadingScreen":
                     FillLoadingScreen();
                     break;
+                case "MainMenu":
+                    FromFile("MainMenu");
+                    break;
+                case "Intro":
+                    // The menu scene, opening on the intro instead of the main panel.
+                    FromFile("MainMenu");
+                    Object.FindObjectOfType<PanelSwitcher>().startPanel = PanelType.IntroPanel;
+                    break;
                 default:
                     NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
                     break;
@@ -40,7 +51,7 @@ namespace Host
         static void FillTitleScreen()
         {
             NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
-            TitleScreen title = NewObject("TitleScreen").AddComponent<TitleScreen>();
+            TitleScreen title = NewObject("TitleScreen", typeof(ResetData)).AddComponent<TitleScreen>();
             Button tap = NewObject("TapToStart", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
             tap.onClick.AddListener(title.LoadIntro);
         }
@@ -65,6 +76,18 @@ namespace Host
             Set(overlay, "loadingText", Child(canvas, "LoadingText").SetActiveAnd(false));
             Set(overlay, "touchPanel", Child(canvas, "TouchPanel").SetActiveAnd(false));
             root.SetActive(true);
+        }
+
+        /// <summary>
+        /// A scene kept as one file in the prefab format (host/Scenes), whose root is inactive: its
+        /// top objects become the scene's roots and wake up there.
+        /// </summary>
+        static void FromFile(string name)
+        {
+            GameObject file = Object.Instantiate(Resources.Load<GameObject>("Scenes/" + name));
+            foreach (Transform root in file.transform.Cast<Transform>().ToList())
+                root.SetParent(null, false);
+            Object.DestroyImmediate(file);
         }
 
         public static GameObject NewObject(string name, params Type[] components)

@@ -22,6 +22,29 @@ namespace Game.Tests
             Engine.Reset();
             ElsaFen.Serialization.SerializationSystem.SetData(null);
             Host.Scenes.Register();
+            ElsaFen.UI.PanelSwitcher.panelsHistory.Clear();
+        }
+
+        /// <summary>
+        /// The player's hands: the start's commands, one a line.
+        /// </summary>
+        protected static void Do(params string[] commands)
+        {
+            foreach (string command in commands)
+                Host.Program.Run(command);
+        }
+
+        /// <summary>
+        /// Opens the title screen and taps through to the intro (a new player) or the main menu
+        /// (a player who has done both tutorials).
+        /// </summary>
+        protected static void StartGame(bool newPlayer)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("TitleScreen");
+            Engine.Run(0.5f);
+            if (!newPlayer)
+                PlayerData.Data.tutorialCompleted = PlayerData.Data.menuTutorialCompleted = 1;
+            Do("tap TapToStart", "run 8");
         }
 
         public void Dispose()

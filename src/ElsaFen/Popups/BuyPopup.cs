@@ -43,6 +43,8 @@ namespace ElsaFen.Popups
             this.shopItem = shopItem;
             this.onBought = onBought;
             this.onCancel = onCancel;
+            // The menu tutorial's purchase steps count the openings.
+            PlayerData.Data.buyPopupOpened++;
             buyType = (popupType == PopupType.ERIDIUM || popupType == PopupType.NOERIDIUM) ? BuyType.ERIDIUM : BuyType.GOLD;
 
             messageText.Key = "BUY_POPUP_" + popupType;
