@@ -55,7 +55,7 @@ namespace Host
                 switch (words[0])
                 {
                     case "run": Engine.Run(Number(arg)); break;
-                    case "tap": Pointer(Find(arg, true), true, true); break;
+                    case "tap": Pointer(Find(arg, true, rest), true, true); break;
                     case "hold": Pointer(Find(arg, true), true, false); break;
                     case "release": Pointer(Find(arg, true), false, true); break;
                     case "type": Find(arg, true).GetComponent<InputField>().text = rest; break;
@@ -65,7 +65,7 @@ namespace Host
                     case "mouse": Input.SetMousePosition(Vector(arg + " " + rest)); break;
                     case "screen": Screen(); break;
                     case "where": Where(Find(arg, false)); break;
-                    default: Console.WriteLine("[host] commands: run S, tap/hold/release NAME, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
+                    default: Console.WriteLine("[host] commands: run S, tap NAME [N], hold/release NAME, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
                 }
             }
             catch (Exception e)
@@ -87,13 +87,14 @@ namespace Host
 
         /// <summary>
         /// The object of that name, or whose path ends with it; only active ones when a player
-        /// acts on it.
+        /// acts on it. nth picks one of several alike (rows of a list), counting from 1.
         /// </summary>
-        public static GameObject Find(string name, bool activeOnly)
+        public static GameObject Find(string name, bool activeOnly, string nth = "")
         {
+            int skip = nth.Length > 0 ? int.Parse(nth) - 1 : 0;
             foreach (Transform t in AllTransforms())
             {
-                if ((!activeOnly || t.gameObject.activeInHierarchy) && (t.name == name || PathOf(t).EndsWith("/" + name)))
+                if ((!activeOnly || t.gameObject.activeInHierarchy) && ("/" + PathOf(t)).EndsWith("/" + name) && skip-- == 0)
                     return t.gameObject;
             }
             throw new Exception("no " + (activeOnly ? "active " : "") + "object '" + name + "'");

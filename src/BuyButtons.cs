@@ -29,7 +29,7 @@ public class BuyButtons : MonoBehaviour
                 continue;
             }
 
-            Text priceText = button.GetComponentInChildren<Text>();
+            Text priceText = button.GetComponentInChildren<Text>(true);
             if (priceText != null)
             {
                 priceText.text = price.value.ToString();

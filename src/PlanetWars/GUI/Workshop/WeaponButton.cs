@@ -104,6 +104,7 @@ namespace PlanetWars.GUI.Workshop
       {
         this.upgradeLabel.gameObject.SetActive(false);
         this.upgradeButton.gameObject.SetActive(false);
+        this.buyButton.SetActive(true);
       }
     }
 
@@ -168,10 +169,12 @@ namespace PlanetWars.GUI.Workshop
     /// <summary>
     /// Returns the total price of reaching forLevel, built up recursively from level 2. Example
     /// with upgradeCost 100 and multiplier 50: level 2 costs 100, level 3 costs 150, level 4 costs
-    /// 250. A forLevel below 2 never reaches the base case and recurses until the stack overflows.
+    /// 250. A forLevel below 2 costs the same as level 2.
     /// </summary>
     public int CalcPrice(int forLevel)
     {
+      if (forLevel < 2)
+        forLevel = 2;
       if (forLevel == 2)
         return this.weaponInfo.upgradeCost;
       return this.CalcPrice(forLevel - 1) + (forLevel - 2) * this.weaponInfo.upgradeCostMultiplier;

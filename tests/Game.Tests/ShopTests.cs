@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using ElsaFen.Serialization;
+using ElsaFen.UI;
+using GooglePlayGames;
+using PlanetWars.Data;
+using PlanetWars.GameCore.Energy;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests : EngineTest
+    {
+        static string TextOf(string name, int nth = 1)
+        {
+            return Host.Program.Find(name, true, nth.ToString()).GetComponent<Text>().text;
+        }
+
+        static bool IsShown(string name, int nth = 1)
+        {
+            return Host.Program.Find(name, false, nth.ToString()).activeInHierarchy;
+        }
+
+        static void OpenShop(int gold, int eridium)
+        {
+            StartGame(false);
+            PlayerData.Data.gold = gold;
+            PlayerData.Data.eridium = eridium;
+            Do("tap Shop", "run 1.5");
+        }
+
+        [Fact]
+        public void ShopOpensOnItsTabAndABuyConfirmedInThePopupChangesTheBalancesAndTheSave()
+        {
+            OpenShop(3000, 200);
+            Assert.Equal(PanelType.ShopPanel, PanelSwitcher.currentPanel.panelType);
+            Assert.Equal("1000 credits", TextOf("ShopItem(Clone)/Name"));
+            Assert.Equal("40", TextOf("BuyEridium/Price", 2));
+            Do("tap BuyEridium", "run 0.2");
+            Assert.Equal("Buy this item for eridium?", TextOf("BuyPopup(Clone)/Message"));
+            Assert.Equal("1000 credits", TextOf("BuyPopup(Clone)/Item"));
+            Assert.Equal("10", TextOf("BuyPopup(Clone)/Price"));
+            Do("tap Confirm", "run 1.5");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ElsaFen.Popups.BuyPopup>());
+            Assert.Equal("4000", TextOf("GoldCount"));
+            Assert.Equal("190", TextOf("EridiumCount"));
+
+            Do("tap Tabs/UTILITIES", "run 0.2");
+            Assert.Equal("Remove ads", TextOf("ShopItem(Clone)/Name"));
+            Do("tap BuyEridium", "tap Confirm");
+            Assert.Equal("Owned", TextOf("ShopItem(Clone)/Owned"));
+
+            SerializationSystem.SaveData();
+            SerializationSystem.SetData(null);
+            Assert.Equal(4000, PlayerData.Data.gold);
+            Assert.Equal(90, PlayerData.Data.eridium);
+            Assert.Contains("removeads", PlayerData.Data.ownedItems);
+        }
+
+        [Fact]
+        public void EachKindOfItemHasItsOwnEffect()
+        {
+            OpenShop(20000, 2000);
+            Action<string, BuyType> buy = (id, type) =>
+            {
+                ShopDatabase.FindShopItemById(id).PrepareToBuy(type);
+                Do("run 0.1", "tap Confirm", "run 0.1");
+            };
+            buy("neweridium50", BuyType.GOLD);
+            buy("gold5000", BuyType.ERIDIUM);
+            Assert.Equal(20000, PlayerData.Data.gold);
+            Assert.Equal(2010, PlayerData.Data.eridium);
+
+            buy("maxenergy", BuyType.ERIDIUM);
+            Assert.Equal(5, PlayerData.Data.aditionalEnergyCapacity);
+            buy("energyrefill", BuyType.ERIDIUM);
+            Assert.Equal(EnergyController.GetMaxEnergyLevel(), PlayerData.Data.energy);
+            Assert.False(ShopDatabase.FindShopItemById("energyrefill").IsAvailableToBuy());
+
+            buy("energyboost", BuyType.ERIDIUM);
+            Assert.True(PlayerData.HasActiveBoostOfType("energyboost"));
+            buy("goldminer", BuyType.ERIDIUM);
+            buy("starterpack", BuyType.ERIDIUM);
+            Assert.Equal(new[] { "goldminer", "starterpack", "nemesis", "minigun" }, PlayerData.Data.ownedItems);
+            buy("ammo_channellaser", BuyType.GOLD);
+            Assert.Equal(20, SerializationSystem.Data.weaponsData[WeaponType.ChannelLaser].ammoCount);
+            Assert.Equal(19500, PlayerData.Data.gold);
+
+            buy("changefraction", BuyType.ERIDIUM);
+            Assert.Equal(PanelType.FractionPanel, PanelSwitcher.currentPanel.panelType);
+            Assert.Equal(1, PlayerData.Data.shouldOpenAvatarPanel);
+            Assert.Equal(2010 - 100 - 20 - 40 - 200 - 60 - 50, PlayerData.Data.eridium);
+        }
+
+        [Fact]
+        public void ShortOfCurrencyThePopupHasNoConfirmAndACancelledBuyTakesNothing()
+        {
+            OpenShop(0, 5);
+            Do("tap BuyEridium", "run 0.2");
+            Assert.Equal("You don't have enough eridium.", TextOf("BuyPopup(Clone)/Message"));
+            Assert.False(IsShown("BuyPopup(Clone)/Confirm"));
+            Do("tap Cancel", "run 0.2");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<ElsaFen.Popups.BuyPopup>());
+
+            PlayerData.Data.eridium = 50;
+            Do("tap BuyEridium", "run 0.2", "tap Cancel", "run 0.2");
+            Assert.Equal(0, PlayerData.Data.gold);
+            Assert.Equal(50, PlayerData.Data.eridium);
+            Assert.Equal(2, PlayerData.Data.buyPopupOpened);
+        }
+
+        [Fact]
+        public void ABoostCanBeBoughtAgainOnceItHasExpired()
+        {
+            OpenShop(0, 100);
+            Do("tap Tabs/BOOST", "run 0.2", "tap BuyEridium 2", "tap Confirm", "run 0.2");
+            Assert.True(PlayerData.HasActiveBoostOfType("goldboost"));
+            Assert.Equal("Owned", TextOf("ShopItem(Clone)/Owned"));
+
+            PlayerData.Data.boosts[0].expiresAt = DateTime.Now.AddMinutes(-1).ToString();
+            Do("tap Tabs/BOOST", "run 0.2");
+            Assert.False(PlayerData.HasActiveBoostOfType("goldboost"));
+            Assert.True(IsShown("ShopItem(Clone)/BuyButtons/BuyEridium", 3));
+        }
+
+        [Fact]
+        public void EridiumForDollarsIsGrantedOnlyWhenTheStorePays()
+        {
+            OpenShop(0, 0);
+            Do("tap Tabs/ERIDIUM", "run 0.2", "tap BuyDollar", "run 0.5");
+            Assert.Equal(0, PlayerData.Data.eridium);
+            Assert.Equal("neweridium50", StandInStore.DeclinedPurchases.Last());
+
+            StandInStore.PayNextPurchase();
+            Do("tap BuyDollar 2", "run 1.5");
+            Assert.Equal(300, PlayerData.Data.eridium);
+            Assert.Equal("300", TextOf("EridiumCount"));
+            Assert.True(PlayGamesPlatform.Instance.Achievements["CgkIn8Tlg7wYEAIQFA"].IsUnlocked);
+            Assert.Equal(300, Fabric.Answers.Answers.LoggedEvents.Last(e => e.Name == "eridiumBought").Attributes["eridiumCount"]);
+        }
+    }
+}
