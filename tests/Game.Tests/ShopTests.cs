@@ -5,6 +5,7 @@ using ElsaFen.UI;
 using GooglePlayGames;
 using PlanetWars.Data;
 using PlanetWars.GameCore.Energy;
+using PlanetWars.MenuTutorial;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -22,6 +23,11 @@ namespace Game.Tests
         static bool IsShown(string name, int nth = 1)
         {
             return Host.Program.Find(name, false, nth.ToString()).activeInHierarchy;
+        }
+
+        static bool Interactable(string name)
+        {
+            return Host.Program.Find(name, true).GetComponent<Selectable>().IsInteractable();
         }
 
         static void OpenShop(int gold, int eridium)
@@ -140,6 +146,99 @@ namespace Game.Tests
             Assert.Equal("300", TextOf("EridiumCount"));
             Assert.True(PlayGamesPlatform.Instance.Achievements["CgkIn8Tlg7wYEAIQFA"].IsUnlocked);
             Assert.Equal(300, Fabric.Answers.Answers.LoggedEvents.Last(e => e.Name == "eridiumBought").Attributes["eridiumCount"]);
+        }
+
+        [Fact]
+        public void ArmoryBuysAndLevelsUpWeaponsWhichJoinTheSavedListsAndBuysAmmo()
+        {
+            StartGame(false);
+            PlayerData.Data.gold = 8000;
+            Do("tap Armory", "run 1", "tap Buy 2", "tap Confirm", "run 0.2");
+            Assert.Equal(WeaponType.Minigun, Assert.Single(PlayerData.Data.primaryWeapons));
+            Assert.Equal("150", TextOf("WeaponButton(Clone)/UpgradePrice"));
+            Do("tap Upgrade", "run 0.2");
+            Assert.Equal("Level 2", TextOf("WeaponButton(Clone)/Level", 2));
+            Assert.Equal("210", TextOf("WeaponButton(Clone)/UpgradePrice"));
+            Assert.Equal(6350, PlayerData.Data.gold);
+
+            Do("tap Special", "run 0.2");
+            Assert.Equal("Channel laser", TextOf("WeaponButton(Clone)/Name"));
+            Do("tap Buy", "tap Confirm", "run 0.2");
+            Assert.Equal(WeaponType.ChannelLaser, Assert.Single(PlayerData.Data.secondaryWeapons));
+            Assert.Equal("0", TextOf("Ammo/Count"));
+            Do("tap BuyAmmo", "run 0.2", "tap BuyGold", "tap Confirm", "tap Close", "run 0.2");
+            Assert.Equal("20", TextOf("Ammo/Count"));
+            Assert.Equal(850, PlayerData.Data.gold);
+        }
+
+        [Fact]
+        public void UpgradePriceBelowLevelTwoIsTheLevelTwoPriceAndShortOfGoldTheUpgradeIsOff()
+        {
+            StartGame(false);
+            PlayerData.Data.ownedItems.Add("laser");
+            SerializationSystem.Data.weaponsData[WeaponType.Laser].level = 0;
+            PlayerData.Data.gold = 100;
+            Do("tap Armory", "run 1");
+            Assert.Equal("100", TextOf("WeaponButton(Clone)/UpgradePrice"));
+            Do("tap Upgrade", "run 0.2");
+            Assert.Equal(1, SerializationSystem.Data.weaponsData[WeaponType.Laser].level);
+            Assert.False(Interactable("Upgrade"));
+            Do("tap Upgrade", "run 0.2");
+            Assert.Equal(1, SerializationSystem.Data.weaponsData[WeaponType.Laser].level);
+        }
+
+        [Fact]
+        public void MenuTutorialLeadsThroughTheArmoryPressingOnlyEachStepsButton()
+        {
+            StartGame(true);
+            for (int frame = 0; frame < 4; frame++)
+                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
+            Do("tap LoadHangar", "run 1");
+            // As if the workshop steps were done: the first buy popup and two menu openings.
+            PlayerData.Data.buyPopupOpened = 1;
+            PlayerData.Data.menuOpened = 2;
+            MenuTutorialManager manager = UnityEngine.Object.FindObjectOfType<MenuTutorialManager>();
+            typeof(MenuTutorialManager).GetMethod("ShowStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(manager, new object[] { 4 });
+            Assert.False(Interactable("Content/Shop"));
+            Do("tap Armory", "run 0.5");
+            Assert.Equal(5, MenuTutorialManager.CurrentTutorialStep);
+            Assert.False(Interactable("Tabs/Special"));
+            Assert.True(Interactable("Buy"));
+            Do("tap Buy", "run 0.5");
+            Assert.Equal(6, MenuTutorialManager.CurrentTutorialStep);
+            Do("tap Confirm", "run 0.5");
+            Assert.Equal(WeaponType.Laser, Assert.Single(PlayerData.Data.primaryWeapons));
+            Assert.Equal(7, MenuTutorialManager.CurrentTutorialStep);
+            Do("tap Special", "run 0.5");
+            Assert.Equal(8, MenuTutorialManager.CurrentTutorialStep);
+            Do("tap TopBar/Bar/Back", "run 0.5");
+            Assert.Equal(9, MenuTutorialManager.CurrentTutorialStep);
+            Assert.Equal("Press Play.", TextOf("MenuTutorial_DialogPanel/Text"));
+        }
+
+        [Fact]
+        public void BannerShowsAChoiceAndSavesItOnceItsElementIsOwned()
+        {
+            StartGame(false);
+            PlayerData.Data.eridium = 30;
+            Material banner = UnityEngine.Object.FindObjectOfType<Banner>().GetComponent<Renderer>().material;
+            Do("tap Banner", "run 0.5", "tap BannerButton(Clone) 2", "run 0.2");
+            Assert.Equal("ShapeStar_1", banner.GetTexture("_MainTex").name);
+            Assert.True(IsShown("Content/Lock"));
+            Do("tap TopBar/Bar/Back", "run 0.5");
+            Assert.Equal("Shape0_1", banner.GetTexture("_MainTex").name);
+
+            Do("tap Banner", "run 0.5", "tap BannerButton(Clone) 2", "run 0.2");
+            Assert.Equal("25", TextOf("BuyEridium/Price"));
+            Do("tap BuyEridium", "tap Confirm", "run 0.2");
+            Assert.False(IsShown("Content/Lock"));
+            Do("tap Colors", "run 0.2", "tap BannerButton(Clone) 2", "run 0.2", "tap TopBar/Bar/Back", "run 0.5");
+            Assert.Equal("ShapeStar_1", banner.GetTexture("_MainTex").name);
+            Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 1f), banner.GetColor("_Color"));
+            SerializationSystem.SetData(null);
+            Assert.Equal(1, PlayerData.Data.bannerShape);
+            Assert.Equal(1, PlayerData.Data.bannerColor);
+            Assert.Equal(5, PlayerData.Data.eridium);
         }
     }
 }
