@@ -8,9 +8,9 @@ namespace Game.Tests
 {
     public class MenuTests : EngineTest
     {
-        static string TextOf(string name)
+        static string TextOf(string name, int nth = 1)
         {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
+            return Host.Program.Find(name, true, nth.ToString()).GetComponent<Text>().text;
         }
 
         static bool Interactable(string name)
@@ -111,10 +111,13 @@ namespace Game.Tests
         public void PlayerNameIsAppliedOnlyWithAnAllowedLength()
         {
             StartGame(false);
-            Do("tap Settings", "run 0.5");
-            PlanetWars.Data.ShopItem changeName = Resources.Load<PlanetWars.Data.ShopItem>("DATA/SHOP/changename");
             PlayerData.Data.eridium = 30;
-            changeName.Buy(BuyType.ERIDIUM);
+            Do("tap Shop", "run 1", "tap Tabs/UTILITIES", "run 0.2");
+            int row = 1;
+            while (TextOf("ShopItem(Clone)/Name", row) != "Change name")
+                row++;
+            Do("tap BuyEridium " + row, "run 0.2", "tap Confirm", "run 0.5");
+            Assert.Equal(PanelType.InputPlayerNamePanel, PanelSwitcher.currentPanel.panelType);
             Do("run 0.5", "type Content/Name Al");
             Assert.False(Interactable("Content/Apply"));
             Do("type Content/Name Maverick");
@@ -122,7 +125,8 @@ namespace Game.Tests
             Do("tap Apply", "run 0.5");
             Assert.Equal("Maverick", PlayerData.Data.playerName);
             Assert.Equal(0, PlayerData.Data.shouldOpenNamePanel);
-            Assert.Equal(PanelType.SettingsPanel, PanelSwitcher.currentPanel.panelType);
+            Assert.Equal(PanelType.ShopPanel, PanelSwitcher.currentPanel.panelType);
+            Assert.Equal(0, PlayerData.Data.eridium);
         }
     }
 }
