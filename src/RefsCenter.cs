@@ -27,6 +27,7 @@ public class RefsCenter : MonoBehaviour
             if (currentPlanetIndex != value)
             {
                 currentPlanetIndex = value;
+                loadedMissionIndex = -1;
                 OnCurrentPlanetChanged(currentPlanetIndex);
                 // The mission event also fires here because the same mission index now refers to a
                 // different planet's mission.
@@ -44,8 +45,7 @@ public class RefsCenter : MonoBehaviour
     {
         get
         {
-            // Cache is keyed on mission index only, so a planet change with an unchanged mission
-            // index keeps returning the old planet's mission data.
+            // Cache is keyed on mission index; a planet change clears it.
             if (loadedMissionIndex != CurrentMissionIndex)
             {
                 currentMission = CurrentPlanet.LoadMissionData(currentMissionIndex);

@@ -199,7 +199,7 @@ namespace PlanetWars.GUI
 
 		/// <summary>
 		/// Saves tutorial progress, then starts the mission if energy suffices or offers the
-		/// no-fuel popup with LoadMission as its callback.
+		/// no-fuel popup, whose retry checks again.
 		/// </summary>
 		public void Play()
 		{
@@ -218,7 +218,7 @@ namespace PlanetWars.GUI
 			else
 			{
 				NoFuelPopup popup = PopupsManager.noFuelPopup.Get;
-				popup.Setup(LoadMission, null);
+				popup.Setup(Play, null);
 			}
 		}
 
