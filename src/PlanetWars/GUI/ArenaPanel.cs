@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using ElsaFen.Localization;
 using ElsaFen.UI;
@@ -285,6 +286,13 @@ namespace PlanetWars.GUI
 		    StartCoroutine(LoadingTimeout());
             string arenaId = GameServicesWrapper.GetArenaStringFromId(currentArenaId);
 	        var leaderboardMode = (LeaderboardStart) currentLeaderboardMode;
+	        int arena = currentArenaId;
+	        PlayGamesPlatform.Instance.LoadScores(arenaId, leaderboardMode, usersPrefabs.Count, LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, data =>
+	        {
+	            // An answer that is not valid (e.g. signed out) leaves the time-out to show.
+	            if (data.Valid)
+	                LoadUsers(data.Scores, arena, (int) leaderboardMode);
+	        });
 	    }
 
 	    /// <summary>
@@ -298,13 +306,25 @@ namespace PlanetWars.GUI
 			timeoutWarning.SetActive(true);
 		}
 
-		private void LoadUsers(IScore[] scores)
+		private void LoadUsers(IScore[] scores, int arena, int mode)
 		{
 			List<string> userList = new List<string>();
 			foreach (IScore entry in scores)
 			{
 				userList.Add(entry.userID);
 			}
+			Social.LoadUsers(userList.ToArray(), users =>
+			{
+				List<ArenaScoreEntry> entries = userScores[arena].arenaScoreEntries[mode - 1].arenaScoreEntries;
+				entries.Clear();
+				foreach (IScore entry in scores)
+				{
+					IUserProfile user = Array.Find(users, x => x.id == entry.userID);
+					entries.Add(new ArenaScoreEntry(user != null ? user.userName : entry.userID, entry.value, entry.rank));
+				}
+				if (this && arena == currentArenaId && mode == currentLeaderboardMode)
+					LoadScoresFromCache();
+			});
 		}
 	}
 

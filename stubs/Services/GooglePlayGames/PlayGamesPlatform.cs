@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform (platform services not available here): sign-in, achievements and scores kept in memory.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -12,7 +13,8 @@ namespace GooglePlayGames
     /// Sign-in succeeds for a local player. Achievements are kept by id: an increment adds steps,
     /// reporting 0 reveals, reporting 100 unlocks. An achievement counts as incremental with a total
     /// once DefineIncrementalAchievement has named it (as the game's console would), and unlocks when
-    /// its steps reach that total. Scores are kept in the order reported.
+    /// its steps reach that total. Scores are kept in the order reported; a leaderboard holds each
+    /// player's best, highest first.
     /// </summary>
     public class PlayGamesPlatform : ISocialPlatform
     {
@@ -22,9 +24,11 @@ namespace GooglePlayGames
         private readonly LocalUser user = new LocalUser("Player", "g0000000001");
         private readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
         private readonly List<IScore> scores = new List<IScore>();
+        private readonly Dictionary<string, string> names = new Dictionary<string, string>();
 
         private PlayGamesPlatform()
         {
+            names[user.id] = user.userName;
         }
 
         public static PlayGamesPlatform Instance
@@ -129,6 +133,41 @@ namespace GooglePlayGames
             Answer(callback, true);
         }
 
+        /// <summary>Stand-in only: a score that another player reported to the service.</summary>
+        public void ReportScoreOf(string userId, string userName, long score, string board)
+        {
+            names[userId] = userName;
+            scores.Add(new Score(board, score, userId));
+        }
+
+        /// <summary>
+        /// Up to rowCount ranked rows of the board: from the top, or around the signed-in player's
+        /// best. Signed out, the answer is not valid. One public, all-time board is kept per id.
+        /// </summary>
+        public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
+            LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
+        {
+            if (!user.authenticated)
+            {
+                callback(new LeaderboardScoreData(false, new IScore[0]));
+                return;
+            }
+
+            List<IScore> board = scores.Where(x => x.leaderboardID == leaderboardId).GroupBy(x => x.userID)
+                .Select(g => g.OrderByDescending(x => x.value).First()).OrderByDescending(x => x.value).ToList();
+            int first = 0;
+            int mine = board.FindIndex(x => x.userID == user.id);
+            if (start == LeaderboardStart.PlayerCentered && mine >= 0)
+                first = Math.Max(0, Math.Min(mine - rowCount / 2, board.Count - rowCount));
+            callback(new LeaderboardScoreData(true, board.Skip(first).Take(rowCount)
+                .Select((x, i) => (IScore)new Score(leaderboardId, x.value, x.userID, first + i + 1)).ToArray()));
+        }
+
+        public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+        {
+            Answer(callback, userIDs.Where(names.ContainsKey).Select(id => (IUserProfile)new UserProfile(names[id], id)).ToArray());
+        }
+
         public void ShowAchievementsUI()
         {
             AchievementsUIShown++;
@@ -168,10 +207,10 @@ namespace GooglePlayGames
             }
         }
 
-        private static void Answer(Action<bool> callback, bool success)
+        private static void Answer<T>(Action<T> callback, T answer)
         {
             if (callback != null)
-                callback(success);
+                callback(answer);
         }
     }
 }

@@ -20,6 +20,7 @@ namespace UnityEngine.SocialPlatforms
         string leaderboardID { get; }
         long value { get; }
         string userID { get; }
+        int rank { get; }
     }
 
     public interface ISocialPlatform
@@ -28,5 +29,6 @@ namespace UnityEngine.SocialPlatforms
         void ReportProgress(string achievementID, double progress, Action<bool> callback);
         void ReportScore(long score, string board, Action<bool> callback);
         void ShowAchievementsUI();
+        void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback);
     }
 }

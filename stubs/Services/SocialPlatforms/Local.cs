@@ -32,5 +32,11 @@ namespace UnityEngine.SocialPlatforms
         public void ShowAchievementsUI()
         {
         }
+
+        public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+        {
+            if (callback != null)
+                callback(Array.IndexOf(userIDs, user.id) >= 0 ? new IUserProfile[] { user } : new IUserProfile[0]);
+        }
     }
 }

@@ -33,5 +33,10 @@ namespace UnityEngine
         {
             Active.ReportScore(score, board, callback);
         }
+
+        public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
+        {
+            Active.LoadUsers(userIDs, callback);
+        }
     }
 }
