@@ -48,8 +48,10 @@ namespace PlanetWars.GUI
 		protected override void HideContent()
 		{
 			base.HideContent();
-			// An ad is shown each time the page is hidden.
-			adsHelper.ShowAd();
+			// An ad is shown each time the page is left; the hide at creation (MinorPanel.Awake)
+			// comes while another panel is still the current one.
+			if (PanelSwitcher.currentPanel == this)
+				adsHelper.ShowAd();
 		}
 
 		private void LoadView()

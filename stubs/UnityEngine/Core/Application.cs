@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Application (engine not available here).
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -37,6 +38,12 @@ namespace UnityEngine
     {
         static string s_persistentDataPath;
         static string s_defaultPath;
+        static readonly List<string> s_screenshots = new List<string>();
+        // a 1x1 blank PNG: nothing is drawn here
+        const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==";
+
+        // stand-in only: the last address OpenURL was given (nothing is opened here)
+        public static string OpenedURL { get; private set; }
 
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
@@ -100,7 +107,7 @@ namespace UnityEngine
             if (h != null) h(text, stack, type);
         }
 
-        internal static void ResetPaths() { s_persistentDataPath = null; }
+        internal static void ResetPaths() { s_persistentDataPath = null; s_screenshots.Clear(); }
 
         public static void Quit()
         {
@@ -112,12 +119,22 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             Debug.Log("Application.OpenURL(" + url + ")");
+            OpenedURL = url;
         }
 
+        // as on a device, the file goes under persistentDataPath at the end of the frame
         [Obsolete]
         public static void CaptureScreenshot(string filename)
         {
             Debug.Log("Application.CaptureScreenshot(" + filename + ")");
+            s_screenshots.Add(Path.Combine(persistentDataPath, filename));
+        }
+
+        internal static void WriteScreenshots()
+        {
+            foreach (string file in s_screenshots)
+                File.WriteAllBytes(file, Convert.FromBase64String(BlankPng));
+            s_screenshots.Clear();
         }
 
         [Obsolete]

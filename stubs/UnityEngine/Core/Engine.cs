@@ -134,6 +134,7 @@ namespace UnityEngine
             CallAll(Phase.Late);
             SceneManager.ProcessPending();
             Coroutines.RunEndOfFrame();
+            Application.WriteScreenshots();
             Lifecycle.ProcessDestroys();
             Input.EndFrame();
         }
