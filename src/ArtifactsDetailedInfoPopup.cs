@@ -118,10 +118,26 @@ public class ArtifactsDetailedInfoPopup : MonoBehaviour
 
     public void FreeResearchButtonClick()
     {
+        if (!CheckIsCurrentlyUnderResearch() && PlayerData.TryBuy(ArtifactsController.CalculateScrapCost(artifactName)))
+        {
+            StartResearch();
+        }
     }
 
     public void EridiumResearchButtonClick()
     {
+        if (!CheckIsCurrentlyUnderResearch() && IsEridiumEnough())
+        {
+            PlayerData.Data.eridium -= ArtifactsController.CalculateEridiumCost(artifactName);
+            StartResearch();
+        }
+    }
+
+    private void StartResearch()
+    {
+        SerializationSystem.Data.artifactsData[artifactName].researchTimeStart = DateTime.UtcNow;
+        SerializationSystem.SaveData();
+        StartCoroutine("TimeTillUpgrade");
     }
 
     public void BackButtonClicked()
@@ -148,11 +164,13 @@ public class ArtifactsDetailedInfoPopup : MonoBehaviour
         while (true)
         {
             Debug.Log("checked");
-            if (ArtifactsController.CurrentResearchTime(artifactName).Minutes >= ArtifactsController.CalculateResearchTime(artifactName))
+            if (ArtifactsController.CurrentResearchTime(artifactName).TotalMinutes >= ArtifactsController.CalculateResearchTime(artifactName))
             {
                 SerializationSystem.Data.artifactsData[artifactName].currentLevel++;
+                SerializationSystem.Data.artifactsData[artifactName].researchTimeStart = DateTime.MinValue;
                 SetProperTexts(true,true);
                 StopCoroutine("TimeTillUpgrade");
+                yield break;
             }
             SetProperTexts(false,true);
             yield return new WaitForSeconds(0.5f);
