@@ -93,7 +93,7 @@ namespace Host
         {
             foreach (Transform t in AllTransforms())
             {
-                if ((!activeOnly || t.gameObject.activeInHierarchy) && (t.name == name || PathOf(t).EndsWith("/" + name)))
+                if ((!activeOnly || t.gameObject.activeInHierarchy) && (t.name == name || ("/" + PathOf(t)).EndsWith("/" + name)))
                     return t.gameObject;
             }
             throw new Exception("no " + (activeOnly ? "active " : "") + "object '" + name + "'");
