@@ -51,7 +51,7 @@ namespace Host
         static void FillTitleScreen()
         {
             NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
-            TitleScreen title = NewObject("TitleScreen", typeof(ResetData)).AddComponent<TitleScreen>();
+            TitleScreen title = NewObject("TitleScreen", typeof(ResetData), typeof(ElsaFen.Ads.AdsInitializer)).AddComponent<TitleScreen>();
             Button tap = NewObject("TapToStart", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
             tap.onClick.AddListener(title.LoadIntro);
         }

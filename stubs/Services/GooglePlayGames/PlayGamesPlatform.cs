@@ -75,6 +75,7 @@ namespace GooglePlayGames
         public void SignOut()
         {
             user.authenticated = false;
+            Debug.Log("[PlayGames] signed out");
         }
 
         public Achievement GetAchievement(string achievementId)
@@ -97,6 +98,7 @@ namespace GooglePlayGames
             Achievement achievement = Stored(achievementID);
             achievement.IsRevealed = true;
             SetSteps(achievement, achievement.CurrentSteps + steps);
+            Log(achievement);
             Answer(callback, true);
         }
 
@@ -114,6 +116,7 @@ namespace GooglePlayGames
                 achievement.IsUnlocked = true;
             if (achievement.IsIncremental)
                 SetSteps(achievement, Math.Max(achievement.CurrentSteps, (int)(progress / 100.0 * achievement.TotalSteps)));
+            Log(achievement);
             Answer(callback, true);
         }
 
@@ -126,12 +129,14 @@ namespace GooglePlayGames
             }
 
             scores.Add(new Score(board, score, user.id));
+            Debug.Log("[PlayGames] score " + score + " on " + board);
             Answer(callback, true);
         }
 
         public void ShowAchievementsUI()
         {
             AchievementsUIShown++;
+            Debug.Log("[PlayGames] achievements screen shown");
         }
 
         private static Achievement Create(string id)
@@ -166,6 +171,11 @@ namespace GooglePlayGames
             {
                 achievement.CurrentSteps = steps;
             }
+        }
+
+        private static void Log(Achievement a)
+        {
+            Debug.Log("[PlayGames] achievement " + a.Id + (a.IsUnlocked ? " unlocked" : " at " + a.CurrentSteps + "/" + a.TotalSteps + " steps"));
         }
 
         private static void Answer(Action<bool> callback, bool success)

@@ -33,6 +33,7 @@ namespace Heyzap
             IsShowing = true;
             Position = options.Position;
             shown.Add(options.Tag);
+            UnityEngine.Debug.Log("[Heyzap] HZBannerAd " + options.Tag + ": loaded at the " + Position);
 
             var listener = adDisplayListener;
             if (listener != null)

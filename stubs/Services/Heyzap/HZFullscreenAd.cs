@@ -59,6 +59,7 @@ namespace Heyzap
 
         private static void Report(string state, string tag)
         {
+            UnityEngine.Debug.Log("[Heyzap] " + typeof(TAd).Name + " " + tag + ": " + state);
             var listener = adDisplayListener;
             if (listener != null)
                 listener(state, tag);

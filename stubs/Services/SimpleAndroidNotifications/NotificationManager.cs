@@ -23,12 +23,14 @@ namespace Assets.SimpleAndroidNotifications
 
             scheduled.RemoveAll(n => n.Id == notificationParams.Id);
             scheduled.Add(notificationParams);
+            UnityEngine.Debug.Log("[Notifications] #" + notificationParams.Id + " in " + notificationParams.Delay + ": " + notificationParams.Title + ": " + notificationParams.Message);
             return notificationParams.Id;
         }
 
         public static void Cancel(int id)
         {
-            scheduled.RemoveAll(n => n.Id == id);
+            if (scheduled.RemoveAll(n => n.Id == id) > 0)
+                UnityEngine.Debug.Log("[Notifications] #" + id + " cancelled");
         }
 
         internal static void Clear()

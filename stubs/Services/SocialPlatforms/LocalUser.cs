@@ -18,6 +18,7 @@ namespace UnityEngine.SocialPlatforms.Impl
         public void Authenticate(Action<bool, string> callback)
         {
             authenticated = true;
+            Debug.Log("[Social] signed in as " + userName);
             if (callback != null)
                 callback(true, null);
         }

@@ -19,6 +19,7 @@ namespace UnityEngine
         readonly object m_Lock = new object();
         readonly string m_Url;
         volatile bool m_Done;
+        readonly ManualResetEventSlim m_Finished = new ManualResetEventSlim();
         byte[] m_Bytes = new byte[0];
         string m_Error;
         Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
@@ -69,7 +70,8 @@ namespace UnityEngine
             get { lock (m_Lock) return new Dictionary<string, string>(m_ResponseHeaders); }
         }
 
-        public override bool keepWaiting { get { return !m_Done; } }
+        // The stand-in's frames take no real time, so a coroutine that yields the request waits here for its answer.
+        public override bool keepWaiting { get { m_Finished.Wait(); return !m_Done; } }
 
         public void Dispose()
         {
@@ -160,9 +162,13 @@ namespace UnityEngine
                 var request = (HttpWebRequest)WebRequest.Create(target);
                 lock (m_Lock)
                 {
-                    if (m_Disposed)
-                        return;
-                    m_Request = request;
+                    if (!m_Disposed)
+                        m_Request = request;
+                }
+                if (m_Request == null)
+                {
+                    Finish(null, "Request aborted", null);
+                    return;
                 }
                 request.Proxy = null;
                 request.Method = postData != null ? "POST" : "GET";
@@ -249,6 +255,7 @@ namespace UnityEngine
                 m_Request = null;
             }
             m_Done = true;
+            m_Finished.Set();
         }
     }
 }
