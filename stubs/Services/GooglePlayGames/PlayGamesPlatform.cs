@@ -79,6 +79,7 @@ namespace GooglePlayGames
         public void SignOut()
         {
             user.authenticated = false;
+            Debug.Log("[PlayGames] signed out");
         }
 
         public Achievement GetAchievement(string achievementId)
@@ -101,6 +102,7 @@ namespace GooglePlayGames
             Achievement achievement = Stored(achievementID);
             achievement.IsRevealed = true;
             SetSteps(achievement, achievement.CurrentSteps + steps);
+            Log(achievement);
             Answer(callback, true);
         }
 
@@ -118,6 +120,7 @@ namespace GooglePlayGames
                 achievement.IsUnlocked = true;
             if (achievement.IsIncremental)
                 SetSteps(achievement, Math.Max(achievement.CurrentSteps, (int)(progress / 100.0 * achievement.TotalSteps)));
+            Log(achievement);
             Answer(callback, true);
         }
 
@@ -130,6 +133,7 @@ namespace GooglePlayGames
             }
 
             scores.Add(new Score(board, score, user.id));
+            Debug.Log("[PlayGames] score " + score + " on " + board);
             Answer(callback, true);
         }
 
@@ -171,6 +175,7 @@ namespace GooglePlayGames
         public void ShowAchievementsUI()
         {
             AchievementsUIShown++;
+            Debug.Log("[PlayGames] achievements screen shown");
         }
 
         private static Achievement Create(string id)
@@ -205,6 +210,11 @@ namespace GooglePlayGames
             {
                 achievement.CurrentSteps = steps;
             }
+        }
+
+        private static void Log(Achievement a)
+        {
+            Debug.Log("[PlayGames] achievement " + a.Id + (a.IsUnlocked ? " unlocked" : " at " + a.CurrentSteps + "/" + a.TotalSteps + " steps"));
         }
 
         private static void Answer<T>(Action<T> callback, T answer)
