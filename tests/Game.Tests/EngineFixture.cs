@@ -22,7 +22,10 @@ namespace Game.Tests
             Engine.Reset();
             ElsaFen.Serialization.SerializationSystem.SetData(null);
             Host.Scenes.Register();
+            // Static state that outlives Engine.Reset: each test is a new start of the app.
             ElsaFen.UI.PanelSwitcher.panelsHistory.Clear();
+            typeof(PlanetWars.GameCore.Energy.EnergyController).GetField("exist", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            StandIns.ServiceStandIns.Reset();
         }
 
         /// <summary>

@@ -19,14 +19,6 @@ namespace Game.Tests
 {
     public class MenuScreensTests : EngineTest
     {
-        public MenuScreensTests()
-        {
-            // Static state that outlives Engine.Reset: the energy controller's one-per-process flag,
-            // the services and the current planet and mission.
-            typeof(EnergyController).GetField("exist", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            StandIns.ServiceStandIns.Reset();
-        }
-
         static string TextOf(string name)
         {
             return Host.Program.Find(name, true).GetComponent<Text>().text;

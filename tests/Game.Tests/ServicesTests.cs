@@ -28,11 +28,8 @@ namespace Game.Tests
 
         protected ServicesTest()
         {
-            StandIns.ServiceStandIns.Reset();
             ElsaFen.Ads.AdsSystem.AdsConfiguration = new Dictionary<ElsaFen.Ads.AdConfigurationId, ElsaFen.Ads.AdConfiguration>();
             Environment.SetEnvironmentVariable(WWW.HostMapVariable, null);
-            // One energy controller a process: each test is a new start.
-            typeof(EnergyController).GetField("exist", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         protected T Serve<T>(T server, string host) where T : LoopbackServer
