@@ -42,7 +42,7 @@ namespace Host
         }
 
         /// <summary>
-        /// Runs one command: run, tap, hold, release, type, key, axis, tilt, mouse, screen, where.
+        /// Runs one command: run, tap, hold, release, drag, type, key, axis, tilt, mouse, screen, where.
         /// </summary>
         public static void Run(string line)
         {
@@ -58,6 +58,7 @@ namespace Host
                     case "tap": Pointer(Find(arg, true), true, true); break;
                     case "hold": Pointer(Find(arg, true), true, false); break;
                     case "release": Pointer(Find(arg, true), false, true); break;
+                    case "drag": Drag(Find(arg, true), Vector(rest)); break;
                     case "type": Find(arg, true).GetComponent<InputField>().text = rest; break;
                     case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true), rest == "down"); break;
                     case "axis": Input.SetAxis(arg, Number(rest)); break;
@@ -65,7 +66,7 @@ namespace Host
                     case "mouse": Input.SetMousePosition(Vector(arg + " " + rest)); break;
                     case "screen": Screen(); break;
                     case "where": Where(Find(arg, false)); break;
-                    default: Console.WriteLine("[host] commands: run S, tap/hold/release NAME, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
+                    default: Console.WriteLine("[host] commands: run S, tap/hold/release NAME, drag NAME X Y, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
                 }
             }
             catch (Exception e)
@@ -129,10 +130,33 @@ namespace Host
                 handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
             if (up)
                 handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+            if (up && dragged.Remove(go))
+                handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.endDragHandler);
             if (down && up)
                 handled |= ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler);
             if (!handled && down)
                 go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        }
+
+        static readonly HashSet<GameObject> dragged = new HashSet<GameObject>();
+
+        /// <summary>
+        /// A finger on a ScrollRect (a stick) that drags its content to X Y (0..1 each, as
+        /// normalizedPosition; an axis the ScrollRect doesn't scroll stays put) and stays down
+        /// until release.
+        /// </summary>
+        static void Drag(GameObject go, Vector3 to)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            if (dragged.Add(go))
+            {
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.beginDragHandler);
+            }
+            ScrollRect stick = go.GetComponent<ScrollRect>();
+            Vector2 at = stick.normalizedPosition;
+            stick.normalizedPosition = new Vector2(stick.horizontal ? to.x : at.x, stick.vertical ? to.y : at.y);
+            ExecuteEvents.Execute(go, data, ExecuteEvents.dragHandler);
         }
 
         static void Screen()

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using ElsaFen.UI;
 using System.Reflection;
+using PlanetWars.Data;
 using PlanetWars.GUI;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -43,7 +44,7 @@ namespace Host
                     Object.FindObjectOfType<PanelSwitcher>().startPanel = PanelType.IntroPanel;
                     break;
                 default:
-                    NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+                    FillLevel(scene.name);
                     break;
             }
         }
@@ -74,8 +75,34 @@ namespace Host
             Set(overlay, "animations", new[] { new AnimationClip(), new AnimationClip(), new AnimationClip() });
             Set(overlay, "tapToContinue", Child(canvas, "TapToContinue").SetActiveAnd(false));
             Set(overlay, "loadingText", Child(canvas, "LoadingText").SetActiveAnd(false));
-            Set(overlay, "touchPanel", Child(canvas, "TouchPanel").SetActiveAnd(false));
+            GameObject touchPanel = Child(canvas, "TouchPanel", typeof(Image), typeof(Button));
+            touchPanel.GetComponent<Button>().onClick.AddListener(overlay.OnContinueButtonClick);
+            Set(overlay, "touchPanel", touchPanel.SetActiveAnd(false));
             root.SetActive(true);
+        }
+
+        /// <summary>
+        /// A level: the rig that all levels share (host/Scenes/Level), what this level adds
+        /// (host/Scenes/{name}, when there is one), the mission's dialog and objectives group. A
+        /// level that holds its own ship spawns none.
+        /// </summary>
+        static void FillLevel(string name)
+        {
+            FromFile("Level");
+            if (Resources.Load("Scenes/" + name) != null)
+                FromFile(name);
+            LevelManager.Instance.spawnPlane = !Object.FindObjectOfType<PlayerShip>();
+            MissionData mission = RefsCenter.CurrentMission;
+            if (mission == null)
+                return;
+            Object.FindObjectOfType<DialogManager>().dialog = mission.dialog;
+            ObjectivesGroup group = mission.objectivesGroup;
+            if (group != null)
+            {
+                ObjectiveManager manager = ObjectiveManager.Instance;
+                manager.currentObjectivesGroup = Object.Instantiate(group, manager.transform);
+                manager.currentObjectivesGroup.name = group.name;
+            }
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the environment settings of the level; the cameras read them through instance.
+/// Holds the environment settings of the level, the current mission's; the cameras read them
+/// through instance.
 /// </summary>
 public class EnviroManager : MonoBehaviour
 {
@@ -12,6 +13,10 @@ public class EnviroManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        if (RefsCenter.CurrentMission != null)
+        {
+            enviroSet = RefsCenter.CurrentMission.enviroSet;
+        }
     }
 
     private void OnDestroy()

@@ -19,6 +19,14 @@ public class LevelTime : MonoBehaviour
 
 
     #region handlers
+    /// <summary>
+    /// Made when the mission begins, after the ship has spawned, so the count starts here.
+    /// </summary>
+    void Awake()
+    {
+        HandleOnPlayerSpawned();
+    }
+
     void OnEnable()
     {
         ObjectiveManager.OnMissionEnd += HandleOnMissionEnd;

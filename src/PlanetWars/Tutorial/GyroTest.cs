@@ -118,7 +118,7 @@ namespace PlanetWars.Tutorial
                         state++;
                         ShowInfo(1);
                         gyroAnimation.Play("Gui_GyroTutorForward");
-                        StartCoroutine(WaitTimeTillFalse());
+                        couldContinue = false;
                     }
                     break;
 
@@ -136,7 +136,7 @@ namespace PlanetWars.Tutorial
                         gyroImage.gameObject.SetActive(false);
                         state++;
                         ShowInfo(2);
-                        StartCoroutine(WaitTimeTillFalse());
+                        couldContinue = false;
                         // From here on, only movement input reaches the state machine.
                         isRotate = false;
                         isMove = true;
@@ -185,18 +185,17 @@ namespace PlanetWars.Tutorial
             }
         }
 
+        /// <summary>
+        /// A wait that ends after its step has passed leaves the next step alone.
+        /// </summary>
         IEnumerator WaitTimeTillTrue()
         {
+            GyroState waitingState = state;
             yield return new WaitForSeconds(2);
-            couldContinue = true;
-            // StopCoroutine is given a new iterator instance here, not the running one.
-            StopCoroutine(WaitTimeTillTrue());
-        }
-        IEnumerator WaitTimeTillFalse()
-        {
-            yield return new WaitForSeconds(2);
-            couldContinue = false;
-            StopCoroutine(WaitTimeTillTrue());
+            if (state == waitingState)
+            {
+                couldContinue = true;
+            }
         }
 
         private void ShowInfo(int order)

@@ -203,14 +203,12 @@ namespace PlanetWars.Tutorial
                 ShowInfo(4);
                 yield return new WaitForFixedUpdate();
                 playerShipPosition.position = Vector3.Lerp(playerShipPosition.position, afterTutorialDesiredPosition, lerpSpeed);
-                // Vector3.Lerp on Euler angles does not wrap around, hence the 360 yaw target set
-                // earlier.
-                playerShipRotation.rotation = Quaternion.Euler(Vector3.Lerp(playerShipRotation.rotation.eulerAngles, afterTutorialDesiredRotation, lerpSpeed));
+                playerShipRotation.rotation = Quaternion.Lerp(playerShipRotation.rotation, Quaternion.Euler(afterTutorialDesiredRotation), lerpSpeed);
                 if (Vector3.Distance(playerShipPosition.position, afterTutorialDesiredPosition) < positionDistanceValidator)
                 {
-                    // Finishes only when both position and Euler angles are within
+                    // Finishes only when both position and rotation (in degrees) are within
                     // positionDistanceValidator of their targets.
-                    if (Vector3.Distance(playerShipRotation.rotation.eulerAngles, afterTutorialDesiredRotation) < positionDistanceValidator)
+                    if (Quaternion.Angle(playerShipRotation.rotation, Quaternion.Euler(afterTutorialDesiredRotation)) < positionDistanceValidator)
                     {
                         JoystickTestDone();
                     }

@@ -1,10 +1,13 @@
 using System;
+using PlanetWars.NewUI;
 using UnityEngine;
 
 namespace PlanetWars.Tutorial
 {
     /// <summary>
-    /// Runs the tutorial level's control test for the input mode the player has chosen.
+    /// Runs the tutorial level's control test for the input mode the player has chosen, with the
+    /// other controls hidden; once it is passed the ship is stopped and the tutorial's objectives
+    /// are complete.
     /// </summary>
     public class TutorialManager : MonoBehaviour
     {
@@ -31,6 +34,7 @@ namespace PlanetWars.Tutorial
         /// </summary>
         private void HandleOnInputModeSelected()
         {
+            UI_Event.OnButtonStateChange(UI_Event.ButtonType.BUTTON_TYPE_ALL, false);
             if (PlayerData.Data.inputMode == 0)
             {
                 gyroTest.gameObject.SetActive(true);
@@ -47,6 +51,12 @@ namespace PlanetWars.Tutorial
         /// </summary>
         public void OnInputModePass()
         {
+            UI_Event.OnButtonStateChange(UI_Event.ButtonType.BUTTON_TYPE_ALL, true);
+            OnRunRocketAction();
+            foreach (Objective objective in ObjectiveManager.Instance.currentObjectives.objective)
+            {
+                objective.CompleteThisObjective();
+            }
         }
     }
 }
