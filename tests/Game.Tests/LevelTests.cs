@@ -2,6 +2,7 @@ using PlanetWars.LoadingScreen;
 using PlanetWars.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -42,6 +43,7 @@ namespace Game.Tests
             Assert.Equal(ShipType.Antioch, RefsCenter.PlayerShip.shipType);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Shown("StartCalibrate/Start"));
+            Assert.NotNull(Object.FindObjectOfType<GUIView>());
             Assert.Equal(20f, PlayerData.Data.energy);
 
             Do("tap Start", "run 2");
@@ -144,7 +146,7 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Shown("Pause/Resume") && Shown("Pause/Menu") && Shown("Pause/Restart"));
             Assert.False(Shown("Pause/Shop"));
-            Assert.Equal(1f, Host.Program.Find("Pause/Bars/Hp", false).GetComponent<UnityEngine.UI.Image>().fillAmount);
+            Assert.Equal(1f, Host.Program.Find("Pause/Bars/Hp", false).GetComponent<Image>().fillAmount);
             Do("run 1");
             Assert.Equal(held, ShipAt);
 
@@ -157,11 +159,10 @@ namespace Game.Tests
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
         }
-    
 
         static string Hint(string test)
         {
-            return Host.Program.Find(test + "/Text", true).GetComponent<UnityEngine.UI.Text>().text;
+            return Host.Program.Find(test + "/Text", true).GetComponent<Text>().text;
         }
 
         /// <summary>
@@ -173,10 +174,13 @@ namespace Game.Tests
             Do("tilt 0 0 -1");
             EnterLevel(0, 0);
             Assert.Equal("Deris_tutorial", SceneManager.GetActiveScene().name);
-            Do("tap Start", "run 2");
+            Do("tap Start", "run 2", "tap PauseButton", "run 1");
+            Assert.True(Shown("Pause/Resume"));
+            Assert.False(Shown("Pause/Menu") || Shown("Pause/Restart") || Shown("Pause/Shop"));
+            Do("tap Resume", "run 1");
             Do("tap " + mode, "tap Accept", "run 0.5");
             Assert.False(Shown("InputModePanel/Content/Waiter"));
-            Assert.False(Host.Program.Find("HUD/PauseButton", false).GetComponent<UnityEngine.UI.Button>().enabled);
+            Assert.False(Host.Program.Find("HUD/PauseButton", false).GetComponent<Button>().enabled);
         }
 
         [Fact]
@@ -194,15 +198,14 @@ namespace Game.Tests
             Assert.Equal("Hold the forward or back arrow to fly on or back off.", Hint("GyroTest"));
             Do("hold MoveForward", "run 3", "release MoveForward", "run 3");
             Assert.False(Shown("GyroTest"));
-            Assert.InRange(Vector3.Distance(new Vector3(0, 20, 0), RefsCenter.PlayerShip.transform.position), 0, 1);
+            Assert.InRange(Vector3.Distance(new Vector3(0, 20, 0), ShipAt), 0, 1);
             Do("run 4");
-            Assert.True(Host.Program.Find("HUD/PauseButton", false).GetComponent<UnityEngine.UI.Button>().enabled);
+            Assert.True(Host.Program.Find("HUD/PauseButton", false).GetComponent<Button>().enabled);
             Assert.True(Shown("End/Victory"));
             Assert.False(PlayerData.IsMissionLocked(0, 1));
             Do("tap End/Menu", "run 2");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         }
-    
 
         [Fact]
         public void StickTestUnlocksOneAxisAtATimeAndPassingItStopsTheShip()
@@ -211,7 +214,7 @@ namespace Game.Tests
             Assert.Equal("Push the right stick left or right to turn.", Hint("JoystickTest"));
             Assert.False(Shown("InputMode1/MoveStick"));
             Do("drag RotateStick 0 0", "run 1");
-            Assert.Equal(0.5f, Host.Program.Find("RotateStick", true).GetComponent<UnityEngine.UI.ScrollRect>().normalizedPosition.y);
+            Assert.Equal(0.5f, Host.Program.Find("RotateStick", true).GetComponent<ScrollRect>().normalizedPosition.y);
             Do("release RotateStick", "run 3");
             Assert.Equal("Push the right stick up or down to dive or climb.", Hint("JoystickTest"));
             Do("drag RotateStick 0.5 0", "run 1", "release RotateStick", "run 3");
@@ -220,9 +223,9 @@ namespace Game.Tests
             Assert.Equal("Push the left stick up or down to fly on or back off.", Hint("JoystickTest"));
             Do("drag MoveStick 0.5 0", "run 1", "release MoveStick", "run 4");
             Assert.False(Shown("JoystickTest"));
-            Vector3 stopped = RefsCenter.PlayerShip.transform.position;
+            Vector3 stopped = ShipAt;
             Do("drag MoveStick 0.5 0", "run 3");
-            Assert.InRange(Vector3.Distance(stopped, RefsCenter.PlayerShip.transform.position), 0, 0.5f);
+            Assert.InRange(Vector3.Distance(stopped, ShipAt), 0, 0.5f);
             Assert.True(Shown("End/Victory"));
         }
     }
