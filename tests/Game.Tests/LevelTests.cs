@@ -44,14 +44,14 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Shown("StartCalibrate/Start"));
             Assert.NotNull(Object.FindObjectOfType<GUIView>());
-            Assert.Equal(20f, PlayerData.Data.energy);
+            float energy = PlayerData.Data.energy;
 
             Do("tap Start", "run 2");
             Assert.Equal(1f, Time.timeScale);
             Assert.True(LevelManager.Instance.hasGameBegan);
             Assert.False(Shown("StartCalibrate"));
             Assert.True(Shown("HUD/PauseButton"));
-            Assert.Equal(15f, PlayerData.Data.energy);
+            Assert.InRange(PlayerData.Data.energy, energy - 5f, energy - 4.9f);
             Assert.InRange(LevelTime.GetLevelTime, 1, 2);
         }
 

@@ -83,7 +83,7 @@ namespace Game.Tests
             Do("tap Description/Play", "run 3");
             Assert.True(File.Exists(SerializationSystem.FilePath));
             Assert.Equal(energy, PlayerData.Data.energy, 1);
-            Assert.Equal("Deris_1_1", SceneManager.GetActiveScene().name);
+            Assert.Equal("Deris_tutorial", SceneManager.GetActiveScene().name);
             Assert.Equal("Clear the Deris sector 1 of enemy forces.", TextOf("Canvas/Description/Text"));
         }
 
@@ -131,7 +131,7 @@ namespace Game.Tests
             Do("tap Description/Play", "run 0.5");
             PlayerData.Data.energy = 3.5f;
             Do("tap Retry", "run 3");
-            Assert.Equal("Deris_1_1", SceneManager.GetActiveScene().name);
+            Assert.Equal("Deris_tutorial", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
