@@ -30,9 +30,13 @@ namespace PlanetWars.GUI
 
         void Start()
         {
-            // The menu scene's load has ended (LoadingScreen.OnSceneLoaded) before PanelSwitcher
-            // creates this panel, so the arrival is handled here.
-            ProcessDailyRewardsPopup();
+            LoadingScreen.LoadingScreen.OnSceneLoaded += ProcessDailyRewardsPopup;
+        }
+
+        void OnDestroy()
+        {
+            // Unsubscribe so a destroyed panel is not called on the next scene load.
+            LoadingScreen.LoadingScreen.OnSceneLoaded -= ProcessDailyRewardsPopup;
         }
 
         void ProcessDailyRewardsPopup()

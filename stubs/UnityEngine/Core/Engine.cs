@@ -99,6 +99,9 @@ namespace UnityEngine
             Time.s_smoothDeltaTime = Time.s_frameCount == 1 ? scaled : Time.s_smoothDeltaTime + (scaled - Time.s_smoothDeltaTime) * 0.2f;
             Input.BeginFrame();
             ResourceLoader.ProcessPending();
+            // Scene loads and unloads asked for in the frame before are done early in the frame, so a
+            // loaded scene's Start runs before the frame's end.
+            SceneManager.ProcessPending();
 
             Lifecycle.RunStarts();
 
@@ -132,7 +135,6 @@ namespace UnityEngine
             Coroutines.RunRegular();
             Invokes.Run();
             CallAll(Phase.Late);
-            SceneManager.ProcessPending();
             Coroutines.RunEndOfFrame();
             Application.WriteScreenshots();
             Lifecycle.ProcessDestroys();

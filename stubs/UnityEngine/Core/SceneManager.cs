@@ -409,7 +409,7 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        // at the end of each frame: scene loads and unloads asked for during the frame
+        // early in each frame: scene loads and unloads asked for during the frame before
         internal static void ProcessPending()
         {
             for (int i = 0; i < s_asyncLoads.Count; i++)
