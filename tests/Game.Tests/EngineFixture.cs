@@ -19,6 +19,14 @@ namespace Game.Tests
             dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataPath);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+            NewStart();
+        }
+
+        /// <summary>
+        /// A new start of the app, on the same data folder.
+        /// </summary>
+        protected static void NewStart()
+        {
             Engine.Reset();
             ElsaFen.Serialization.SerializationSystem.SetData(null);
             Host.Scenes.Register();
@@ -26,6 +34,7 @@ namespace Game.Tests
             ElsaFen.UI.PanelSwitcher.panelsHistory.Clear();
             typeof(PlanetWars.GameCore.Energy.EnergyController).GetField("exist", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             StandIns.ServiceStandIns.Reset();
+            PlanetWars.GUI.WorkshopPanel.shipIndex = 0;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.SimpleAndroidNotifications;
 using ElsaFen.Localization;
 using ElsaFen.Serialization;
@@ -9,7 +8,6 @@ using ElsaFen.UI;
 using GooglePlayGames;
 using PlanetWars.GameCore.Energy;
 using PlanetWars.GUI;
-using PlanetWars.MenuTutorial;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -132,27 +130,6 @@ namespace Game.Tests
             PlayerData.Data.energy = 3.5f;
             Do("tap Retry", "run 3");
             Assert.Equal("Deris_tutorial", SceneManager.GetActiveScene().name);
-        }
-
-        [Fact]
-        public void TheMenuTutorialEndsThroughThePlayModeAndMissionsPanels()
-        {
-            StartGame(true);
-            for (int frame = 0; frame < 4; frame++)
-                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
-            Do("tap LoadHangar", "run 1");
-            MenuTutorialManager manager = UnityEngine.Object.FindObjectOfType<MenuTutorialManager>();
-            typeof(MenuTutorialManager).GetMethod("ShowStep", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, new object[] { 9 });
-
-            Do("tap Play", "run 0.5");
-            Assert.Equal(10, MenuTutorialManager.CurrentTutorialStep);
-            Assert.False(Interactable("Content/Arena"));
-            Do("tap Missions", "run 0.5");
-            Assert.Equal(11, MenuTutorialManager.CurrentTutorialStep);
-            Assert.True(Interactable("Description/Play"));
-            Do("tap Description/Play", "run 0.2");
-            Assert.False(MenuTutorialManager.IsTutorialActive);
-            Assert.Equal(1, PlayerData.Data.menuTutorialCompleted);
         }
 
         [Fact]

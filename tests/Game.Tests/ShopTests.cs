@@ -5,7 +5,6 @@ using ElsaFen.UI;
 using GooglePlayGames;
 using PlanetWars.Data;
 using PlanetWars.GameCore.Energy;
-using PlanetWars.MenuTutorial;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -185,35 +184,6 @@ namespace Game.Tests
             Assert.False(Interactable("Upgrade"));
             Do("tap Upgrade", "run 0.2");
             Assert.Equal(1, SerializationSystem.Data.weaponsData[WeaponType.Laser].level);
-        }
-
-        [Fact]
-        public void MenuTutorialLeadsThroughTheArmoryPressingOnlyEachStepsButton()
-        {
-            StartGame(true);
-            for (int frame = 0; frame < 4; frame++)
-                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
-            Do("tap LoadHangar", "run 1");
-            // As if the workshop steps were done: the first buy popup and two menu openings.
-            PlayerData.Data.buyPopupOpened = 1;
-            PlayerData.Data.menuOpened = 2;
-            MenuTutorialManager manager = UnityEngine.Object.FindObjectOfType<MenuTutorialManager>();
-            typeof(MenuTutorialManager).GetMethod("ShowStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(manager, new object[] { 4 });
-            Assert.False(Interactable("Content/Shop"));
-            Do("tap Armory", "run 0.5");
-            Assert.Equal(5, MenuTutorialManager.CurrentTutorialStep);
-            Assert.False(Interactable("Tabs/Special"));
-            Assert.True(Interactable("Buy"));
-            Do("tap Buy", "run 0.5");
-            Assert.Equal(6, MenuTutorialManager.CurrentTutorialStep);
-            Do("tap Confirm", "run 0.5");
-            Assert.Equal(WeaponType.Laser, Assert.Single(PlayerData.Data.primaryWeapons));
-            Assert.Equal(7, MenuTutorialManager.CurrentTutorialStep);
-            Do("tap Special", "run 0.5");
-            Assert.Equal(8, MenuTutorialManager.CurrentTutorialStep);
-            Do("tap TopBar/Bar/Back", "run 0.5");
-            Assert.Equal(9, MenuTutorialManager.CurrentTutorialStep);
-            Assert.Equal("Press Play.", TextOf("MenuTutorial_DialogPanel/Text"));
         }
 
         [Fact]

@@ -323,6 +323,7 @@ namespace PlanetWars.GUI
       WorkshopPanel.selectedShip.Data.shipLevels.health = 1f;
       WorkshopPanel.selectedShip.Data.shipLevels.shield = 1f;
       WorkshopPanel.selectedShip.Data.shipLevels.speed = 1f;
+      WorkshopPanel.selectedShip.statisticsAreDirty = true;
       this.ActivateTierUpButton();
       this.SetTierDesc();
     }

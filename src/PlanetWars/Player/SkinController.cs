@@ -26,8 +26,12 @@ namespace PlanetWars.Player
             PanelSwitcher.BeforePanelChanged += HandleBeforePanelChange;
 
             // PanelSwitcher events only fire on panel changes, so a workshop panel that already
-            // exists is looked up here; it is not subscribed to OnItemBought at this point.
+            // exists (a ship spawned in the workshop) is looked up and subscribed here.
             workshopPanel = FindObjectOfType<WorkshopPanel>();
+            if (workshopPanel)
+            {
+                workshopPanel.OnItemBought += SkinBought;
+            }
             
             var id = playerShip.Data.skinIndex;
             SetSkin(id);
