@@ -8,4 +8,5 @@ public enum WeaponType
     Minigun,
     Rockets,
     ChannelLaser,
+    Tesla,
 }

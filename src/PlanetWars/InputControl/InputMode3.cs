@@ -52,13 +52,12 @@ namespace PlanetWars.InputControl
                 OnStopFireSecondary();
             }
 
-            // GetKey is true every frame the key is held, so change events repeat while Q or E
-            // stays down.
-            if(Input.GetKey (KeyCode.Q))
+            // One change per press of Q or E.
+            if(Input.GetKeyDown (KeyCode.Q))
             {
                 OnMainWeaponChange();
             }
-            if(Input.GetKey (KeyCode.E))
+            if(Input.GetKeyDown (KeyCode.E))
             {
                 OnSecondaryWeaponChange();
             }

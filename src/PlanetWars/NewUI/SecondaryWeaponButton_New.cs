@@ -145,11 +145,16 @@ namespace PlanetWars.NewUI
         }
 
         /// <summary>
-        /// Public so it can be called directly; ui_button must already be cached by
-        /// GetButtonMaterial, or the calls below will fail.
+        /// Public so it can be called directly. The first ammo update comes before any cooldown
+        /// update, so ui_button is cached here too.
         /// </summary>
         public void HandleOnSecondaryWeaponAmmoUpdate(int value)
         {
+            if (ui_button == null)
+            {
+                ui_button = GetComponent<UI_Button>();
+            }
+
             AmmoCount.text = value.ToString();
             // Zero or negative ammo disables the button and stops it from catching touches.
             bool isActive = value > 0;

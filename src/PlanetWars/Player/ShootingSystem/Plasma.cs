@@ -83,13 +83,15 @@ namespace PlanetWars.Player.ShootingSystem
             // Random.Range with ints excludes the upper bound, so the index is always within
             // explosion.
             int random = (int) Mathf.Round(Random.Range(0, explosion.Length));
-            var go = ObjectPooler.PoolObject(explosion[random], hit.point, transform.rotation, true);
+            var go = ObjectPooler.PoolObject(explosion[random], hit.point, transform.rotation);
 
+            // Explode deals its damage when it is enabled, so it is set up first.
             Explode explode = go.GetComponent<Explode>();
             if (plasmaGun != null)
             {
                 explode.damage = plasmaGun.weapon.damage;
             }
+            go.SetActive(true);
             
             DestroyMissile();
         }
