@@ -81,8 +81,8 @@ namespace PlanetWars.Enemies
             {
                 // The hit point is on the missile's own bounds.
                 Vector3 closesPoint = collider.ClosestPointOnBounds(transform.position);
-                ally.DealDamage(closesPoint, gunSettings.damage, transform.forward);
                 PlanetWars.Player.PlayerHpManager.lastEnemy = gunSettings.source;
+                ally.DealDamage(closesPoint, gunSettings.damage, transform.forward);
             }
             
             SoundSystem.Play3DSound(collisionSoundId, transform.position);

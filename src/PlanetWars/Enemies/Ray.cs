@@ -59,9 +59,10 @@ namespace PlanetWars.Enemies
             }
             else if (fire)
             {
-                // Grows the beam to its full length once it is fired and has not hit anything.
+                // Grows the beam at speed to its full length once it is fired and has not hit
+                // anything.
                 if (transform.localScale.z < raySettings.length) 
-                    transform.localScale = new Vector3(raySettings.width, raySettings.width, raySettings.length + Time.deltaTime * raySettings.speed);
+                    transform.localScale = new Vector3(raySettings.width, raySettings.width, transform.localScale.z + Time.deltaTime * raySettings.speed);
             }
 
             // Aims once and then clears tar, so a target is looked at only for a single frame.
