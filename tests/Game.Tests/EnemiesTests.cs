@@ -135,6 +135,8 @@ namespace Game.Tests
             Tank tank = Enemy<Tank>("Tank");
             RayTank rayTank = Enemy<RayTank>("RayTank");
             Robot robot = Enemy<Robot>("Robot");
+            // The tank takes its tier's hull and ranges, and its gun the tier's damage per second.
+            Assert.Equal(new[] { 100f, 300f, 150f }, new[] { tank.Hp, tank.activationDistance.distance, tank.atackDistance.distance });
             var rock = new GameObject("Rock", typeof(BoxCollider));
             rock.GetComponent<BoxCollider>().size = new Vector3(6, 4, 6);
             rock.transform.position = new Vector3(9, 2, 375);
@@ -152,9 +154,10 @@ namespace Game.Tests
                 fired |= firing;
                 heldWhileFiring &= !firing || !rayTank.GetEnemyBehaviour<RayGun>().isRayOn || rayTank.transform.position == rayTankAt;
             }
-            Assert.True(avoided > 0.3f && swerve < -1, avoided + " " + swerve);
+            Assert.True(avoided > 0.3f && swerve < -1);
             Assert.True(fired && heldWhileFiring);
 
+            Assert.Equal(6.5f, tank.GetEnemyBehaviour<Cannon>().gunSetting.damage, 3);
             Assert.True(tank.positionReached);
             Assert.InRange(Vector3.Distance(tank.transform.position, ShipAt), 55, 64);
             Assert.Equal(0f, tank.GetEnemyBehaviour<Enemy2DMoveController>().speed);
@@ -377,11 +380,12 @@ namespace Game.Tests
             GameObject debris = GameObject.Find("Model");
             Assert.Null(debris.transform.parent);
             Assert.NotNull(debris.GetComponent<Rigidbody>());
-            RefsCenter.PlayerShip.GetComponent<PlayerShip>().DealDamage(Vector3.zero, 10, Vector3.forward);
+            RefsCenter.PlayerShip.DealDamage(Vector3.zero, 10, Vector3.forward);
             Ship.KillPlayer();
             Do("run 2");
             Assert.Equal(1, PlayerData.Data.deaths);
             Assert.Equal(0f, Time.timeScale);
+            Assert.InRange(Vector3.Distance(RefsCenter.PlayerShip.cameraControler.transform.localPosition, new Vector3(0, 15, -40)), 0, 1);
             Assert.True(Host.Program.Find("End/Defeat", true).activeInHierarchy);
             Assert.False(Host.Program.Find("End/Victory", false).activeSelf);
 
