@@ -38,6 +38,7 @@ public class Game_UI : MonoBehaviour
     public GameObject		endPanel;               // Game over panel
     public GameObject       victoryPanel;
     public ExperiencePanel  experiencePanel;
+    public RewardPanel      victoryRewardsPanel;
     public GameObject		defeatPanel;
     public GameObject       overheatText;
 
@@ -519,6 +520,7 @@ public class Game_UI : MonoBehaviour
                 if (RefsCenter.CurrentMission.rewards)
                 {
                     RefsCenter.CurrentMission.rewards.GrantReward();
+                    victoryRewardsPanel.SetRewards(RefsCenter.CurrentMission.rewards.rewardList);
                 }
                 victoryPanel.SetActive(true);
                 defeatPanel.SetActive(false);

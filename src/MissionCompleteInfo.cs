@@ -55,7 +55,7 @@ public class MissionCompleteInfo : MonoBehaviour
         float currTime = time;
         while (currTime > 0)
         {
-            currTime -= Time.deltaTime;
+            currTime -= Time.unscaledDeltaTime;
             currTime = Mathf.Clamp(currTime, 0, time);
             // The cast truncates, so the last second reads 0s; e.g. 4.7 remaining shows 4s.
             countText.text = LocalizationSystem.GetText("COMPLETED_INFO") + (int)currTime + "s";

@@ -35,6 +35,7 @@ namespace Game.Tests
             typeof(PlanetWars.GameCore.Energy.EnergyController).GetField("exist", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             StandIns.ServiceStandIns.Reset();
             PlanetWars.GUI.WorkshopPanel.shipIndex = 0;
+            typeof(RefsCenter).GetField("loadedMissionIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
         }
 
         /// <summary>

@@ -615,7 +615,17 @@ namespace UnityEngine
                 var path = s.Substring(4);
                 var loadType = ft;
                 if (ft == typeof(Object) || ft.IsAbstract && !typeof(Component).IsAssignableFrom(ft)) loadType = ft;
-                var obj = Load(path, loadType);
+                Object obj;
+                int hash = path.IndexOf('#');
+                if (hash >= 0)
+                {
+                    // "res:Path#Child/Path": an object inside a prefab, as an asset names a part of a prefab
+                    var prefab = Load(path.Substring(0, hash), typeof(GameObject)) as GameObject;
+                    var t = prefab == null ? null : prefab.transform.Find(path.Substring(hash + 1));
+                    obj = t == null ? null : ft.IsInstanceOfType(t.gameObject) ? t.gameObject : (Object)t.GetComponent(ft);
+                }
+                else
+                    obj = Load(path, loadType);
                 if (ReferenceEquals(obj, null))
                     Debug.LogWarning("Resources: reference '" + s + "' not found (" + (ctx != null ? ctx.file : "") + ")");
                 return obj;

@@ -137,6 +137,15 @@ namespace PlanetWars.ObjectiveSystem.SideObjectives
 				connectedObjective = sideObjectiveDestroyObjectType;
 				sideObjectiveDestroyObjectType.Init( this );
 			}
+			else if ( objectiveType == ESideObjectiveType.OBJECTIVE_DESTROY_N_ENEMIES )
+			{
+				GameObject sideObjectiveDestroyEnemiesObj = new GameObject();
+				sideObjectiveDestroyEnemiesObj.name = "SideObjectiveDestroyEnemies";
+				sideObjectiveDestroyEnemiesObj.transform.SetParent( transform );
+				SideObjectiveDestroyEnemies sideObjectiveDestroyEnemies = sideObjectiveDestroyEnemiesObj.AddComponent<SideObjectiveDestroyEnemies>();
+				connectedObjective = sideObjectiveDestroyEnemies;
+				sideObjectiveDestroyEnemies.Init( this );
+			}
 			else if ( objectiveType == ESideObjectiveType.OBJECTIVE_KEEP_ALLY_LIFE_ABOVE )
 			{
 				// The ally-life executor is built only once the player has spawned, because its
