@@ -1,6 +1,5 @@
 using System.Linq;
 using ElsaFen.Popups;
-using ElsaFen.Serialization;
 using GooglePlayGames;
 using PlanetWars.Enemies;
 using PlanetWars.LoadingScreen;
@@ -20,17 +19,17 @@ namespace Game.Tests
     public class MissionTests : EngineTest
     {
         /// <summary>
-        /// From the main menu with these missions open (the last one is preselected), through the
+        /// From the main menu with this mission open (the last one open is preselected), through the
         /// missions panel's Play and the loading overlay, past the calibration panel; keyboard and
-        /// mouse controls.
+        /// mouse controls, with a minigun when armed.
         /// </summary>
-        static void Launch(string open, bool armed, params string[] taps)
+        static void Launch(int planet, int mission, bool armed, params string[] taps)
         {
             StartGame(false);
             PlayerData.Data.inputMode = 2;
             if (armed)
                 PlayerData.Data.primaryWeapons.Add(WeaponType.Minigun);
-            PlayerData.UnlockMission(open[0] - '0', open[2] - '0');
+            PlayerData.UnlockMission(planet, mission);
             Do("tap Play", "run 0.5", "tap Missions", "run 0.5");
             Do(taps);
             Do("tap Description/Play", "mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
@@ -108,16 +107,10 @@ namespace Game.Tests
             Do("run 15");
         }
 
-        static int Tally(int planet, int mission, bool stars)
-        {
-            MissionSerializationData data = PlayerData.Data.missionsData[PlayerData.GetKey(planet, mission)];
-            return stars ? data.stars.Count(s => s) : data.score;
-        }
-
         [Fact]
         public void ObjectivesRunEntryByEntryWithIconsAndTheArrowUntilTheMissionEnds()
         {
-            Launch("0_1", true);
+            Launch(0, 1, true);
             Assert.Equal("Deris_1_2", SceneManager.GetActiveScene().name);
             Assert.True(Objective("Base").isActive);
             Assert.False(Objective("Beacon").isActive || Objective("Beacon").GetComponent<Collider>().enabled);
@@ -144,6 +137,7 @@ namespace Game.Tests
             Do("run 3");
             Assert.True(Objective("Beacon").isCompleted);
             Assert.Equal("Mission complete", TextOf("HUD/Complete/Label"));
+            Assert.Equal("Leaving the mission in 4s", TextOf("HUD/Complete/Timer"));
             Assert.False(Shown("arrow3D(Clone)/Model"));
             Do("run 15");
             Assert.True(Shown("End/Victory"));
@@ -152,8 +146,9 @@ namespace Game.Tests
         [Fact]
         public void SideObjectivesCompleteByTheirRulesWithAPopupTheScoreAndTheirTicks()
         {
-            Launch("1_1", false, "tap PreviousPlanet", "run 0.5");
+            Launch(1, 1, false, "tap PreviousPlanet", "run 0.5");
             Assert.Equal("Umia_2_2", SceneManager.GetActiveScene().name);
+            Assert.False(Shown("TakeOver/Button"));
             Teleport(-60, 180);
             Do("run 0.5", "hold TakeOver/Button", "run 1");
             Assert.InRange(Find("TakeOver/Button/Bar").GetComponent<Image>().fillAmount, 0.4f, 0.6f);
@@ -214,7 +209,7 @@ namespace Game.Tests
         [Fact]
         public void DestroyedTargetsDropCoinsAndCrystalsThatFlyToTheShip()
         {
-            Launch("0_1", true);
+            Launch(0, 1, true);
             int gold = PlayerData.Data.gold;
             Do("key Mouse0 down", "run 1.5", "key Mouse0 up");
             GameObject coin = GameObject.Find("Coin(Clone)");
@@ -233,7 +228,7 @@ namespace Game.Tests
         [Fact]
         public void DialogsShowOnCreateThenContinueOrOnTheirEventAndOnlySkippableOnesSkip()
         {
-            Launch("0_1", false);
+            Launch(0, 1, false);
             Do("run 1");
             Assert.Equal("Pilot, the sector is yours.", TextOf("Dialog/Text"));
             Do("key Mouse0 down", "run 0.1", "key Mouse0 up", "run 0.1");
@@ -261,7 +256,7 @@ namespace Game.Tests
         [Fact]
         public void VictoryShowsTheScoreStarsRewardsAndExperienceSavesThemAndNextLoadsTheNextMission()
         {
-            Launch("0_1", false);
+            Launch(0, 1, false);
             int gold = PlayerData.Data.gold;
             WinDerisTwo();
             Assert.True(Shown("End/Victory"));
@@ -275,8 +270,9 @@ namespace Game.Tests
             Do("run 3");
             Assert.True(Find("Stars/S3").GetComponent<Animator>().GetBool("Run"));
             Assert.InRange(Find("Experience/Bar").GetComponent<Image>().fillAmount, 0.45f, 0.5f);
-            Assert.Equal(430, Tally(0, 1, false));
-            Assert.Equal(3, Tally(0, 1, true));
+            Assert.Equal(430, PlayerData.Data.missionsData["0_1"].score);
+            Assert.Equal(new[] { true, true, true }, PlayerData.Data.missionsData["0_1"].stars);
+            Assert.False(Shown("HUD/Complete/Timer"));
             Assert.False(PlayerData.IsMissionLocked(1, 0));
             Assert.True(PlayGamesPlatform.Instance.Achievements["CgkIn8Tlg7wYEAIQAg"].IsUnlocked);
 
@@ -332,7 +328,7 @@ namespace Game.Tests
         [Fact]
         public void TheMenuAfterwardsShowsTheEarnedStarsWithTheirTicksAndTheNextMissionOpen()
         {
-            Launch("0_1", false);
+            Launch(0, 1, false);
             RefsCenter.PlayerShip.DealDamage(Vector3.zero, RefsCenter.PlayerShip.GetComponent<PlanetWars.Player.PlayerHpManager>().currentHP * 0.6f, Vector3.forward);
             WinDerisTwo();
             Do("tap End/Menu", "run 3", "tap Play", "run 0.5", "tap Missions", "run 0.5");
@@ -421,7 +417,7 @@ namespace Game.Tests
             WinDerisTwo();
             Assert.True(Shown("End/Victory"));
             Assert.Equal(new[] { true, false, true }, PlayerData.Data.missionsData["0_1"].stars);
-            Assert.Equal(9999, Tally(0, 1, false));
+            Assert.Equal(9999, PlayerData.Data.missionsData["0_1"].score);
             Assert.True(PlayerData.Data.missionsData["1_0"].stars[0]);
             Assert.False(PlayGamesPlatform.Instance.Achievements.ContainsKey("CgkIn8Tlg7wYEAIQEw"));
         }
