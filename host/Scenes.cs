@@ -91,7 +91,6 @@ namespace Host
             FromFile("Level");
             if (Resources.Load("Scenes/" + name) != null)
                 FromFile(name);
-            PlacePrefabs();
             LevelManager.Instance.spawnPlane = !Object.FindObjectOfType<PlayerShip>();
             MissionData mission = RefsCenter.CurrentMission;
             if (mission == null)
@@ -103,20 +102,6 @@ namespace Host
                 ObjectiveManager manager = ObjectiveManager.Instance;
                 manager.currentObjectivesGroup = Object.Instantiate(group, manager.transform);
                 manager.currentObjectivesGroup.name = group.name;
-            }
-        }
-
-        /// <summary>
-        /// A scene file names the prefabs that it places by their path (an empty object named
-        /// "res:Enemies/Turret"): each becomes an instance of that prefab in its place.
-        /// </summary>
-        static void PlacePrefabs()
-        {
-            foreach (Transform spot in Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("res:")).ToList())
-            {
-                GameObject copy = Object.Instantiate(Resources.Load<GameObject>(spot.name.Substring(4)), spot.position, spot.rotation);
-                copy.name = spot.name.Substring(spot.name.LastIndexOf('/') + 1);
-                Object.DestroyImmediate(spot.gameObject);
             }
         }
 

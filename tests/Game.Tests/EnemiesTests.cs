@@ -17,9 +17,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The levels whose scene files place enemies: Umia 1 a turret ahead, Umia 2 a tank, a ray tank and
-    /// a robot, Arkos 1 a fighter, a watchman and a cruiser, Arkos 2 the shielded boss and a ray turret,
-    /// Vesper 1 an electric wall of three towers across the way.
+    /// The enemies that the missions' groups place, each a copy ("Tank(Clone)"): Umia 1 a tank, a ray
+    /// tank and a robot past the outpost, Umia 2 a turret past the drop zone, Arkos 1 the shielded boss and
+    /// a ray turret past the crates, Arkos 2 a fighter, a watchman and a cruiser to destroy, Vesper 1 an
+    /// electric wall of three towers across the way. Where the way to them crosses the mission's areas,
+    /// the ship starts further on (Ahead).
     /// </summary>
     public class EnemiesTests : EngineTest
     {
@@ -38,6 +40,11 @@ namespace Game.Tests
             RefsCenter.CurrentMissionIndex = mission;
             LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
             Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+        }
+
+        static void Ahead(float z)
+        {
+            RefsCenter.PlayerShip.transform.position = new Vector3(0, 10, z);
         }
 
         static T Enemy<T>(string name) where T : Component
@@ -64,8 +71,9 @@ namespace Game.Tests
         [Fact]
         public void ATurretWakesAsTheShipComesNearShootsWithinItsAttackRangeAndSleepsWhenTheShipLeaves()
         {
-            EnterLevel(1, 0);
-            Turret turret = Enemy<Turret>("Turret");
+            EnterLevel(1, 1);
+            Ahead(150);
+            Turret turret = Enemy<Turret>("Turret(Clone)");
             EnemyTurretController controller = turret.GetEnemyBehaviour<EnemyTurretController>();
             Cannon cannon = turret.GetEnemyBehaviour<Cannon>();
             Assert.False(turret.activationDistance.InRange || controller.enabled || cannon.enabled);
@@ -88,8 +96,9 @@ namespace Game.Tests
         [Fact]
         public void TheTurretAimsWithinItsLimitsAndFiresSeriesOfPooledMissilesWhileItSeesTheShip()
         {
-            EnterLevel(1, 0);
-            Turret turret = Enemy<Turret>("Turret");
+            EnterLevel(1, 1);
+            Ahead(150);
+            Turret turret = Enemy<Turret>("Turret(Clone)");
             Transform gun = turret.transform.Find("Base/Gun");
             var missiles = new HashSet<Missile>();
             Do("key W down", "run 4", "key W up");
@@ -105,7 +114,7 @@ namespace Game.Tests
             // A rock in the line of sight stops the series; without it the turret fires again.
             var rock = new GameObject("Rock", typeof(BoxCollider)) { layer = 13 };
             rock.GetComponent<BoxCollider>().size = new Vector3(40, 30, 4);
-            rock.transform.position = new Vector3(0, 8, 250);
+            rock.transform.position = new Vector3(0, 8, 400);
             int seen = 0;
             for (int i = 0; i < 40; i++)
             {
@@ -119,7 +128,7 @@ namespace Game.Tests
 
             // Behind the turret the gun stops at its horizontal limit, 90 degrees aside, and holds fire.
             Do("key W down", "run 4", "key W up", "run 3");
-            Assert.True(ShipAt.z > 320 && turret.atackDistance.InRange);
+            Assert.True(ShipAt.z > 470 && turret.atackDistance.InRange);
             Assert.InRange(turret.transform.Find("Base").localEulerAngles.y, 268, 272);
             for (int i = 0; i < 20; i++)
             {
@@ -131,15 +140,16 @@ namespace Game.Tests
         [Fact]
         public void GroundForcesDriveAtTheShipSteerAroundObstaclesAndStopAtTheirDistance()
         {
-            EnterLevel(1, 1);
-            Tank tank = Enemy<Tank>("Tank");
-            RayTank rayTank = Enemy<RayTank>("RayTank");
-            Robot robot = Enemy<Robot>("Robot");
+            EnterLevel(1, 0);
+            Ahead(120);
+            Tank tank = Enemy<Tank>("Tank(Clone)");
+            RayTank rayTank = Enemy<RayTank>("RayTank(Clone)");
+            Robot robot = Enemy<Robot>("Robot(Clone)");
             // The tank takes its tier's hull and ranges, and its gun the tier's damage per second.
             Assert.Equal(new[] { 100f, 300f, 150f }, new[] { tank.Hp, tank.activationDistance.distance, tank.atackDistance.distance });
             var rock = new GameObject("Rock", typeof(BoxCollider));
             rock.GetComponent<BoxCollider>().size = new Vector3(6, 4, 6);
-            rock.transform.position = new Vector3(9, 2, 375);
+            rock.transform.position = new Vector3(9, 2, 495);
 
             Do("key W down", "run 5", "key W up");
             float avoided = 0, swerve = 0;
@@ -162,7 +172,7 @@ namespace Game.Tests
             Assert.InRange(Vector3.Distance(tank.transform.position, ShipAt), 55, 64);
             Assert.Equal(0f, tank.GetEnemyBehaviour<Enemy2DMoveController>().speed);
             Assert.False(tank.GetEnemyBehaviour<Enemy2DLookAt>().enabled);
-            Assert.True(robot.transform.position.z < 400);
+            Assert.True(robot.transform.position.z < 520);
             Assert.True(robot.GetComponent<Animator>().GetBool("IsOn"));
             Assert.Equal(!robot.positionReached, robot.GetComponent<Animator>().GetBool("Move"));
         }
@@ -170,18 +180,18 @@ namespace Game.Tests
         [Fact]
         public void AircraftWarpInReleaseFightersThatFlyToTheirStartPointChaseTheShipAndHoverAtTheirPost()
         {
-            EnterLevel(2, 0);
-            Cruiser cruiser = Enemy<Cruiser>("Cruiser");
-            Watchman watchman = Enemy<Watchman>("Watchman");
-            Fighter fighter = Enemy<Fighter>("Fighter");
+            EnterLevel(2, 1);
+            Cruiser cruiser = Enemy<Cruiser>("Cruiser(Clone)");
+            Watchman watchman = Enemy<Watchman>("Watchman(Clone)");
+            Fighter fighter = Enemy<Fighter>("Fighter(Clone)");
             Do("run 2");
             Assert.False(cruiser.GetComponent<EnemyWarp>().enabled);
             Assert.InRange(cruiser.transform.position.z, 399, 401);
 
             Do("key W down", "run 4", "key W up");
-            for (int i = 0; i < 30 && !GameObject.Find("Fighter(Clone)"); i++)
+            for (int i = 0; i < 30 && Object.FindObjectsOfType<Fighter>().Length == 1; i++)
                 Do("run 0.1");
-            Fighter released = Enemy<Fighter>("Fighter(Clone)");
+            Fighter released = Object.FindObjectsOfType<Fighter>().First(f => f != fighter);
             EnemyStartMove start = released.GetEnemyBehaviour<EnemyStartMove>();
             Vector3 point = start.CalculatePointToGlobalPosition();
             Assert.True(start.enabled && !released.Cannon.enabled);
@@ -199,7 +209,7 @@ namespace Game.Tests
             }
             Assert.True(hoveredOnlyStaying);
             Assert.NotEqual(post, watchman.transform.position);
-            Assert.Equal(2, Object.FindObjectsOfType<Fighter>().Count(f => f.name == "Fighter(Clone)"));
+            Assert.Equal(3, Object.FindObjectsOfType<Fighter>().Length);
             Assert.False(start.enabled);
             Assert.True(released.Cannon.enabled);
             Assert.InRange(fighter.transform.position.y, 8, 12);
@@ -210,8 +220,9 @@ namespace Game.Tests
         [Fact]
         public void RayGunsHoldTheirTurretWhileTheirBeamGrowsAndTheBossWidensItsBeamBeforeFiring()
         {
-            EnterLevel(2, 1);
-            EnemyTurretController rayTurret = Enemy<EnemyTurretController>("RayTurret");
+            EnterLevel(2, 0);
+            Ahead(250);
+            EnemyTurretController rayTurret = Enemy<EnemyTurretController>("RayTurret(Clone)");
             float firstLength = -1, bossWidth = 0, shield = 50;
             bool heldWhileFiring = true, bossFired = false;
             Do("key W down", "run 4", "key W up");
@@ -243,11 +254,12 @@ namespace Game.Tests
         [Fact]
         public void TheBossShieldTakesTheShipsShotsFirstAndBreaksWithItsEffect()
         {
-            EnterLevel(2, 1, WeaponType.Minigun);
-            Turret boss = Enemy<Turret>("Boss");
+            EnterLevel(2, 0, WeaponType.Minigun);
+            Ahead(250);
+            Turret boss = Enemy<Turret>("Boss(Clone)");
             Assert.Equal(90f, boss._Shield.shieldHp);
             Assert.Equal(210f, boss.Hp);
-            Assert.NotNull(GameObject.Find("Boss/ShieldBubble(Clone)"));
+            Assert.NotNull(GameObject.Find("Boss(Clone)/ShieldBubble(Clone)"));
             Do("key W down", "run 3", "key W up");
             bool hullKept = true;
             for (int i = 0; i < 30 && boss._Shield.isShieldAvailable; i++)
@@ -259,7 +271,7 @@ namespace Game.Tests
             Assert.False(boss._Shield.isShieldAvailable);
             Assert.NotNull(GameObject.Find("Spark(Clone)"));
             Do("run 0.1");
-            Assert.Null(GameObject.Find("Boss/ShieldBubble(Clone)"));
+            Assert.Null(GameObject.Find("Boss(Clone)/ShieldBubble(Clone)"));
             Do("key Mouse0 down", "run 0.5", "key Mouse0 up");
             Assert.True(boss.Hp < 200);
         }
@@ -270,14 +282,14 @@ namespace Game.Tests
             EnterLevel(3, 0, WeaponType.Minigun);
             Assert.Equal(2, Object.FindObjectsOfType<Blocker>().Length);
             Do("key W down", "run 6");
-            Assert.InRange(ShipAt.z, 185, 200);
+            Assert.InRange(ShipAt.z, 115, 130);
 
             for (int i = 0; i < 10 && Enemy<Building>("Tower1"); i++)
                 Do("key Mouse0 down", "run 0.2", "key Mouse0 up", "run 0.3");
             Assert.Null(Enemy<Building>("Tower1"));
             Assert.Empty(Object.FindObjectsOfType<Blocker>());
             Do("run 2");
-            Assert.True(ShipAt.z > 230);
+            Assert.True(ShipAt.z > 160);
             Assert.Equal(1, PlayGamesPlatform.Instance.Achievements["CgkIn8Tlg7wYEAIQIA"].CurrentSteps);
 
             Enemy<Building>("Tower0").TakeDamage(40);
@@ -289,13 +301,14 @@ namespace Game.Tests
         [Fact]
         public void TheEnemyNearestTheAimPointShowsItsHealthAndShieldBar()
         {
-            EnterLevel(2, 1);
-            Turret boss = Enemy<Turret>("Boss");
+            EnterLevel(2, 0);
+            Ahead(250);
+            Turret boss = Enemy<Turret>("Boss(Clone)");
             HealthBarManager bar = Object.FindObjectOfType<HealthBarManager>();
             Assert.True(boss.IsRendered);
             Assert.False(bar.GetComponent<MeshRenderer>().enabled);
             Do("key W down", "run 4", "key W up", "run 0.1");
-            Assert.Same(Enemy<Turret>("RayTurret"), EnemyFinder.GetClosestEnemy(ShipAt));
+            Assert.Same(Enemy<Turret>("RayTurret(Clone)"), EnemyFinder.GetClosestEnemy(ShipAt));
             Assert.True(bar.GetComponent<MeshRenderer>().enabled);
             Assert.Equal(boss.transform.position + new Vector3(0, 18, 0), bar.transform.position);
             Assert.Equal(1f, bar.transform.Find("Health").localScale.x);
@@ -312,7 +325,8 @@ namespace Game.Tests
         {
             StartGame(false);
             SerializationSystem.Data.artifactsData[ArtifactNames.Ea] = new ArtifactSerializationData { currentLevel = 10 };
-            Load(1, 0);
+            Load(1, 1);
+            Ahead(150);
             ShipStatistics stats = RefsCenter.PlayerShip.Statistics;
             Assert.Equal(stats.health * 1.1f, Ship.currentHP, 3);
             Image shieldBar = Host.Program.Find("HUD/Bars/Shield", true).GetComponent<Image>();
@@ -333,7 +347,7 @@ namespace Game.Tests
             Assert.True(Ship.currentHP < hull);
             Assert.Equal(0f, shieldBar.fillAmount);
             Assert.Equal(Ship.GetHpPercent / 100f, hpBar.fillAmount);
-            Assert.Same(Enemy<Turret>("Turret"), PlayerHpManager.lastEnemy);
+            Assert.Same(Enemy<Turret>("Turret(Clone)"), PlayerHpManager.lastEnemy);
 
             Do("key S down", "run 3", "key S up", "run 4");
             Assert.True(Ship.currentShieldHP > 0);
@@ -359,8 +373,9 @@ namespace Game.Tests
         [Fact]
         public void AtZeroHullTheShipExplodesTheEnemiesIdleTheDeathIsCountedOnceAndTheMissionFails()
         {
-            EnterLevel(1, 0);
-            Turret turret = Enemy<Turret>("Turret");
+            EnterLevel(1, 1);
+            Ahead(150);
+            Turret turret = Enemy<Turret>("Turret(Clone)");
             Do("key W down", "run 4", "key W up", "run 1.5");
             Assert.True(turret.atackDistance.InRange);
             Ship.currentShieldHP = 0;
@@ -371,7 +386,7 @@ namespace Game.Tests
             Assert.Equal(1, PlayerData.Data.deaths);
             Assert.False(turret.enabled || turret.atackDistance.InRange || turret.GetEnemyBehaviour<Cannon>().enabled);
             AnswersEvent death = Assert.Single(Answers.LoggedEvents, e => e.Name == "playerDead");
-            Assert.Equal("Umia_2_1", death.Attributes["level"]);
+            Assert.Equal("Umia_2_2", death.Attributes["level"]);
             Assert.Equal(turret.ToString(), death.Attributes["enemy"]);
 
             Do("run 0.5");

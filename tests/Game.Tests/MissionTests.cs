@@ -14,7 +14,8 @@ namespace Game.Tests
     /// <summary>
     /// The missions' objectives groups (src/Resources/OBJECTIVES): Deris 2 destroys a base then
     /// holds a beacon, Umia 1 captures an uplink then protects an outpost, Umia 2 picks up a cargo
-    /// pod then delivers it, Arkos 1 races a timer then breaks crates and gathers their cores.
+    /// pod then delivers it, Arkos 1 races a timer then breaks crates and gathers their cores, Arkos 2
+    /// captures a terminal and destroys a squadron, then bunkers.
     /// </summary>
     public class MissionTests : EngineTest
     {
@@ -191,10 +192,10 @@ namespace Game.Tests
             Assert.True(Side("Ridge").isCompleted);
             Assert.Equal("Nice work, a side objective is done.", TextOf("Dialog/Text"));
 
-            for (int i = 0; i < 3; i++)
+            foreach (string enemy in new[] { "Tank(Clone)", "RayTank(Clone)", "Robot(Clone)" })
             {
                 Assert.False(Side("Enemies").isCompleted);
-                new GameObject("Enemy").AddComponent<Turret>().DestroyObject();
+                Destroy(enemy);
             }
             Assert.True(Side("Enemies").isCompleted);
 
@@ -339,6 +340,30 @@ namespace Game.Tests
             Assert.Equal(new[] { true, true, false }, new[] { "O1", "O2", "O3" }.Select(s => Shown("SideObjectives/" + s + "/Tick")));
             Do("tap PreviousPlanet", "run 0.5");
             Assert.True(Find("Content/Missions").GetComponentsInChildren<Toggle>()[0].IsInteractable());
+        }
+
+        [Fact]
+        public void EnemiesPlacedAsAnObjectivesTargetsHoldItsEntryAndCountWithTheFightersTheyRelease()
+        {
+            Enter(2, 1);
+            Assert.True(Objective("Squadron").isActive);
+            Assert.Equal(new[] { "Fighter(Clone)", "Watchman(Clone)", "Cruiser(Clone)" }, Objective("Squadron").objects.Select(o => o.name));
+            Hold("Terminal", 3.5f);
+            Assert.True(Objective("Terminal").isCompleted);
+            Assert.False(Objective("Bunkers").isActive);
+
+            Teleport(-150, 250);
+            Do("run 4");
+            IntelligentEnemy[] enemies = Object.FindObjectsOfType<IntelligentEnemy>();
+            Assert.Equal(5, enemies.Length);
+            foreach (IntelligentEnemy enemy in enemies)
+            {
+                Assert.False(Side("Enemies").isCompleted || Objective("Squadron").isCompleted);
+                enemy.TakeDamage(1000);
+            }
+            Do("run 0.5");
+            Assert.True(Side("Enemies").isCompleted && Objective("Squadron").isCompleted);
+            Assert.True(Objective("Bunkers").isActive);
         }
 
         [Fact]
