@@ -1,11 +1,9 @@
 using System;
-using System.IO;
 using ElsaFen.Ads;
 using Fabric.Answers;
 using Heyzap;
 using PlanetWars;
 using PlanetWars.GUI;
-using Servers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,13 +16,6 @@ namespace Game.Tests
         const string Document = "{'maxWaitTime': 3, 'tagsConfiguration': [{'tag': 'PlayNextMissionAd', 'adType': 'Video', 'probability': 1}, " +
             "{'tag': 'RestartGameAd', 'adType': 'Interstitial', 'prewarm': true, 'probability': 0}, " +
             "{'tag': 'ExtraRewardMissions', 'adType': 'RewardedVideo', 'prewarm': true, 'probability': 1}]}";
-
-        void ServeDocument(string text)
-        {
-            string file = Path.Combine(dataPath, "document.txt");
-            File.WriteAllText(file, text);
-            Serve(new DocsServer(file), "config.example");
-        }
 
         static void OpenTitleScreen()
         {

@@ -39,6 +39,14 @@ namespace Game.Tests
             return server;
         }
 
+        /// <summary>The ads configuration document, served as its text export.</summary>
+        protected void ServeDocument(string text)
+        {
+            string file = System.IO.Path.Combine(dataPath, "document.txt");
+            System.IO.File.WriteAllText(file, text);
+            Serve(new DocsServer(file), "config.example");
+        }
+
         /// <summary>Frames with real time between them, for requests polled by their isDone.</summary>
         protected static bool RunUntilAnswered(Func<bool> done)
         {

@@ -214,7 +214,7 @@ namespace GooglePlayGames
 
         private static void Log(Achievement a)
         {
-            Debug.Log("[PlayGames] achievement " + a.Id + (a.IsUnlocked ? " unlocked" : " at " + a.CurrentSteps + "/" + a.TotalSteps + " steps"));
+            Debug.Log("[PlayGames] achievement " + a.Id + (a.IsUnlocked ? " unlocked" : " at " + a.CurrentSteps + (a.IsIncremental ? "/" + a.TotalSteps : "") + " steps"));
         }
 
         private static void Answer<T>(Action<T> callback, T answer)
