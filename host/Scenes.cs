@@ -83,8 +83,10 @@ namespace Host
 
         /// <summary>
         /// A level: the rig that all levels share (host/Scenes/Level), what this level adds
-        /// (host/Scenes/{name}, when there is one), the mission's dialog and objectives group. A
-        /// level that holds its own ship spawns none.
+        /// (host/Scenes/{name}, when there is one), the mission's dialog and objectives group, or
+        /// in an arena's scene the arena's environment and the arenas' dialog and group
+        /// (OBJECTIVES/Arena: the arena objective and its waves). A level that holds its own ship
+        /// spawns none.
         /// </summary>
         static void FillLevel(string name)
         {
@@ -93,10 +95,13 @@ namespace Host
                 FromFile(name);
             LevelManager.Instance.spawnPlane = !Object.FindObjectOfType<PlayerShip>();
             MissionData mission = RefsCenter.CurrentMission;
-            if (mission == null)
+            Arena arena = DataCenter.arenasDatabase.Get.arenas.Find(a => a.arenaScene == name);
+            if (arena != null)
+                EnviroManager.instance.enviroSet = arena.enviroSet;
+            else if (mission == null)
                 return;
-            Object.FindObjectOfType<DialogManager>().dialog = mission.dialog;
-            ObjectivesGroup group = mission.objectivesGroup;
+            Object.FindObjectOfType<DialogManager>().dialog = arena != null ? Resources.Load<Dialog>("OBJECTIVES/Arena/Arena_dialog") : mission.dialog;
+            ObjectivesGroup group = arena != null ? Resources.Load<ObjectivesGroup>("OBJECTIVES/Arena/Arena_objectives") : mission.objectivesGroup;
             if (group != null)
             {
                 ObjectiveManager manager = ObjectiveManager.Instance;

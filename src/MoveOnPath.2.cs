@@ -709,6 +709,10 @@ public class MoveOnPath : MonoBehaviour
         }
 
         forwardDirection = !forwardDirection;
+        // The unit trails its curve point, which now lies behind it: it is put on the point, or
+        // it would face back at once (and meet again what it turned from).
+        GetCurrentNewPos();
+        RealEnemyObj.position = new Vector3(CurrentNewPos.x, snapToGround ? RealEnemyObj.position.y : CurrentNewPos.y, CurrentNewPos.z) + currentOffset;
         #region Curve Calculation On Direcion Change
         StartCoroutine(Calculate());
         #endregion

@@ -182,6 +182,10 @@ namespace PlanetWars.GUI
 			wave5RewardPanel.SetRewards(currentArena.wave5Rewards);
 			wave10RewardPanel.SetRewards(currentArena.wave10Rewards);
 			wave15RewardPanel.SetRewards(currentArena.wave15Rewards);
+			// The best score and wave are kept once the player has ended an arena.
+			bool played = PlayerData.Data.arenaInitialized == 1;
+			arenaHighScore.text = played ? PlayerData.Data.arenas[currentArenaId].highScore.ToString() : "0";
+			arenaHighWave.text = played ? PlayerData.Data.arenas[currentArenaId].highWave.ToString() : "0";
 			
 			LoadScores();
 		}

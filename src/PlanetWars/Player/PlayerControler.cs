@@ -41,6 +41,11 @@ namespace PlanetWars.Player
 
         [HideInInspector]
         public float speed;
+        /// <summary>
+        /// Scales the ship's speed while an arena speed pickup lasts.
+        /// </summary>
+        [HideInInspector]
+        public float speedMultiplier = 1f;
         Vector3 lastPos;
         bool hasPlayerBeenBlocked;
 
@@ -221,7 +226,7 @@ namespace PlanetWars.Player
                 // Diving adds speed: straight down gives 2.5 times the throttle.
                 moveValue = (1 - (climbRotation * 1.5f)) * smoothTrottle;
             }
-            float applyMoveValue = moveValue * playerShip.Statistics.speed;
+            float applyMoveValue = moveValue * playerShip.Statistics.speed * speedMultiplier;
             Vector3 applyMove = ShipModelRoot.forward * applyMoveValue;
 
             // Vertical movement is cut at the altitude limits and whenever throttle is below the
