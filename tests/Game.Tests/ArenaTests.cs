@@ -51,16 +51,6 @@ namespace Game.Tests
             }
         }
 
-        static bool Shown(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
-        static string TextOf(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
-        }
-
         static PlayerHpManager Hull
         {
             get { return RefsCenter.PlayerShip.GetPlayerBehaviour<PlayerHpManager>(); }

@@ -60,6 +60,32 @@ namespace Game.Tests
             Do("tap TapToStart", "run 8");
         }
 
+        protected static string TextOf(string name, int nth = 1)
+        {
+            return Host.Program.Find(name, true, nth.ToString()).GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        protected static bool Shown(string name)
+        {
+            return Host.Program.Find(name, false).activeInHierarchy;
+        }
+
+        protected static bool Interactable(string name)
+        {
+            return Host.Program.Find(name, true).GetComponent<UnityEngine.UI.Selectable>().IsInteractable();
+        }
+
+        /// <summary>
+        /// A new player's start, through the intro's frames.
+        /// </summary>
+        protected static void PlayIntro()
+        {
+            StartGame(true);
+            for (int frame = 0; frame < 3; frame++)
+                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
+            Do("tap IntroPlayer", "run 1");
+        }
+
         public void Dispose()
         {
             Engine.Reset();

@@ -28,11 +28,6 @@ namespace Game.Tests
             get { return RefsCenter.PlayerShip.transform.position; }
         }
 
-        static bool Shown(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
         [Fact]
         public void LevelStartsPausedWithTheSavedShipAndCalibrationBeginsTheMission()
         {

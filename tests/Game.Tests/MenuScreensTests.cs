@@ -17,21 +17,6 @@ namespace Game.Tests
 {
     public class MenuScreensTests : EngineTest
     {
-        static string TextOf(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
-        }
-
-        static bool Interactable(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Selectable>().IsInteractable();
-        }
-
-        static bool Active(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
         /// <summary>
         /// A saved player who has done both tutorials, at the main menu; the daily reward is not
         /// due unless asked.
@@ -72,8 +57,8 @@ namespace Game.Tests
             Do("tap NextPlanet", "tap NextPlanet", "run 0.5");
             Assert.Equal("Noxis", TextOf("WorldUI/PlanetName"));
             Assert.Equal("CLASSIFIED", TextOf("Content/Classified"));
-            Assert.False(Active("Description/Play"));
-            Assert.False(Active("Content/Rewards"));
+            Assert.False(Shown("Description/Play"));
+            Assert.False(Shown("Content/Rewards"));
             Do("tap PreviousPlanet", "run 0.5");
 
             float energy = PlayerData.Data.energy;
@@ -138,9 +123,9 @@ namespace Game.Tests
             StartAtMenu();
             PlayerData.Data.gold = 600;
             Do("tap Play", "run 0.5", "tap Arena", "run 0.5");
-            Assert.True(Active("Content/Tutorial"));
+            Assert.True(Shown("Content/Tutorial"));
             Do("tap HideTutorial");
-            Assert.False(Active("Content/Tutorial"));
+            Assert.False(Shown("Content/Tutorial"));
             Assert.Equal("Deris arena", TextOf("Content/Title"));
             Assert.Equal("+200", TextOf("Wave5/Item/Amount"));
             Assert.Equal("Eridium", TextOf("Wave10/Item/Name"));
@@ -153,7 +138,7 @@ namespace Game.Tests
             Do("tap TopBar/Bar/Back", "run 0.5");
             PlayerData.Data.gold = 400;
             Do("tap Arena", "run 0.5", "tap Content/Next");
-            Assert.False(Active("Content/Tutorial"));
+            Assert.False(Shown("Content/Tutorial"));
             Assert.False(Interactable("Content/Play"));
 
             PlayerData.Data.gold = 500;
@@ -186,7 +171,7 @@ namespace Game.Tests
             Assert.Equal(25, rows.Length);
             Assert.Equal("1 Rival30 3000", rows[0]);
             Assert.Equal("25 Rival6 600", rows[24]);
-            Assert.False(Active("Leaderboard/Loading"));
+            Assert.False(Shown("Leaderboard/Loading"));
 
             Do("tap AroundMe");
             rows = Rows();
@@ -197,14 +182,14 @@ namespace Game.Tests
 
             Do("tap Content/Next", "run 11");
             Assert.Empty(Rows());
-            Assert.False(Active("Leaderboard/Timeout"));
+            Assert.False(Shown("Leaderboard/Timeout"));
 
             GameServicesWrapper.LogOutUser();
             Do("tap Top", "run 5");
-            Assert.True(Active("Leaderboard/Loading"));
+            Assert.True(Shown("Leaderboard/Loading"));
             Do("run 6");
-            Assert.False(Active("Leaderboard/Loading"));
-            Assert.True(Active("Leaderboard/Timeout"));
+            Assert.False(Shown("Leaderboard/Loading"));
+            Assert.True(Shown("Leaderboard/Timeout"));
         }
 
         [Fact]
@@ -305,7 +290,7 @@ namespace Game.Tests
                 Assert.Equal(4, avatars.Length);
                 avatars[2].GetComponent<Button>().onClick.Invoke();
                 Assert.Equal(2, PlayerData.Data.avatarSpriteId);
-                Assert.False(Active("Content/ChooseAvatar"));
+                Assert.False(Shown("Content/ChooseAvatar"));
 
                 Do("tap Share");
                 Assert.Contains(Fabric.Answers.Answers.LoggedEvents, e => e.Name == "share");
@@ -325,10 +310,10 @@ namespace Game.Tests
         public void TrophiesShowEarnedOnesOnTheShelfAndBrowseWithTheirCameraHolders()
         {
             StartAtMenu();
-            Assert.False(Active("TrophyShelf/Bogacz/Light"));
+            Assert.False(Shown("TrophyShelf/Bogacz/Light"));
             PlayerData.AddGold(100000);
-            Assert.True(Active("TrophyShelf/Bogacz/Light"));
-            Assert.False(Active("TrophyShelf/Kolekcjoner/Light"));
+            Assert.True(Shown("TrophyShelf/Bogacz/Light"));
+            Assert.False(Shown("TrophyShelf/Kolekcjoner/Light"));
 
             Do("tap TrophyShelf", "run 0.5");
             Assert.Equal(PanelType.TrophiesPanel, PanelSwitcher.currentPanel.panelType);
@@ -355,9 +340,9 @@ namespace Game.Tests
             Assert.Equal("Natori", TextOf("Content/Title"));
             Assert.Equal("odblokuj", TextOf("Content/Description"));
             Do("tap Natori/ResearchButton", "run 0.1");
-            Assert.False(Active("Content/Buttons"));
-            Assert.True(Active("Natori/Research/Scrap"));
-            Assert.False(Active("Natori/Research/Eridium"));
+            Assert.False(Shown("Content/Buttons"));
+            Assert.True(Shown("Natori/Research/Scrap"));
+            Assert.False(Shown("Natori/Research/Eridium"));
 
             Do("tap Natori/Research/Scrap", "run 0.6");
             Assert.Equal(4000, PlayerData.Data.gold);
@@ -454,19 +439,19 @@ namespace Game.Tests
             Do("run 2.5");
             Assert.Equal("11/21", TextOf("TopBar/Bar/EnergyLabel"));
             Assert.Equal("777", TextOf("TopBar/Bar/GoldLabel"));
-            Assert.True(Active("EnergyLabel/Timer"));
+            Assert.True(Shown("EnergyLabel/Timer"));
 
             PlayerData.Data.boosts.Add(new Boost("energyboost", DateTime.Now.AddSeconds(95).ToString()));
             PlayerData.Data.energy = 20.99f;
             Do("run 1.1");
             Assert.Equal("21/21", TextOf("TopBar/Bar/EnergyLabel"));
-            Assert.False(Active("EnergyLabel/Timer"));
+            Assert.False(Shown("EnergyLabel/Timer"));
             Assert.StartsWith("1m 3", TextOf("Boosts/EnergyBoost"));
-            Assert.False(Active("Boosts/GoldBoost"));
+            Assert.False(Shown("Boosts/GoldBoost"));
             PlayerData.Data.boosts[0].expiresAt = DateTime.Now.AddSeconds(-1).ToString();
             Do("run 1.1");
             Assert.Empty(PlayerData.Data.boosts);
-            Assert.False(Active("Boosts/EnergyBoost"));
+            Assert.False(Shown("Boosts/EnergyBoost"));
 
             PlayerData.Data.energy = 15f;
             PlayerData.Data.nextDailyRewardTime = DateTime.Now.AddHours(3).ToString();

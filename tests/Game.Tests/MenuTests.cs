@@ -8,24 +8,6 @@ namespace Game.Tests
 {
     public class MenuTests : EngineTest
     {
-        static string TextOf(string name, int nth = 1)
-        {
-            return Host.Program.Find(name, true, nth.ToString()).GetComponent<Text>().text;
-        }
-
-        static bool Interactable(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Selectable>().IsInteractable();
-        }
-
-        static void PlayIntro()
-        {
-            StartGame(true);
-            for (int frame = 0; frame < 3; frame++)
-                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
-            Do("tap IntroPlayer", "run 1");
-        }
-
         [Fact]
         public void IntroTapsCompleteTheTextThenGoFrameByFrameToTheFactionChoice()
         {

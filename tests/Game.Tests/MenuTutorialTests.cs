@@ -26,14 +26,6 @@ namespace Game.Tests
             new[] { "Start your first mission.", "tap Description/Play" },
         };
 
-        static void PlayIntro()
-        {
-            StartGame(true);
-            for (int frame = 0; frame < 3; frame++)
-                Do("tap IntroPlayer", "run 2", "tap IntroPlayer", "run 1");
-            Do("tap IntroPlayer", "run 1");
-        }
-
         static void PlayTheTutorial(string faction)
         {
             PlayIntro();

@@ -60,14 +60,9 @@ namespace Game.Tests
             return Host.Program.Find(name, false);
         }
 
-        static bool Shown(string name)
+        static new bool Shown(string name)
         {
             return Find(name).activeInHierarchy;
-        }
-
-        static string TextOf(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
         }
 
         static Objective Objective(string name)

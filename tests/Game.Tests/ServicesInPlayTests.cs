@@ -28,11 +28,6 @@ namespace Game.Tests
             get { return PlayGamesPlatform.Instance.Achievements; }
         }
 
-        static bool Shown(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
         static void Destroy(params string[] names)
         {
             foreach (string name in names)

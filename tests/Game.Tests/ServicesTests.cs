@@ -61,11 +61,6 @@ namespace Game.Tests
             return true;
         }
 
-        protected static string TextOf(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
-        }
-
         public new void Dispose()
         {
             servers.ForEach(s => s.Dispose());

@@ -14,19 +14,9 @@ namespace Game.Tests
 {
     public class ShopTests : EngineTest
     {
-        static string TextOf(string name, int nth = 1)
-        {
-            return Host.Program.Find(name, true, nth.ToString()).GetComponent<Text>().text;
-        }
-
         static bool IsShown(string name, int nth = 1)
         {
             return Host.Program.Find(name, false, nth.ToString()).activeInHierarchy;
-        }
-
-        static bool Interactable(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Selectable>().IsInteractable();
         }
 
         static void OpenShop(int gold, int eridium)

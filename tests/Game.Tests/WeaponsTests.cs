@@ -42,19 +42,9 @@ namespace Game.Tests
             return building ? building.GetComponent<Building>() : null;
         }
 
-        static bool Shown(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
         static string Sprite(string name)
         {
             return Host.Program.Find(name, true).GetComponent<Image>().sprite.name;
-        }
-
-        static string TextOf(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Text>().text;
         }
 
         [Fact]

@@ -11,21 +11,6 @@ namespace Game.Tests
 {
     public class WorkshopTests : EngineTest
     {
-        static string TextOf(string name, int nth = 1)
-        {
-            return Host.Program.Find(name, true, nth.ToString()).GetComponent<Text>().text;
-        }
-
-        static bool IsShown(string name)
-        {
-            return Host.Program.Find(name, false).activeInHierarchy;
-        }
-
-        static bool Interactable(string name)
-        {
-            return Host.Program.Find(name, true).GetComponent<Selectable>().IsInteractable();
-        }
-
         static string ShownShip()
         {
             Transform root = Host.Program.Find("ShipRoot", false).transform;
@@ -39,11 +24,11 @@ namespace Game.Tests
             PlayerData.Data.gold = 2500;
             Do("tap Workshop", "run 0.5");
             Assert.Equal("Standard X-5", TextOf("Content/ShipName"));
-            Assert.True(IsShown("Content/Lock"));
+            Assert.True(Shown("Content/Lock"));
             Assert.Equal("0", TextOf("BuyGold/Price"));
             Do("tap BuyGold", "run 0.2", "tap Confirm", "run 0.2");
-            Assert.False(IsShown("Content/Lock"));
-            Assert.False(IsShown("Content/BuyButtons/BuyGold"));
+            Assert.False(Shown("Content/Lock"));
+            Assert.False(Shown("Content/BuyButtons/BuyGold"));
 
             Do("tap Next", "run 0.2");
             Assert.Equal("Standard Nemesis", TextOf("Content/ShipName"));
@@ -52,7 +37,7 @@ namespace Game.Tests
             Do("tap BuyGold", "run 0.2", "tap Confirm", "run 0.2");
             Assert.Contains("nemesis", PlayerData.Data.ownedItems);
             Assert.Equal(500, PlayerData.Data.gold);
-            Assert.False(IsShown("Content/Lock"));
+            Assert.False(Shown("Content/Lock"));
 
             Do("tap Next", "run 0.2");
             Assert.Equal("Antioch", ShownShip());
@@ -87,7 +72,7 @@ namespace Game.Tests
             Do("tap Confirm", "run 0.2", "tap TopBar/Bar/Back", "run 0.2", "tap Workshop", "run 0.5");
             Assert.Equal(0, PlayerData.Data.eridium);
             Assert.Equal("Level 5", TextOf("Shield/Level"));
-            Assert.False(IsShown("Shield/Buy"));
+            Assert.False(Shown("Shield/Buy"));
             Assert.True(Interactable("TierUp/Button"));
             Do("tap TierUp/Button", "run 0.2");
             Assert.Equal("Tier 2", TextOf("TierUp/Tier/Text"));
@@ -111,10 +96,10 @@ namespace Game.Tests
             Assert.Equal("Crimson X-5", TextOf("Content/ShipName"));
             Assert.Equal("x5_crimson", ShownMaterial());
             Assert.Equal("50", TextOf("BuyEridium/Price"));
-            Assert.False(IsShown("Content/TierUp"));
+            Assert.False(Shown("Content/TierUp"));
             Do("tap BuyEridium", "tap Confirm", "run 0.2");
             Assert.Equal(1, SerializationSystem.Data.shipData[ShipType.X_5].skinIndex);
-            Assert.False(IsShown("Content/BuyButtons/BuyEridium"));
+            Assert.False(Shown("Content/BuyButtons/BuyEridium"));
             Assert.Equal("x5_crimson", ShownMaterial());
 
             Do("tap SkinButton(Clone) 1", "run 0.2", "tap TopBar/Bar/Back", "run 0.2");
