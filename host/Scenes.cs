@@ -84,9 +84,8 @@ namespace Host
         /// <summary>
         /// A level: the rig that all levels share (host/Scenes/Level), what this level adds
         /// (host/Scenes/{name}, when there is one), the mission's dialog and objectives group, or
-        /// in an arena's scene the arena's environment and the arenas' dialog and group
-        /// (OBJECTIVES/Arena: the arena objective and its waves). A level that holds its own ship
-        /// spawns none.
+        /// in an arena's scene the arenas' dialog and group (OBJECTIVES/Arena: the arena objective
+        /// and its waves). A level that holds its own ship spawns none.
         /// </summary>
         static void FillLevel(string name)
         {
@@ -94,14 +93,21 @@ namespace Host
             if (Resources.Load("Scenes/" + name) != null)
                 FromFile(name);
             LevelManager.Instance.spawnPlane = !Object.FindObjectOfType<PlayerShip>();
-            MissionData mission = RefsCenter.CurrentMission;
-            Arena arena = DataCenter.arenasDatabase.Get.arenas.Find(a => a.arenaScene == name);
-            if (arena != null)
-                EnviroManager.instance.enviroSet = arena.enviroSet;
-            else if (mission == null)
+            Dialog dialog;
+            ObjectivesGroup group;
+            if (DataCenter.arenasDatabase.Get.arenas.Exists(a => a.arenaScene == name))
+            {
+                dialog = Resources.Load<Dialog>("OBJECTIVES/Arena/Arena_dialog");
+                group = Resources.Load<ObjectivesGroup>("OBJECTIVES/Arena/Arena_objectives");
+            }
+            else if (RefsCenter.CurrentMission != null)
+            {
+                dialog = RefsCenter.CurrentMission.dialog;
+                group = RefsCenter.CurrentMission.objectivesGroup;
+            }
+            else
                 return;
-            Object.FindObjectOfType<DialogManager>().dialog = arena != null ? Resources.Load<Dialog>("OBJECTIVES/Arena/Arena_dialog") : mission.dialog;
-            ObjectivesGroup group = arena != null ? Resources.Load<ObjectivesGroup>("OBJECTIVES/Arena/Arena_objectives") : mission.objectivesGroup;
+            Object.FindObjectOfType<DialogManager>().dialog = dialog;
             if (group != null)
             {
                 ObjectiveManager manager = ObjectiveManager.Instance;

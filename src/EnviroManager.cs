@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the environment settings of the level, the current mission's; the cameras read them
-/// through instance.
+/// Holds the environment settings of the level, the current mission's or, in an arena, the
+/// arena's; the cameras read them through instance.
 /// </summary>
 public class EnviroManager : MonoBehaviour
 {
@@ -13,7 +13,12 @@ public class EnviroManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
-        if (RefsCenter.CurrentMission != null)
+        PlanetWars.Data.Arena arena = DataCenter.arenasDatabase.Get.arenas.Find(a => a.arenaScene == gameObject.scene.name);
+        if (arena != null)
+        {
+            enviroSet = arena.enviroSet;
+        }
+        else if (RefsCenter.CurrentMission != null)
         {
             enviroSet = RefsCenter.CurrentMission.enviroSet;
         }
