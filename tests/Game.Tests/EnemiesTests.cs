@@ -7,7 +7,6 @@ using PlanetWars.Data;
 using PlanetWars.Enemies;
 using PlanetWars.Enemies.AI;
 using PlanetWars.Enemies.HealthBar;
-using PlanetWars.LoadingScreen;
 using PlanetWars.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -33,13 +32,8 @@ namespace Game.Tests
 
         static void Load(int planet, int mission, params WeaponType[] primary)
         {
-            GameManager.selectedShipPrefab = null;
-            PlayerData.Data.inputMode = 2;
             PlayerData.Data.primaryWeapons.AddRange(primary);
-            RefsCenter.CurrentPlanetIndex = planet;
-            RefsCenter.CurrentMissionIndex = mission;
-            LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
-            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+            LoadMission(planet, mission);
         }
 
         static void Ahead(float z)

@@ -86,6 +86,20 @@ namespace Game.Tests
             Do("tap IntroPlayer", "run 1");
         }
 
+        /// <summary>
+        /// A mission's level loaded as the missions panel's Play loads it (the saved ship), past
+        /// the loading overlay and the calibration panel.
+        /// </summary>
+        protected static void LoadMission(int planet, int mission, int inputMode = 2)
+        {
+            PlayerData.Data.inputMode = inputMode;
+            GameManager.selectedShipPrefab = null;
+            RefsCenter.CurrentPlanetIndex = planet;
+            RefsCenter.CurrentMissionIndex = mission;
+            PlanetWars.LoadingScreen.LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, PlanetWars.LoadingScreen.SceneType.SCENE_TYPE_LEVEL);
+            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+        }
+
         public void Dispose()
         {
             Engine.Reset();

@@ -2,7 +2,6 @@ using System.Linq;
 using ElsaFen.Popups;
 using GooglePlayGames;
 using PlanetWars.Enemies;
-using PlanetWars.LoadingScreen;
 using PlanetWars.ObjectiveSystem.SideObjectives;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -39,20 +38,7 @@ namespace Game.Tests
         static void Enter(int planet, int mission)
         {
             StartGame(false);
-            Load(planet, mission);
-        }
-
-        /// <summary>
-        /// A mission's level loaded as the missions panel loads it, without the menu.
-        /// </summary>
-        static void Load(int planet, int mission)
-        {
-            PlayerData.Data.inputMode = 2;
-            GameManager.selectedShipPrefab = null;
-            RefsCenter.CurrentPlanetIndex = planet;
-            RefsCenter.CurrentMissionIndex = mission;
-            LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
-            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+            LoadMission(planet, mission);
         }
 
         static GameObject Find(string name)
@@ -412,7 +398,7 @@ namespace Game.Tests
             Do("run 20");
             Assert.True(Shown("End/Victory"));
 
-            Load(1, 1);
+            LoadMission(1, 1);
             Teleport(0, 120);
             Do("run 0.5", "hold TakeOver/Button", "run 1");
             Teleport(0, 0);
@@ -430,7 +416,7 @@ namespace Game.Tests
             PlayerData.Data.missionsData["0_1"].stars[2] = true;
             PlayerData.UnlockMission(1, 0);
             PlayerData.Data.missionsData["1_0"].stars[0] = true;
-            Load(0, 1);
+            LoadMission(0, 1);
             foreach (GameObject crystal in new[] { "Hangar", "Silo", "Depot" }.Select(Find))
                 crystal.GetComponent<DestroyActionManager>().DestroyActions.RemoveAt(1);
             RefsCenter.PlayerShip.DealDamage(Vector3.zero, RefsCenter.PlayerShip.GetComponent<PlanetWars.Player.PlayerHpManager>().currentHP * 0.6f, Vector3.forward);

@@ -1,6 +1,5 @@
 using System.Linq;
 using PlanetWars.Enemies;
-using PlanetWars.LoadingScreen;
 using UnityEngine;
 using Xunit;
 
@@ -16,12 +15,7 @@ namespace Game.Tests
         static void Enter(int mission)
         {
             StartGame(false);
-            PlayerData.Data.inputMode = 2;
-            GameManager.selectedShipPrefab = null;
-            RefsCenter.CurrentPlanetIndex = 3;
-            RefsCenter.CurrentMissionIndex = mission;
-            LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
-            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+            LoadMission(3, mission);
         }
 
         static Pathway Path(string name)

@@ -6,7 +6,6 @@ using Fabric.Answers;
 using GooglePlayGames;
 using Heyzap;
 using PlanetWars.Enemies;
-using PlanetWars.LoadingScreen;
 using PlanetWars.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,23 +33,13 @@ namespace Game.Tests
                 Host.Program.Find(name, false).GetComponent<DestructibleObject>().TakeDamage(1000);
         }
 
-        /// <summary>From the main menu, a mission's level as the missions panel loads it, past calibration.</summary>
-        static void Load(int planet, int mission)
-        {
-            PlayerData.Data.inputMode = 2;
-            RefsCenter.CurrentPlanetIndex = planet;
-            RefsCenter.CurrentMissionIndex = mission;
-            LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
-            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
-        }
-
         [Fact]
         public void AWonMissionReportsItsAchievementsAndLevelEventsAndNextShowsItsAdBeforeTheNextMission()
         {
             ServeDocument(Document);
             StartGame(false);
             PlayerData.UnlockMission(0, 1);
-            Load(0, 1);
+            LoadMission(0, 1);
             Destroy("Hangar", "Silo", "Depot");
             Do("run 3");
             RefsCenter.PlayerShip.transform.position = new Vector3(0, 10, 60);
@@ -78,7 +67,7 @@ namespace Game.Tests
         {
             ServeDocument(Document);
             StartGame(false);
-            Load(1, 0);
+            LoadMission(1, 0);
             bool defeatDuringAd = true;
             HZInterstitialAd.adDisplayListener += (state, tag) => { if (state == "show") defeatDuringAd = Shown("End/Defeat"); };
             RefsCenter.PlayerShip.GetPlayerBehaviour<PlayerHpManager>().KillPlayer();

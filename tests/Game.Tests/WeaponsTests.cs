@@ -1,6 +1,5 @@
 using ElsaFen.Serialization;
 using PlanetWars.Enemies;
-using PlanetWars.LoadingScreen;
 using PlanetWars.NewUI;
 using PlanetWars.ObjectPoolSystem;
 using PlanetWars.Player.ShootingSystem;
@@ -19,16 +18,11 @@ namespace Game.Tests
         static void EnterLevel(int inputMode, WeaponType[] primary, WeaponType[] secondary, int ammo = 0)
         {
             StartGame(false);
-            PlayerData.Data.inputMode = inputMode;
             PlayerData.Data.primaryWeapons.AddRange(primary);
             PlayerData.Data.secondaryWeapons.AddRange(secondary);
             foreach (WeaponType weapon in secondary)
                 SerializationSystem.Data.weaponsData[weapon].ammoCount = ammo;
-            GameManager.selectedShipPrefab = null;
-            RefsCenter.CurrentPlanetIndex = 0;
-            RefsCenter.CurrentMissionIndex = 1;
-            LoadingScreen.LoadScene(RefsCenter.CurrentMission.missionScene, true, SceneType.SCENE_TYPE_LEVEL);
-            Do("mouse 960 540", "run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
+            LoadMission(0, 1, inputMode);
         }
 
         static WeaponControl Control
