@@ -35,12 +35,6 @@ namespace Host
             return 0;
         }
 
-        public static bool IsNextSceneUp()
-        {
-            string name = SceneManager.GetActiveScene().name;
-            return name == "MainMenu" || name == "Intro";
-        }
-
         /// <summary>
         /// Runs one command: run, tap, hold, release, drag, type, key, axis, tilt, mouse, screen, where.
         /// </summary>

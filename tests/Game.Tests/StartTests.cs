@@ -1,4 +1,3 @@
-using Host;
 using PlanetWars.LoadingScreen;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,8 +21,7 @@ namespace Game.Tests
             Engine.Step();
             Assert.True(SceneManager.GetSceneByName("LoadingScreen").isLoaded);
 
-            Assert.True(Engine.RunUntil(Program.IsNextSceneUp, 30f));
-            Assert.Equal(next, SceneManager.GetActiveScene().name);
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == next, 30f));
             Assert.Equal("TitleScreen", LoadingScreen.lastLevel);
             Assert.False(SceneManager.GetSceneByName("TitleScreen").isLoaded);
             Assert.True(Engine.RunUntil(() => !SceneManager.GetSceneByName("LoadingScreen").isLoaded, 10f));
