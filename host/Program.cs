@@ -36,7 +36,7 @@ namespace Host
         }
 
         /// <summary>
-        /// Runs one command: run, tap, hold, release, drag, type, key, axis, tilt, mouse, screen, where.
+        /// Runs one command: run, tap, hold, release, drag, type, set, key, axis, tilt, mouse, screen, where.
         /// </summary>
         public static void Run(string line)
         {
@@ -54,13 +54,14 @@ namespace Host
                     case "release": Pointer(Find(arg, true), false, true); break;
                     case "drag": Drag(Find(arg, true), Vector(rest)); break;
                     case "type": Find(arg, true).GetComponent<InputField>().text = rest; break;
+                    case "set": Set(Find(arg, true), rest); break;
                     case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true), rest == "down"); break;
                     case "axis": Input.SetAxis(arg, Number(rest)); break;
                     case "tilt": Input.SetAcceleration(Vector(arg + " " + rest)); break;
                     case "mouse": Input.SetMousePosition(Vector(arg + " " + rest)); break;
                     case "screen": Screen(); break;
                     case "where": Where(Find(arg, false)); break;
-                    default: Console.WriteLine("[host] commands: run S, tap NAME [N], hold/release NAME, drag NAME X Y, type NAME TEXT, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
+                    default: Console.WriteLine("[host] commands: run S, tap NAME [N], hold/release NAME, drag NAME X Y, type NAME TEXT, set NAME VALUE, key CODE down|up, axis NAME V, tilt X Y Z, mouse X Y, screen, where NAME"); break;
                 }
             }
             catch (Exception e)
@@ -154,6 +155,24 @@ namespace Host
             ExecuteEvents.Execute(go, data, ExecuteEvents.dragHandler);
         }
 
+        /// <summary>
+        /// A player's choice: a Dropdown's option of that text, or a Slider's value; each raises its
+        /// onValueChanged.
+        /// </summary>
+        static void Set(GameObject go, string value)
+        {
+            Dropdown dropdown = go.GetComponent<Dropdown>();
+            if (dropdown == null)
+            {
+                go.GetComponent<Slider>().value = Number(value);
+                return;
+            }
+            int index = dropdown.options.FindIndex(option => option.text == value);
+            if (index < 0)
+                throw new Exception("no option '" + value + "' in " + string.Join(", ", dropdown.options.ConvertAll(option => option.text)));
+            dropdown.value = index;
+        }
+
         static void Screen()
         {
             Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
@@ -165,7 +184,12 @@ namespace Host
                 Text text = t.GetComponent<Text>();
                 if (text && text.enabled)
                     Console.WriteLine("  " + PathOf(t) + ": \"" + text.text + "\"");
+                Image image = t.GetComponent<Image>();
+                if (image && image.enabled && image.type == Image.Type.Filled)
+                    Console.WriteLine("  " + PathOf(t) + ": fill " + image.fillAmount.ToString("0.###", CultureInfo.InvariantCulture));
                 Selectable selectable = t.GetComponent<Selectable>();
+                if (selectable is Slider && selectable.enabled)
+                    Console.WriteLine("  <" + PathOf(t) + "> " + ((Slider)selectable).value.ToString("0.###", CultureInfo.InvariantCulture));
                 if ((selectable is Button || selectable is Toggle) && selectable.enabled)
                     Console.WriteLine("  [" + PathOf(t) + "]" + (selectable is Toggle ? (((Toggle)selectable).isOn ? " on" : " off") : "")
                         + (selectable.IsInteractable() ? "" : " (not interactable)"));
@@ -175,6 +199,19 @@ namespace Host
         static void Where(GameObject go)
         {
             Console.WriteLine("  " + PathOf(go.transform) + ": position " + go.transform.position + " rotation " + go.transform.eulerAngles + (go.activeInHierarchy ? " active" : " inactive"));
+            Image image = go.GetComponent<Image>();
+            if (image)
+                Console.WriteLine("  image: sprite " + (image.sprite ? image.sprite.name : "none") + ", colour " + image.color);
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (renderer)
+                foreach (Material material in renderer.sharedMaterials)
+                {
+                    Console.WriteLine("  material " + material.name + ":");
+                    foreach (string property in material.GetPropertyNames(MaterialPropertyType.Texture))
+                        Console.WriteLine("    " + property + ": " + (material.GetTexture(property) ? material.GetTexture(property).name : "none"));
+                    foreach (string property in material.GetPropertyNames(MaterialPropertyType.Vector))
+                        Console.WriteLine("    " + property + ": " + material.GetColor(property));
+                }
         }
     }
 }

@@ -43,6 +43,9 @@ namespace Host
                     FromFile("MainMenu");
                     Object.FindObjectOfType<PanelSwitcher>().startPanel = PanelType.IntroPanel;
                     break;
+                case "Credits":
+                    FillCredits();
+                    break;
                 default:
                     FillLevel(scene.name);
                     break;
@@ -55,6 +58,17 @@ namespace Host
             TitleScreen title = NewObject("TitleScreen", typeof(ResetData), typeof(ElsaFen.Ads.AdsInitializer)).AddComponent<TitleScreen>();
             Button tap = NewObject("TapToStart", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
             tap.onClick.AddListener(title.LoadIntro);
+        }
+
+        /// <summary>
+        /// Nothing in the code reads the credits: a camera, and a way back to the menu through the
+        /// loading overlay, as the settings panel came.
+        /// </summary>
+        static void FillCredits()
+        {
+            NewObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+            Button back = NewObject("Back", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
+            back.onClick.AddListener(() => PlanetWars.LoadingScreen.LoadingScreen.LoadScene("MainMenu", false, PlanetWars.LoadingScreen.SceneType.SCENE_TYPE_MENU));
         }
 
         static void FillLoadingScreen()

@@ -219,8 +219,12 @@ namespace Game.Tests
             Do("tap TopBar/Bar/Back", "run 0.5", "tap Settings", "run 0.5");
             Assert.False(Host.Program.Find("Content/Music", true).GetComponent<Toggle>().isOn);
             Assert.True(Host.Program.Find("Content/InvertY", true).GetComponent<Toggle>().isOn);
+            float energy = PlayerData.Data.energy;
             Do("tap Credits", "run 4");
             Assert.Equal("Credits", SceneManager.GetActiveScene().name);
+            Do("tap Back", "run 4");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.True(PlayerData.Data.energy >= energy);
         }
 
         [Fact]
@@ -228,26 +232,28 @@ namespace Game.Tests
         {
             StartAtMenu();
             Do("tap Settings", "run 0.5");
-            Host.Program.Find("Content/Graphics", true).GetComponent<Dropdown>().value = 2;
+            Do("set Content/Graphics High");
             Assert.Equal(2, PlayerData.Data.graphicsQuality);
             try
             {
-                Host.Program.Find("Content/Language", true).GetComponent<Dropdown>().value = 1;
+                Do("set Content/Language Polski");
                 Assert.Equal("Poziom 1 (0 PD)", TextOf("TopBar/Bar/Level"));
                 Assert.Equal("Zaloguj", LocalizationSystem.GetText("LOGIN_TEXT"));
                 Assert.Equal("Wysoki", TextOf("Content/Graphics/Label"));
                 Assert.Equal("Przechylanie", TextOf("Content/InputMode/Label"));
+                Do("set Content/Language English");
+                Assert.Equal("Level 1 (0 XP)", TextOf("TopBar/Bar/Level"));
             }
             finally
             {
                 LocalizationSystem.Index = 0;
             }
-            Host.Program.Find("Content/InputMode", true).GetComponent<Dropdown>().value = 1;
+            Do("set Content/InputMode Joystick");
             Assert.Equal(1, PlayerData.Data.inputMode);
 
             Slider sensitivity = Host.Program.Find("Gyro/Sensitivity", true).GetComponent<Slider>();
             Assert.Equal(0.5f, sensitivity.value, 3);
-            sensitivity.value = 1f;
+            Do("set Gyro/Sensitivity 1");
             Assert.Equal(4.1f, PlayerData.Data.horizontalSensitivity, 3);
             Assert.Equal(2.3f, PlayerData.Data.verticalSensitivity, 3);
 

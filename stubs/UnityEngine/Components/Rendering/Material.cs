@@ -1,8 +1,11 @@
 // Stand-in for Unity's UnityEngine.Material (engine not available here).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
+    public enum MaterialPropertyType { Float, Int, Vector, Matrix, Texture }
+
     /// Keeps its shader and property values by property id; nothing is drawn.
     public class Material : Object
     {
@@ -110,7 +113,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { SetColor(Shader.PropertyToID(name), value); }
         public void SetColor(int id, Color value) { colors[id] = value; }
         public Color GetColor(string name) { return GetColor(Shader.PropertyToID(name)); }
-        public Color GetColor(int id) { Color v; return colors.TryGetValue(id, out v) ? v : new Color(0f, 0f, 0f, 0f); }
+        public Color GetColor(int id) { Color v; return colors.TryGetValue(id, out v) ? v : (Color)GetVector(id); }
 
         public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
         public void SetVector(int id, Vector4 value) { vectors[id] = value; }
@@ -140,6 +143,16 @@ namespace UnityEngine
         public void SetTextureScale(int id, Vector2 value) { textureScales[id] = value; }
         public Vector2 GetTextureScale(string name) { return GetTextureScale(Shader.PropertyToID(name)); }
         public Vector2 GetTextureScale(int id) { Vector2 v; return textureScales.TryGetValue(id, out v) ? v : Vector2.one; }
+
+        /// A placeholder shader declares no properties, so these are the ones given a value; colours
+        /// are vectors, as in Unity.
+        public string[] GetPropertyNames(MaterialPropertyType type)
+        {
+            IEnumerable<int> ids = type == MaterialPropertyType.Texture ? textures.Keys
+                : type == MaterialPropertyType.Vector ? colors.Keys.Concat(vectors.Keys)
+                : type == MaterialPropertyType.Matrix ? Enumerable.Empty<int>() : floats.Keys;
+            return ids.Select(Shader.IDToName).ToArray();
+        }
 
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
