@@ -178,6 +178,7 @@ namespace Game.Tests
             Cruiser cruiser = Enemy<Cruiser>("Cruiser(Clone)");
             Watchman watchman = Enemy<Watchman>("Watchman(Clone)");
             Fighter fighter = Enemy<Fighter>("Fighter(Clone)");
+            var post = watchman.transform.position;
             Do("run 2");
             Assert.False(cruiser.GetComponent<EnemyWarp>().enabled);
             Assert.InRange(cruiser.transform.position.z, 399, 401);
@@ -191,7 +192,6 @@ namespace Game.Tests
             Assert.True(start.enabled && !released.Cannon.enabled);
             Assert.InRange(point.y - cruiser.transform.position.y, 19, 21);
 
-            var post = watchman.transform.position;
             bool hoveredOnlyStaying = true;
             for (int i = 0; i < 60; i++)
             {
