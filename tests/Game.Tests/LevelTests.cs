@@ -73,6 +73,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDevBarsButtonGoesFromTiltToSticksToKeysAndMouseAndTheShipFliesOnW()
+        {
+            StartGame(false);
+            EnterLevel(1, 0);
+            Do("mouse 960 540", "tap Start", "run 1", "tap DevBar/InputMode");
+            Assert.True(Shown("Input/InputMode1"));
+            Do("tap DevBar/InputMode");
+            Assert.True(Shown("Input/InputMode3") && !Shown("Input/InputMode1"));
+            Vector3 start = ShipAt;
+            Do("key W down", "run 1");
+            Assert.True(ShipAt.z > start.z + 10);
+        }
+
+        [Fact]
         public void InvertedXAxisFromThePausePanelTurnsTheOtherWay()
         {
             StartGame(false);

@@ -7,5 +7,12 @@ namespace ElsaFen.DevBar
     /// </summary>
     public class DevBar : MonoBehaviour
     {
+        /// <summary>
+        /// The bar's input mode button: the level's input listener moves to the next mode.
+        /// </summary>
+        public void OnInputModeChangeClicked()
+        {
+            InputEventListener.OnInputModeChangeDevBarClicked();
+        }
     }
 }
