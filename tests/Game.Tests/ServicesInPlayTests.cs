@@ -57,9 +57,20 @@ namespace Game.Tests
             Assert.Equal(new[] { "PlayNextMissionAd" }, HZVideoAd.ShownTags);
             Do("run 6", "tap TouchPanel", "run 3", "tap Start", "run 1");
             Assert.Equal("Umia_2_1", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void DestroyedTanksUnlockTheTiersOfTheirChainAtTheirTotalsAndRevealTheNext()
+        {
+            StartGame(false);
+            LoadMission(1, 0);
             Destroy("Tank(Clone)");
-            Assert.Equal(1, Achievements["CgkIn8Tlg7wYEAIQBg"].CurrentSteps);
-            Assert.Equal(1, Achievements["CgkIn8Tlg7wYEAIQGg"].CurrentSteps);
+            Assert.True(Achievements["CgkIn8Tlg7wYEAIQGg"].IsUnlocked);
+            Assert.True(Achievements["CgkIn8Tlg7wYEAIQGw"].IsRevealed && !Achievements["CgkIn8Tlg7wYEAIQGw"].IsUnlocked);
+            Destroy("RayTank(Clone)");
+            Assert.True(Achievements["CgkIn8Tlg7wYEAIQGw"].IsUnlocked);
+            Assert.Equal(2, Achievements["CgkIn8Tlg7wYEAIQHA"].CurrentSteps);
+            Assert.Equal(2, Achievements["CgkIn8Tlg7wYEAIQBg"].CurrentSteps);
         }
 
         [Fact]

@@ -108,8 +108,6 @@ namespace Game.Tests
             SceneManager.LoadScene("TitleScreen");
             Engine.Run(0.5f);
             string[] tanks = { "CgkIn8Tlg7wYEAIQGg", "CgkIn8Tlg7wYEAIQGw", "CgkIn8Tlg7wYEAIQHA", "CgkIn8Tlg7wYEAIQHQ" };
-            for (int i = 0; i < tanks.Length; i++)
-                PlayGamesPlatform.DefineIncrementalAchievement(tanks[i], new[] { 1, 2, 5, 10 }[i]);
             GameServicesWrapper.IncrementAchievement(19, 1);
             GameServicesWrapper.IncrementAchievement(19, 1);
             Assert.Equal(new[] { true, true, false, false }, tanks.Select(id => Achievements[id].IsUnlocked));

@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform (platform services not available here): sign-in, achievements and scores kept in memory.
+// Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform (platform services not available here): sign-in, achievements and scores kept in memory, the incremental achievements' totals in a table.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,15 +11,50 @@ namespace GooglePlayGames
 {
     /// <summary>
     /// Sign-in succeeds for a local player. Achievements are kept by id: an increment adds steps,
-    /// reporting 0 reveals, reporting 100 unlocks. An achievement counts as incremental with a total
-    /// once DefineIncrementalAchievement has named it (as the game's console would), and unlocks when
-    /// its steps reach that total. Scores are kept in the order reported; a leaderboard holds each
-    /// player's best, highest first.
+    /// reporting 0 reveals, reporting 100 unlocks. The achievements that the game increments are
+    /// incremental, with the totals of the table below (as the game's console gives them), and
+    /// unlock when their steps reach that total. Scores are kept in the order reported; a
+    /// leaderboard holds each player's best, highest first.
     /// </summary>
     public class PlayGamesPlatform : ISocialPlatform
     {
         private static PlayGamesPlatform instance;
-        private static readonly Dictionary<string, int> totalSteps = new Dictionary<string, int>();
+
+        // The totals of the tiers of each chain that GameServicesWrapper.IncrementAchievement
+        // advances: enemies, buildings, tanks, score (a step for 10 points), electric walls, and
+        // the chain of its id 18 (a step for 10).
+        private static readonly Dictionary<string, int> totalSteps = new Dictionary<string, int>
+        {
+            { "CgkIn8Tlg7wYEAIQBg", 10 },
+            { "CgkIn8Tlg7wYEAIQBw", 25 },
+            { "CgkIn8Tlg7wYEAIQCA", 50 },
+            { "CgkIn8Tlg7wYEAIQCQ", 100 },
+            { "CgkIn8Tlg7wYEAIQCg", 250 },
+            { "CgkIn8Tlg7wYEAIQKg", 500 },
+            { "CgkIn8Tlg7wYEAIQKw", 1000 },
+            { "CgkIn8Tlg7wYEAIQLA", 2500 },
+            { "CgkIn8Tlg7wYEAIQCw", 5 },
+            { "CgkIn8Tlg7wYEAIQDA", 10 },
+            { "CgkIn8Tlg7wYEAIQDQ", 25 },
+            { "CgkIn8Tlg7wYEAIQDg", 50 },
+            { "CgkIn8Tlg7wYEAIQDw", 100 },
+            { "CgkIn8Tlg7wYEAIQEA", 250 },
+            { "CgkIn8Tlg7wYEAIQLQ", 500 },
+            { "CgkIn8Tlg7wYEAIQLg", 1000 },
+            { "CgkIn8Tlg7wYEAIQLw", 2500 },
+            { "CgkIn8Tlg7wYEAIQGg", 1 },
+            { "CgkIn8Tlg7wYEAIQGw", 2 },
+            { "CgkIn8Tlg7wYEAIQHA", 5 },
+            { "CgkIn8Tlg7wYEAIQHQ", 10 },
+            { "CgkIn8Tlg7wYEAIQHg", 1000 },
+            { "CgkIn8Tlg7wYEAIQIA", 1 },
+            { "CgkIn8Tlg7wYEAIQIQ", 2 },
+            { "CgkIn8Tlg7wYEAIQIg", 5 },
+            { "CgkIn8Tlg7wYEAIQIw", 10 },
+            { "CgkIn8Tlg7wYEAIQFw", 100 },
+            { "CgkIn8Tlg7wYEAIQGA", 500 },
+            { "CgkIn8Tlg7wYEAIQGQ", 1000 },
+        };
 
         private readonly LocalUser user = new LocalUser("Player", "g0000000001");
         private readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
@@ -47,16 +82,9 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        /// <summary>Stand-in only: gives an achievement its total of steps, as the game's console does.</summary>
-        public static void DefineIncrementalAchievement(string id, int steps)
-        {
-            totalSteps[id] = steps;
-        }
-
         internal static void Clear()
         {
             instance = null;
-            totalSteps.Clear();
         }
 
         public IReadOnlyDictionary<string, Achievement> Achievements
