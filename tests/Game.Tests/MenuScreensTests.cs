@@ -48,7 +48,7 @@ namespace Game.Tests
             Assert.Equal("Deris: mission 1", TextOf("Description/Title"));
             Assert.Equal("-3", TextOf("Description/Cost"));
             Assert.Equal("Credits", TextOf("Rewards/Item/Name"));
-            Assert.Equal("+100", TextOf("Rewards/Item/Amount"));
+            Assert.Equal("+1000", TextOf("Rewards/Item/Amount"));
 
             // Next goes down the list and wraps: Deris, Umia (Previous), Deris, Noxis (coming soon).
             Do("tap PreviousPlanet", "run 0.5");

@@ -245,10 +245,10 @@ namespace Game.Tests
             Assert.False(Shown("End/Defeat"));
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal("430", TextOf("HUD/Counters/Score"));
-            Assert.Equal("+100", TextOf("Victory/Rewards/Item/Amount"));
+            Assert.Equal("+4000", TextOf("Victory/Rewards/Item/Amount"));
             Assert.Equal("Experience", TextOf("Victory/Rewards/Item(Clone)/Name"));
             Assert.Equal(50, PlayerData.Data.experiencePoints);
-            Assert.Equal(gold + 100 + int.Parse(TextOf("HUD/Counters/Coins")), PlayerData.Data.gold);
+            Assert.Equal(gold + 4000 + int.Parse(TextOf("HUD/Counters/Coins")), PlayerData.Data.gold);
             Do("run 3");
             Assert.True(Find("Stars/S3").GetComponent<Animator>().GetBool("Run"));
             Assert.InRange(Find("Experience/Bar").GetComponent<Image>().fillAmount, 0.45f, 0.5f);
