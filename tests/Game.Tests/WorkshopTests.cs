@@ -81,6 +81,20 @@ namespace Game.Tests
             Assert.Equal(166f, WorkshopPanel.selectedShip.Statistics.health);
         }
 
+        [Fact]
+        public void TheShipChosenIsShownAgainAtTheNextStart()
+        {
+            StartGame(false);
+            UnityEngine.Purchasing.StandInStore.PayNextPurchase();
+            Do("tap Shop", "run 1.5", "tap Tabs/ERIDIUM", "run 0.2", "tap BuyDollar", "run 1.5", "tap TopBar/Bar/Back", "run 0.5");
+            Do("tap Workshop", "run 0.5", "tap Next", "run 0.2", "tap BuyEridium", "tap Confirm", "run 0.2", "tap TopBar/Bar/Back", "run 0.2");
+            Engine.ApplicationPause(true);
+
+            NewStart();
+            StartGame(false);
+            Assert.Equal("Nemesis", ShownShip());
+        }
+
         static string ShownMaterial()
         {
             return Host.Program.Find("ShipRoot", false).GetComponentInChildren<MeshRenderer>().sharedMaterial.name;

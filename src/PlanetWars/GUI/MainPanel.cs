@@ -20,9 +20,14 @@ namespace PlanetWars.GUI
             PlayerData.Data.menuOpened++;
 
             // firstTime stays true until a ship is bought, so the ship spawns once per panel, not
-            // on every show.
+            // on every show. The ship is the saved one, or the next available after it, as
+            // WorkshopPanel.Awake picks it.
             if (firstTime && PlayerData.Data.firstShipBought == 1)
             {
+                WorkshopPanel.shipIndex = PlayerPrefs.GetInt("CurrentShipId", 0);
+                var ships = DataCenter.shipsDatabase.Get.ships;
+                while (ships[WorkshopPanel.shipIndex].shopId != string.Empty && !PlayerData.HasNonConsumableItem(ships[WorkshopPanel.shipIndex].shopId))
+                    WorkshopPanel.shipIndex = (WorkshopPanel.shipIndex + 1) % ships.Count;
                 WorkshopPanel.SpawnShip();
                 firstTime = false;
             }
