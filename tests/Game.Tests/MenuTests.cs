@@ -57,16 +57,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ControlModeChosenInTheSettingsIsSaved()
+        public void ControlModeChosenInTheSettingsIsSavedAndAcceptClosesThePanel()
         {
             StartGame(false);
-            Do("tap Settings", "run 0.5", "tap ControlMode", "run 0.5");
-            Assert.False(Interactable("Content/Accept"));
+            Do("tap Settings", "run 0.5", "tap ControlMode", "run 1.5");
+            Assert.False(Interactable("Waiter/Accept"));
             Do("tap Joystick");
-            Assert.False(Interactable("Content/Joystick"));
+            Assert.False(Interactable("Waiter/Joystick"));
             Do("tap Accept");
             Assert.Equal(1, PlayerData.Data.inputMode);
-            Do("tap Gyro", "tap Accept");
+            Assert.False(Shown("Waiter/Accept"));
+            Do("tap Content/Back", "run 0.5", "tap ControlMode", "run 1.5", "tap Gyro", "tap Accept");
             Assert.Equal(0, PlayerData.Data.inputMode);
         }
 

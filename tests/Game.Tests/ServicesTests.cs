@@ -132,7 +132,7 @@ namespace Game.Tests
         public void AnalyticsEventsReachTheServiceWithTheirAttributes()
         {
             StartGame(false);
-            Do("tap Settings", "run 0.5", "tap ControlMode", "run 0.5", "tap Joystick", "tap Accept");
+            Do("tap Settings", "run 0.5", "tap ControlMode", "run 1.5", "tap Joystick", "tap Accept");
             PlayerData.Data.eridium = 100;
             Do("tap Content/Back", "run 0.5", "tap TopBar/Bar/Back", "run 0.5", "tap Shop", "run 1.5", "tap BuyEridium", "tap Confirm");
 
