@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using ElsaFen.Popups;
 using GooglePlayGames;
@@ -285,6 +286,20 @@ namespace Game.Tests
             Assert.Single(Object.FindObjectsOfType<NoFuelPopup>());
             Do("tap Cancel", "run 2");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void PauseRestartShortOfFuelOpensThePopupWithoutAnError()
+        {
+            Enter(0, 1);
+            PlayerData.Data.energy = 1;
+            TextWriter console = System.Console.Out;
+            StringWriter output = new StringWriter();
+            System.Console.SetOut(output);
+            Do("tap PauseButton", "run 1", "tap Pause/Restart", "run 0.5");
+            System.Console.SetOut(console);
+            Assert.DoesNotContain("failed", output.ToString());
+            Assert.Single(Object.FindObjectsOfType<NoFuelPopup>());
         }
 
         [Fact]
