@@ -259,6 +259,7 @@ namespace Game.Tests
             Assert.False(PlayerData.IsMissionLocked(1, 0));
             Assert.True(PlayGamesPlatform.Instance.Achievements["CgkIn8Tlg7wYEAIQAg"].IsUnlocked);
 
+            PlayerData.Data.energy = 4;
             Do("tap Victory/Next", "run 6");
             Assert.Equal("Umia_2_1", SceneManager.GetActiveScene().name);
             Assert.True(Shown("TouchPanel"));

@@ -18,9 +18,11 @@ namespace PlanetWars.Ads
 
         public void OnClick()
         {
-            // The cost is looked up through the current mission's energyCostIndex before
-            // SetupNextMission changes the mission.
-            int enrgyCost = DataCenter.coreData.Get.energy.energyMissionCost[RefsCenter.CurrentMission.energyCostIndex];
+            // The cost is that of the mission Next goes to (the current one again when there is
+            // none), looked up before SetupNextMission moves to it.
+            int[] next = Universe.GetNextMissionIndex();
+            MissionData nextMission = next == null ? RefsCenter.CurrentMission : DataCenter.universe.Get.planets[next[0]].LoadMissionData(next[1]);
+            int enrgyCost = DataCenter.coreData.Get.energy.energyMissionCost[nextMission.energyCostIndex];
             if (EnergyController.IsEnoughEnergy(enrgyCost))
             {
                 // Runs before the ad so that LoadNextLevelCallback loads the new CurrentMission
