@@ -48,12 +48,14 @@ namespace UnityEngine.Events
                     list.RemoveAt(i);
         }
 
+        // As in Unity, the calls are those listed when the event is raised: one removed by an earlier call still runs.
         protected void InvokeAll(object[] args, Action<Delegate> runtimeCall)
         {
+            Delegate[] runtime = Runtime.ToArray();
             foreach (PersistentCall call in Persistent.ToArray())
                 if (call != null)
                     call.Invoke(args);
-            foreach (Delegate d in Runtime.ToArray())
+            foreach (Delegate d in runtime)
                 runtimeCall(d);
         }
 
