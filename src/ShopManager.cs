@@ -35,6 +35,12 @@ public class ShopManager : MonoBehaviour
         EnergyController.OnEnergyRefilled -= HandleOnEnergyRefilled;
     }
 
+    void OnDestroy()
+    {
+        foreach (ShopItem item in DataCenter.shopDatabase.Get.Items)
+            item.OnItemBought -= RefreshView;
+    }
+
     void HandleOnEnergyRefilled()
     {
         if (currentItemType == ItemType.UTILITIES || currentItemType == ItemType.UTILITIES)
@@ -58,6 +64,7 @@ public class ShopManager : MonoBehaviour
                 currentItem.GetComponent<ShopItemButton>().shopItem = item;
                 if (item is RefillEnergyPack || !(item is ConsumableItem) || item is ShipUpgrade)
                 {
+                    item.OnItemBought -= RefreshView;
                     item.OnItemBought += RefreshView;
                 }
                 currentItem.GetComponent<ShopItemButton>().PopulateButton();

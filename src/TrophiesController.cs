@@ -127,7 +127,7 @@ public class TrophiesController : MonoBehaviour
 
     bool DailyLoginCheck(TrophiesNames _trophiesNames)
     {
-        if (DateTime.UtcNow >= SerializationSystem.Data.playerData.lastLoginTime.AddDays(1))
+        if (DateTime.UtcNow.Date > SerializationSystem.Data.playerData.lastLoginTime.Date.AddDays(1))
         {
             SerializationSystem.Data.trophiesData[_trophiesNames].amountCurrent = 1;
         }

@@ -102,7 +102,7 @@ namespace Game.Tests
         {
             StartAtMenu();
             Do("tap Play", "run 0.5", "tap Missions", "run 0.5");
-            PlayerData.Data.energy = 3f;
+            PlayerData.Data.energy = 2.9f;
             Do("tap Description/Play", "run 0.5");
             Assert.Single(UnityEngine.Object.FindObjectsOfType<ElsaFen.Popups.NoFuelPopup>());
             Do("tap Retry", "run 0.5");
@@ -112,7 +112,7 @@ namespace Game.Tests
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 
             Do("tap Description/Play", "run 0.5");
-            PlayerData.Data.energy = 3.5f;
+            PlayerData.Data.energy = 3f;
             Do("tap Retry", "run 3");
             Assert.Equal("Deris_tutorial", SceneManager.GetActiveScene().name);
         }
@@ -365,6 +365,18 @@ namespace Game.Tests
 
             Do("tap Natori/Research/Back", "tap Content/Buttons/Next", "tap Content/Buttons/Previous", "run 0.1");
             Assert.StartsWith("______ ______ _______ An _______ ", TextOf("Content/Description"));
+        }
+
+        [Fact]
+        public void ALoginOnTheNextDayAddsADayToTheDailyLoginTrophy()
+        {
+            SceneManager.LoadScene("TitleScreen");
+            Engine.Run(0.5f);
+            PlayerData.Data.tutorialCompleted = PlayerData.Data.menuTutorialCompleted = 1;
+            SerializationSystem.Data.playerData.lastLoginTime = DateTime.UtcNow.Date.AddDays(-1);
+            SerializationSystem.Data.trophiesData[TrophiesNames.CodziennaRutyna].amountCurrent = 2;
+            Do("tap TapToStart", "run 8");
+            Assert.Equal(3, SerializationSystem.Data.trophiesData[TrophiesNames.CodziennaRutyna].amountCurrent);
         }
 
         [Fact]

@@ -56,6 +56,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TabsOpenedAgainAndAgainLeaveOneRefreshOnAnItemTillTheShopGoes()
+        {
+            OpenShop(0, 300);
+            Do("tap Tabs/UTILITIES", "run 0.2", "tap Tabs/BOOST", "run 0.2", "tap Tabs/UTILITIES", "run 0.2");
+            ShopItem removeAds = ShopDatabase.FindShopItemById("removeads");
+            Assert.Single(removeAds.OnItemBought.GetInvocationList());
+            Do("tap BuyEridium", "tap Confirm", "run 0.2");
+            Assert.Single(removeAds.OnItemBought.GetInvocationList());
+            Assert.Equal("Owned", TextOf("ShopItem(Clone)/Owned"));
+
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<ShopManager>().gameObject);
+            Do("run 0.1");
+            Assert.Null(removeAds.OnItemBought);
+        }
+
+        [Fact]
         public void EachKindOfItemHasItsOwnEffect()
         {
             OpenShop(20000, 2000);

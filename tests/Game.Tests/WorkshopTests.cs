@@ -51,6 +51,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoingRoundLockedShipsLeavesOneRefreshOnTheShownShipsItemOnly()
+        {
+            StartGame(false);
+            PlayerData.Data.gold = 2000;
+            Do("tap Workshop", "run 0.5", "tap BuyGold", "tap Confirm", "run 0.2");
+            Do("tap Next", "run 0.2", "tap Next", "run 0.2", "tap Previous", "run 0.2");
+            Assert.Equal("Standard Nemesis", TextOf("Content/ShipName"));
+            Assert.Single(ShopDatabase.FindShopItemById("nemesis").OnItemBought.GetInvocationList());
+            Assert.Null(ShopDatabase.FindShopItemById("antioch").OnItemBought);
+        }
+
+        [Fact]
         public void StatsAreUpgradedWithGoldAndOnceTheShopsUpgradeHasMaxedThemTheShipTiersUp()
         {
             StartGame(false);

@@ -135,6 +135,8 @@ namespace PlanetWars.GUI
             // Taps are blocked again by the end of printing or skipping if the frame has
             // tapToContinue off.
             image.raycastTarget = true;
+            // Taps wait for the text, as during the fade, so only one frame prints at a time.
+            state = State.Fade;
             currentFrameIndex = index;
             currentFrame = frames[index];
             currentFrame.gameObject.SetActive(true);

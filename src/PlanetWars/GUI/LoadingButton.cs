@@ -59,8 +59,9 @@ namespace PlanetWars.GUI
             loadingIcon.SetActive(false);
             if (mode == LoadingMode.ShowIconInsteadButton)
             {
-                // Moves the icon back under the button, undoing the reparenting done in OnClick.
+                // Moves the icon back under the button and shows the button, undoing OnClick.
                 loadingIcon.transform.SetParent(transform);
+                gameObject.SetActive(true);
             }
 			else
 			{

@@ -34,6 +34,7 @@ namespace PlanetWars.GUI
         protected override void OnDisable()
         {
 			MenuTutorialManager.OnTutorialNextStep -= AdaptToTutorial;
+			base.OnDisable();
         }
         
 		private void AdaptToTutorial(int step)

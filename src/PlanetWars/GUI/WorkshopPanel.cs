@@ -92,6 +92,7 @@ namespace PlanetWars.GUI
 
     private void OnDestroy()
     {
+      StatisticItem.OnShipStatsUpgrade -= new Action(this.ActivateTierUpButton);
       Ship.OnShipBought -= new Action<int>(this.HandleOnShipBought);
       WorkshopPanel.OnNewShipSelected -= new Action<PlayerShip>(this.UpdateContent);
     }
@@ -226,9 +227,10 @@ namespace PlanetWars.GUI
     {
       if (!(this.ships[shipIndex].shopId == string.Empty) && !PlayerData.HasNonConsumableItem(this.ships[shipIndex].shopId))
       {
+        // RefreshView leaves the previous item first, so only the current item holds it, once.
+        if ((UnityEngine.Object) this.currentShopItem != (UnityEngine.Object) null)
+          this.currentShopItem.OnItemBought -= new Action(this.RefreshView);
         this.currentShopItem = ShopDatabase.FindShopItemById(this.ships[shipIndex].shopId);
-        // This subscribes again on every call for a locked ship, so repeated checks add duplicate
-        // handlers.
         this.currentShopItem.OnItemBought += new Action(this.RefreshView);
         this.UpdateLock(false, false);
         return false;

@@ -212,8 +212,8 @@ namespace PlanetWars.GameCore.Energy
 
         public static bool IsEnoughEnergy(float value)
         {
-            // Strict comparison: having exactly value left returns false.
-            return PlayerData.Data.energy - value > 0;
+            // Having exactly value left is enough.
+            return PlayerData.Data.energy - value >= 0;
         }
 
         public static float GetMaxEnergyLevel()
