@@ -130,6 +130,7 @@ public class DownloadHelper
             Debug.LogErrorFormat("DOWNLOAD HELPER -WWW [{0}] download error: {1}", path, www.error);
             fileContent = null;
         }
+        www.Dispose();
     }
 
     private void FinishDownload()

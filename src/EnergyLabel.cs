@@ -22,7 +22,7 @@ public class EnergyLabel : MonoBehaviour
 
     void OnDisable () 
     {
-        StopCoroutine(UpdateTimer());
+        StopAllCoroutines();
     }
 
 

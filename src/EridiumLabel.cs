@@ -16,7 +16,7 @@ public class EridiumLabel : MonoBehaviour
 
     void OnDisable () 
     {
-        StopCoroutine(UpdateEridium());
+        StopAllCoroutines();
     }
 
 

@@ -16,7 +16,7 @@ public class GoldLabel : MonoBehaviour
 
     void OnDisable () 
     {
-        StopCoroutine(UpdateGold());
+        StopAllCoroutines();
     }
 
 

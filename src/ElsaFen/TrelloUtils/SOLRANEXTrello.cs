@@ -63,6 +63,7 @@ namespace ElsaFen.TrelloUtils {
 			// Only the id from the response is copied back to the local card.
 			var answer = JsonUtility.FromJson<AdvTrelloCard>(www.text);
 			card.id = answer.id;
+			www.Dispose();
 
 			OnCardCreated();
 
@@ -84,6 +85,7 @@ namespace ElsaFen.TrelloUtils {
 				yield return new WaitForSecondsRealtime(0.1f);
 				checkWwwStatus("Could not upload Trello card", www);
 			}
+			www.Dispose();
 
 			OnCardAttachmentSend();
 		}

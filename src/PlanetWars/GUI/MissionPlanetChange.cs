@@ -136,9 +136,7 @@ namespace PlanetWars.GUI
 
         private float CalculateAngle(int index)
         {
-            // Integer division: with 7 planets the slot step is -51 degrees, not -51.43, so slots
-            // do not close the full circle.
-            return (-360 / planets.Length) * index;
+            return (-360f / planets.Length) * index;
         }
 
         public void LockSwitchPlanets(bool lockBool)

@@ -120,7 +120,7 @@ namespace PlanetWars.GUI
 		{
 			var shopItem = ShopDatabase.FindShopItemById("changefraction");
 			shopItem.PrepareToBuy(BuyType.ERIDIUM);
-			// LoadView is subscribed on each call, so repeated purchases add more subscriptions.
+			shopItem.OnItemBought -= LoadView;
 			shopItem.OnItemBought += LoadView;
 		}
 

@@ -55,8 +55,8 @@ namespace PlanetWars.NewUI
         }
 
         /// <summary>
-        /// With a custom material that shared asset is recoloured directly; otherwise a new
-        /// gradient material is built on every enable.
+        /// With a custom material that shared asset is recoloured directly; otherwise a gradient
+        /// material is built on the first enable and kept.
         /// </summary>
         protected override void CreateMaterial()
         {
@@ -64,7 +64,8 @@ namespace PlanetWars.NewUI
 
             if (elementCustomMaterial == null)
             {       
-                elementMaterial = new Material(Shader.Find(UI_Utils.newUI_GradientBackgroundShader));
+                if (elementMaterial == null)
+                    elementMaterial = new Material(Shader.Find(UI_Utils.newUI_GradientBackgroundShader));
             }
             else
             {

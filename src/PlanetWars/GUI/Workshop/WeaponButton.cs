@@ -121,8 +121,7 @@ namespace PlanetWars.GUI.Workshop
 
     public void OnBuy()
     {
-      // WeaponBought is unsubscribed only when the purchase is cancelled, so each completed
-      // purchase leaves its handler attached.
+      // WeaponBought is unsubscribed when the purchase is cancelled or completed.
       this.currentShopItem = PlanetWars.Data.ShopDatabase.FindShopItemById(this.weaponInfo.shopId);
       this.currentShopItem.OnItemBought += new Action(this.WeaponBought);
       this.currentShopItem.OnBuyCancelled += (Action) (() => this.currentShopItem.OnItemBought -= new Action(this.WeaponBought));
@@ -131,6 +130,7 @@ namespace PlanetWars.GUI.Workshop
 
     private void WeaponBought()
     {
+      this.currentShopItem.OnItemBought -= new Action(this.WeaponBought);
       if (this.weaponInfo.WeaponScript.equipmentType == EquipmentType.PRIMARY_WEAPON)
         PlayerData.Data.primaryWeapons.Add(this.weaponInfo.weaponID);
       if (this.weaponInfo.WeaponScript.equipmentType == EquipmentType.SECONDARY_WEAPON)
