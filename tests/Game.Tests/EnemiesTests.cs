@@ -189,6 +189,8 @@ namespace Game.Tests
             Fighter released = Object.FindObjectsOfType<Fighter>().First(f => f != fighter);
             EnemyStartMove start = released.GetEnemyBehaviour<EnemyStartMove>();
             Vector3 point = start.CalculatePointToGlobalPosition();
+            bool reached = false;
+            start.OnReachedPoint += () => reached = true;
             Assert.True(start.enabled && !released.Cannon.enabled);
             Assert.InRange(point.y - cruiser.transform.position.y, 19, 21);
 
@@ -204,7 +206,7 @@ namespace Game.Tests
             Assert.True(hoveredOnlyStaying);
             Assert.NotEqual(post, watchman.transform.position);
             Assert.Equal(3, Object.FindObjectsOfType<Fighter>().Length);
-            Assert.False(start.enabled);
+            Assert.True(reached && !start.enabled);
             Assert.True(released.Cannon.enabled);
             Assert.InRange(fighter.transform.position.y, 8, 12);
             Assert.True(Vector3.Distance(fighter.transform.position, ShipAt) < 100);
@@ -243,6 +245,40 @@ namespace Game.Tests
             Assert.True(heldWhileFiring && bossFired);
             Assert.Equal(5f, rayTurret.turnSpeed);
             Assert.True(shield < 30);
+
+            // A finished boss shot takes its beam away: each beam left is a working one.
+            Do("run 4");
+            Assert.All(Object.FindObjectsOfType<Transform>().Where(t => t.name == "Beam(Clone)"),
+                t => Assert.NotNull(t.GetComponent<PlanetWars.Enemies.Ray>()));
+        }
+
+        [Fact]
+        public void ABeamPassesThroughWhatItCannotHarmAndKeepsItsFullLength()
+        {
+            EnterLevel(2, 0);
+            Ahead(250);
+            Transform beam = null;
+            Do("key W down", "run 4", "key W up");
+            float length = 160, last = 0;
+            for (int i = 0; i < 100 && !(length < 150 && Mathf.Abs(length - last) < 5); i++)
+            {
+                Do("run 0.05");
+                last = length;
+                PlanetWars.Enemies.Ray ray = Object.FindObjectsOfType<PlanetWars.Enemies.Ray>().FirstOrDefault(r => r.transform.position.x < -30);
+                beam = ray ? ray.transform : null;
+                length = ray && ray.rayQuads.activeSelf ? beam.localScale.z : 160;
+            }
+            Assert.InRange(length, 1, 150);
+
+            // The ship leaves the beam, and a rock of no layer that the beam harms crosses it.
+            RefsCenter.PlayerShip.transform.position += new Vector3(40, 0, 0);
+            Do("run 0.05");
+            Assert.Equal(160f, beam.localScale.z);
+            var rock = new GameObject("Rock", typeof(BoxCollider));
+            rock.GetComponent<BoxCollider>().size = new Vector3(10, 10, 10);
+            rock.transform.position = beam.position + beam.forward * 40;
+            Do("run 0.1");
+            Assert.Equal(160f, beam.localScale.z);
         }
 
         [Fact]

@@ -120,6 +120,8 @@ namespace PlanetWars.Enemies
                 ally = null;
                 tar = prevTar;
             }
+            else
+                return;
         
             //If they touched one of them, there is a hit.
             if (target != null)

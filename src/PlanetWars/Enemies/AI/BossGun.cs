@@ -125,9 +125,9 @@ namespace PlanetWars.Enemies.AI
             yield return new WaitForSeconds(rayDurationTime);
             turretController.turnSpeed = turretSpeedOnStart;
             ray.Stop();
-            // Removes only the Ray component, so the slot reads as empty and the next shot on this
-            // barrel builds a new beam.
-            Destroy(ray);
+            // Removes the beam, so the slot reads as empty and the next shot on this barrel builds
+            // a new one.
+            Destroy(ray.gameObject);
             isRayOn = false;
         }
     }

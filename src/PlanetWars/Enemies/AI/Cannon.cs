@@ -46,6 +46,9 @@ namespace PlanetWars.Enemies.AI
             if (misslePrefab == null || barrels[barrelId] == null)
                 return;
             
+            if (intelligentEnemy == null || intelligentEnemy.CurrentTarget == null)
+                return;
+            
             var missle = ObjectPooler.PoolObject(misslePrefab, 
                 barrels[barrelId].position, barrels[barrelId].rotation, true);
             
@@ -59,8 +62,6 @@ namespace PlanetWars.Enemies.AI
             // The owner's velocity goes to the missile so it keeps up with a moving shooter.
             Vector3 ownerVelocity = rigidbody ? rigidbody.velocity : Vector3.zero;
             
-            if (intelligentEnemy == null || intelligentEnemy.CurrentTarget == null)
-                return;
             // Aims from the barrel, not from the snap point that was used for the line-of-sight
             // check.
             Vector3 dir = (intelligentEnemy.CurrentTarget.transform.position - barrels[barrelId].position).normalized;

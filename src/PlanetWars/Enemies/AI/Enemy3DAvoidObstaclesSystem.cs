@@ -5,7 +5,7 @@ using UnityEngine;
 namespace PlanetWars.Enemies.AI
 {
     /// <summary>
-    /// Adds vertical dodging to the 2D avoidance, and rolls the body while it turns sideways.
+    /// Adds vertical dodging to the 2D avoidance, and rolls the mesh while it turns sideways.
     /// </summary>
     public class Enemy3DAvoidObstaclesSystem : Enemy2DAvoidObstaclesSystem
     {
@@ -29,7 +29,7 @@ namespace PlanetWars.Enemies.AI
         {
             base.Update();
             // Roll on z, opposite in sign to the turn direction and scaled by collisionFactor.
-            enemyMoveController.AddRotation(GetMeshRotation());
+            enemyMoveController.AddMeshRotation(GetMeshRotation());
             enemyMoveController.AddPosition(GetVerticalPositionTranslation());
         }
 

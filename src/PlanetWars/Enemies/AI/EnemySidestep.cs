@@ -53,8 +53,13 @@ namespace PlanetWars.Enemies.AI
 
             if (move)
             {
-                // With rotationDistribution at 0.5 and direction -1, z is -22.5.
-                newPosition.z = 45 * sideStepDirection * rotationDistribution.Evaluate(progress);
+                var movedStep = moveDistribution.Evaluate(progress);
+                var currentMoved = moveStep * movedStep;
+
+                // Passes only this frame's change of the eased distance, so the steps sum to the
+                // whole move. It must run once per frame, because a second call gets zero.
+                newPosition = Vector3.left * sideStepDirection * (currentMoved - prevMoved);
+                prevMoved = currentMoved;
             }
 
             return newPosition;
@@ -66,13 +71,8 @@ namespace PlanetWars.Enemies.AI
 
             if (move)
             {
-                var movedStep = moveDistribution.Evaluate(progress);
-                var currentMoved = moveStep * movedStep;
-
-                // Passes only this frame's change of the eased distance, so the steps sum to the
-                // whole move. It must run once per frame, because a second call gets zero.
-                newRotation = Vector3.left * sideStepDirection * (currentMoved - prevMoved);
-                prevMoved = currentMoved;
+                // With rotationDistribution at 0.5 and direction -1, z is -22.5.
+                newRotation.z = 45 * sideStepDirection * rotationDistribution.Evaluate(progress);
             }
 
             return newRotation;

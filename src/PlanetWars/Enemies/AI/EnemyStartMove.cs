@@ -50,7 +50,8 @@ namespace PlanetWars.Enemies.AI {
 
         /// <summary>
         /// Hands control back: look at the player, restore physics, replay the activation range
-        /// state so behaviour gated on it catches up, then disable this component.
+        /// state so behaviour gated on it catches up, disable this component, then tell the
+        /// subscribers.
         /// </summary>
         private void ReachPoint() {
             startComplited = true;
@@ -61,6 +62,7 @@ namespace PlanetWars.Enemies.AI {
 
             intelligentEnemy.activationDistance.OnRangeStateChanged(intelligentEnemy.activationDistance.InRange);
             enabled = false;
+            OnReachedPoint();
         }
 
         /// <summary>

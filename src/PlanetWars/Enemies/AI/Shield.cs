@@ -91,7 +91,7 @@ namespace PlanetWars.Enemies.AI {
                 Vector3 raycastDir = Vector3.zero;
 
                 // A snapped shot or a missing player ship uses the camera-to-shield direction
-                // instead of the ship's aim.
+                // instead of the ship's aim; without a ship the ray starts at the camera.
                 if(snaped || !RefsCenter.PlayerShip) {
                     raycastDir = transform.position - Camera.main.transform.position;
                 }
@@ -99,7 +99,7 @@ namespace PlanetWars.Enemies.AI {
                     raycastDir = RefsCenter.PlayerShip.PlayerTargettingDir;
                 }
 
-                if(Physics.Raycast(RefsCenter.PlayerShip.PlayerTargettingStartPos, raycastDir, out hit, dist, 1 << 18, QueryTriggerInteraction.Collide)) {
+                if(Physics.Raycast(RefsCenter.PlayerShip ? RefsCenter.PlayerShip.PlayerTargettingStartPos : Camera.main.transform.position, raycastDir, out hit, dist, 1 << 18, QueryTriggerInteraction.Collide)) {
                     if(!hit.collider.CompareTag("Shield"))
                         return; //shot other part of the ship (SquehSquehBlend mesh)
                 }
