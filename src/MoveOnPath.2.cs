@@ -417,16 +417,14 @@ public class MoveOnPath : MonoBehaviour
             newLookAtPos.y = RealEnemyObj.transform.position.y;
         }
 
-        // Pitch is saved before LookAt so a steep result between 40 and 320 degrees can be pulled
+        // Pitch is read after LookAt so a steep result between 40 and 320 degrees can be pulled
         // 30% back toward level.
-        float CurrentAngle = RealEnemyObj.transform.localEulerAngles.x;
-        
         Vector3 SmoothNewPos = GetSmoothNewPosition(RealEnemyObj.transform.position, newPos + currentOffset);
 
         RealEnemyObj.transform.position = SmoothNewPos;
        
         RealEnemyObj.transform.LookAt(newLookAtPos + currentOffset);
-       
+        float CurrentAngle = RealEnemyObj.transform.localEulerAngles.x;
 
         if(CurrentAngle < 320f && CurrentAngle > 40f)
             CurrentAngle = Mathf.LerpAngle(CurrentAngle, 0, 0.3f);
@@ -603,17 +601,17 @@ public class MoveOnPath : MonoBehaviour
     }
 
     /// <summary>
-    /// Movement halts first; with stop behaviour it stays halted until another trigger event or
-    /// Calculate sets readyForMove again.
+    /// With stop behaviour the contact alone halts the unit, until it ends; a turn halts movement
+    /// until Calculate or OneWayDelay sets readyForMove again.
     /// </summary>
     void OnChangeMoveDirection()
     {
-        readyForMove = false;
         changeDirection = false;
         if (avoidBehavior == ECollisionBehavior.COLLISION_BEHAVIOR_STOP)
         {
             return;
         }
+        readyForMove = false;
 
         if (avoidBehavior == ECollisionBehavior.COLLISION_BEHAVIOR_TURN_AROUND)
         {
@@ -829,8 +827,8 @@ public class MoveOnPath : MonoBehaviour
     }
 
     /// <summary>
-    /// With stop behaviour leaving contact also requests a direction change, which again halts
-    /// movement.
+    /// With stop behaviour leaving contact also requests a direction change, which does not turn
+    /// the unit, so it moves on.
     /// </summary>
     void OnTriggerExit(Collider coll)
     {

@@ -552,18 +552,18 @@ public class Pathway : MonoBehaviour
         {
             if (forward)
             {
-                if (pd_asset.pathPositions[trafficOnRoute[g].endRoute].positions.isOneWay
-                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].endRoute].endRoute)
+                if (pd_asset.pathPositions[trafficOnRoute[availableRoutes[g].position].endRoute].positions.isOneWay
+                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].position].endRoute)
                 {
-                    availableRoutes.RemoveAt(g);
+                    availableRoutes.RemoveAt(g--);
                 }
             }
             else
             {
-                if (pd_asset.pathPositions[trafficOnRoute[g].startRoute].positions.isOneWay
-                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].endRoute].startRoute)
+                if (pd_asset.pathPositions[trafficOnRoute[availableRoutes[g].position].startRoute].positions.isOneWay
+                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].position].startRoute)
                 {
-                    availableRoutes.RemoveAt(g);
+                    availableRoutes.RemoveAt(g--);
                 }
             }
         }
@@ -785,8 +785,8 @@ public class Pathway : MonoBehaviour
             }
             
             // The wait after a spawn comes from the entry just used, so each entry sets the gap
-            // before the next one.
-            yield return new WaitForSeconds(spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].WaitFor);
+            // before the next one; before the first spawn it comes from the first entry.
+            yield return new WaitForSeconds(spawnPointData[spawnPoint.number].spawnPointData[Mathf.Max(spawnPoint.state - 1, 0)].WaitFor);
         }
 
 	}

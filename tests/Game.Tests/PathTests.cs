@@ -82,6 +82,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASpawnPointOfAnInactivePathWaitsAndSpawnsOnceThePathIsActive()
+        {
+            Pathway patrol = QuietPatrol();
+            foreach (GameObject rover in patrol.pluggedObjects.ToList())
+                rover.GetComponent<DestructibleObject>().TakeDamage(1000);
+            patrol.isActive = false;
+            patrol.SendMessage("IntitializeSpawnPoints");
+            Do("run 3");
+            Assert.Empty(patrol.pluggedObjects);
+            patrol.isActive = true;
+            Do("run 2");
+            Assert.Single(patrol.pluggedObjects);
+        }
+
+        [Fact]
         public void RoversFollowTheCurvesAtTheirSteadySpeed()
         {
             Enter(1);
@@ -155,6 +170,25 @@ namespace Game.Tests
             Do("run 2");
             Assert.Equal(at, new[] { up.transform.position, down.transform.position });
             Assert.True(up.forwardDirection && !down.forwardDirection);
+        }
+
+        [Fact]
+        public void WhenThePathSaysStopARoverWaitsAtAnEnemyInItsWayAndMovesOnOnceItIsGone()
+        {
+            Pathway patrol = QuietPatrol();
+            patrol.avoidBehavior = ECollisionBehavior.COLLISION_BEHAVIOR_STOP;
+            MoveOnPath rover = Plug(patrol, 0, 1, 0.1f, true);
+            var tank = new GameObject("Tank", typeof(BoxCollider)) { tag = "Enemy" };
+            tank.GetComponent<BoxCollider>().size = new Vector3(10, 10, 4);
+            tank.transform.position = new Vector3(-200, 2, 110);
+            Do("run 3");
+            Vector3 at = rover.transform.position;
+            Do("run 1");
+            Assert.Equal(at, rover.transform.position);
+
+            tank.transform.position = new Vector3(0, 2, 110);
+            Do("run 1");
+            Assert.InRange(rover.transform.position.z - at.z, 10, 30);
         }
 
         [Fact]
