@@ -57,11 +57,11 @@ public class EnemyShield : MonoBehaviour {
 
 	//this is called externaly
 	public void ShowBulb() {
-		// StopAllCoroutines also cancels a pending ShieldActivationC, not just an earlier flash.
-		StopAllCoroutines();
+		// Only an earlier flash is cancelled, not Start or a pending ShieldActivationC.
+		StopCoroutine("ShowBulbAnimation");
 
 		tempTime = 0;
-		StartCoroutine (ShowBulbAnimation());
+		StartCoroutine ("ShowBulbAnimation");
 	}
 
 	//this is called externaly
@@ -118,6 +118,8 @@ public class EnemyShield : MonoBehaviour {
 	/// 0.25, alpha is half of the stored alpha.
 	/// </summary>
 	IEnumerator ShowBulbAnimation() {
+		if(mr == null)
+			yield break;
 		if(mr != null) {
 			mr.enabled = true;
 		}
