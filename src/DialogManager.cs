@@ -72,7 +72,7 @@ public class DialogManager : MonoBehaviour {
         // The runtime list is rebuilt empty at level start so objects left in it from an earlier
         // level do not carry over. Nothing here ever fills it, so destroy-triggered dialogs fire
         // only if it is filled elsewhere.
-        for (int i = 0; i < dialog.dialog.Count; i++)
+        for (int i = 0; dialog != null && i < dialog.dialog.Count; i++)
             dialog.dialog[i].objectsToDestroyInGame = new List<GameObject>();
 
 		AssignListeners ();
@@ -84,7 +84,7 @@ public class DialogManager : MonoBehaviour {
 
     private void HandleOnObjectiveCompleted (Objective objective)
     {
-		for (int i = 0; i < dialog.dialog.Count; i++) {
+		for (int i = 0; dialog != null && i < dialog.dialog.Count; i++) {
 			if (dialog.dialog [i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog [i].startEvent == StartEvent.START_EVENT_OBJECTIVE_COMPLETED) {
 				if (dialog.dialog[i].objectiveEvent != null && dialog.dialog[i].objectiveEvent.name == objective.name) {
 					ReadyToShow(dialog.dialog[i]);
@@ -98,7 +98,7 @@ public class DialogManager : MonoBehaviour {
         if (objective == null)
             return;
 
-		for (int i = 0; i < dialog.dialog.Count; i++) {
+		for (int i = 0; dialog != null && i < dialog.dialog.Count; i++) {
 			if (dialog.dialog [i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog [i].startEvent == StartEvent.START_EVENT_OBJECTIVE_BEGAN) {
 				if (dialog.dialog[i].objectiveEvent != null && dialog.dialog[i].objectiveEvent.name == objective.name) {
 					ReadyToShow(dialog.dialog[i]);
@@ -109,7 +109,7 @@ public class DialogManager : MonoBehaviour {
 
 	private void HandleOnTriggerEnter (Collider coll)
 	{
-		for (int i = 0; i < dialog.dialog.Count; i++) {
+		for (int i = 0; dialog != null && i < dialog.dialog.Count; i++) {
 			if (dialog.dialog [i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog [i].startEvent == StartEvent.START_EVENT_ON_TRIGGER_ENTER) {
 				if (dialog.dialog[i].triggerEvent != null && dialog.dialog[i].triggerEvent.name == coll.name) {
 					ReadyToShow(dialog.dialog[i]);
@@ -120,7 +120,7 @@ public class DialogManager : MonoBehaviour {
 
 	private void HandleOnCollected (InventoryItem item)
 	{
-		for (int i = 0; i < dialog.dialog.Count; i++) {
+		for (int i = 0; dialog != null && i < dialog.dialog.Count; i++) {
 			if (dialog.dialog [i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog [i].startEvent == StartEvent.START_EVENT_ON_COLLECT) {
 				if (dialog.dialog [i].itemEvent != null && dialog.dialog[i].itemEvent == item.pref) {
 					ReadyToShow(dialog.dialog[i]);
@@ -131,7 +131,7 @@ public class DialogManager : MonoBehaviour {
 
 	private void HandleOnObjectDestroyed (GameObject obj, DestructibleObject destructibleObject)
 	{
-        for (int i = 0; i < dialog.dialog.Count; i++)
+        for (int i = 0; dialog != null && i < dialog.dialog.Count; i++)
             if (dialog.dialog[i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog[i].startEvent == StartEvent.START_EVENT_ON_DESTROY_OBJECTS)
             {
                 if (dialog.dialog[i].objectsToDestroy != null && dialog.dialog[i].objectsToDestroyInGame.Contains(obj))
@@ -150,7 +150,7 @@ public class DialogManager : MonoBehaviour {
     {
         if (sideObjective == null)
             return;
-        for (int i = 0; i < dialog.dialog.Count; i++)
+        for (int i = 0; dialog != null && i < dialog.dialog.Count; i++)
         {
             if (dialog.dialog[i].startAfter == StartAfter.START_AFTER_EVENT && dialog.dialog[i].startEvent == StartEvent.START_EVENT_SIDE_OBJECTIVE_SUCCED )
             {

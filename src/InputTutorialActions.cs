@@ -44,12 +44,15 @@ public class InputTutorialActions : MonoBehaviour
     [SerializeField]
     private List<GameObject> changeWeaponButton;
 
+    private bool handlersAdded;
+
     private void OnEnable()
     {
         // Handlers are attached only in the tutorial scene; elsewhere raising these events does
         // nothing.
         if(SceneManager.GetActiveScene().name == "Deris_tutorial")
         {
+            handlersAdded = true;
             onRotateJoyShow += RotateJoyAction;
             onMoveJoyShow += MoveJoyAction;
             onHideAllJoys += HideAllJoys;
@@ -71,11 +74,12 @@ public class InputTutorialActions : MonoBehaviour
     }
 
     /// <summary>
-    /// Handlers are removed on destroy, not disable, so a disabled instance still responds.
+    /// Handlers are removed on destroy, not disable, so a disabled instance still responds. By
+    /// then another scene may be active, so the check is whether they were added.
     /// </summary>
     private void OnDestroy()
     {
-        if(SceneManager.GetActiveScene().name == "Deris_tutorial")
+        if(handlersAdded)
         {
             onRotateJoyShow -= RotateJoyAction;
             onMoveJoyShow -= MoveJoyAction;

@@ -100,7 +100,7 @@ public class InventoryItemElement : InventoryItem {
 		var scaling = 1f - (distanceToPlayer / snapDistance);
 
 		snapSpeed = -Mathf.Lerp(snapSpeed, maxSnapSpeed, scaling);
-		scale = -Mathf.Lerp(scale, scaling, 0.7f);
+		scale = Mathf.Lerp(scale, scaling, 0.7f);
 		scale = Mathf.Clamp(scale, 0.3f, 1f);
 
 		// Negative speed along the away-from-player direction moves the item toward the ship.

@@ -74,6 +74,10 @@ public class InventoryManager : MonoBehaviour {
 	public static void AddInventoryItem(InventoryItem item, int addValue)
 	{
 		var curItem = GetPositionInArray(item);
+		if(curItem < 0)
+		{
+			return;
+		}
 
 		if(inventroy != null)
 		{
@@ -96,6 +100,10 @@ public class InventoryManager : MonoBehaviour {
 	public static void UseInventoryItem(InventoryItem item, int subtractValue)
 	{
 		var curInventoryItemPosition = GetPositionInArray(item);
+		if(curInventoryItemPosition < 0)
+		{
+			return;
+		}
 
 		if(inventroy != null)
 		{
@@ -117,7 +125,7 @@ public class InventoryManager : MonoBehaviour {
 	{
 		var count = 0;
 
-		if(inventroy != null)
+		if(inventroy != null && GetPositionInArray(item) >= 0)
 		{
 			count = inventroy.items[GetPositionInArray(item)].count;
 		}
@@ -132,8 +140,8 @@ public class InventoryManager : MonoBehaviour {
 	/// <param name="item">Item.</param>
 	private static int GetPositionInArray(InventoryItem item)
 	{
-		// Matches by reference and takes the first hit; returns 0 when no entry matches.
-		var positionInArray = 0;
+		// Matches by reference and takes the first hit; returns -1 when no entry matches.
+		var positionInArray = -1;
 
 		if(inventroy != null)
 		{

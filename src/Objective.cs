@@ -242,6 +242,7 @@ public class Objective : ObjectiveBase
             EnableObjects();
 
         m_isActive = true;
+        activateWhenReady = false;
         UnlockObjective();
 
         if (objectiveType == EObjectiveType.OBJECTIVE_TYPE_DESTROY_ALL)
@@ -370,7 +371,8 @@ public class Objective : ObjectiveBase
             yield return new WaitForSeconds(2 * Time.deltaTime);
         }
 
-        ObjectiveDone(ObjectiveResult.OBJECTIVE_RESULT_COMPLETED);
+        if (isActive && !isCompleted)
+            ObjectiveDone(ObjectiveResult.OBJECTIVE_RESULT_COMPLETED);
     }
 
     IEnumerator ProtectObjective()
@@ -386,7 +388,7 @@ public class Objective : ObjectiveBase
             if (currTime > time)
             {
                 ObjectiveDone(ObjectiveResult.OBJECTIVE_RESULT_COMPLETED);
-                StopCoroutine(ProtectObjective());
+                yield break;
             }
             yield return new WaitForSeconds(2 * Time.deltaTime);
         }
@@ -435,7 +437,8 @@ public class Objective : ObjectiveBase
             yield return new WaitForSeconds(2 * Time.deltaTime);
         }
 
-        ObjectiveDone(ObjectiveResult.OBJECTIVE_RESULT_COMPLETED);
+        if (isActive && !isCompleted)
+            ObjectiveDone(ObjectiveResult.OBJECTIVE_RESULT_COMPLETED);
     }
 
     public override void TakeOverObjective()
@@ -578,8 +581,8 @@ public class Objective : ObjectiveBase
 
     private bool isInsideTrigger;
     /// <summary>
-    /// OnTriggerStay may be a coroutine; the flag is set at end of frame and is cleared only on
-    /// exit.
+    /// OnTriggerStay may be a coroutine; the flag is set at once, so an exit in a later physics
+    /// step of the same frame clears it, and is cleared only on exit.
     /// </summary>
     IEnumerator OnTriggerStay(Collider coll)
     {
@@ -591,8 +594,8 @@ public class Objective : ObjectiveBase
             if (objectiveType == EObjectiveType.OBJECTIVE_TYPE_STAY_INSIDE_FOR ||
                 objectiveType == EObjectiveType.SPECIAL_OBJECTIVE_TYPE_PICKUP)
             {
-                yield return new WaitForEndOfFrame();
                 isInsideTrigger = true;
+                yield return new WaitForEndOfFrame();
             }
         }
     }

@@ -219,8 +219,9 @@ public class ObjectiveManager : Singleton<ObjectiveManager>
 		}
 
 		// Runs even when no item matched, so a group that is already exhausted ends the mission
-		// from here.
-		CheckIfMissionCompleted();
+		// from here, unless it has already ended.
+		if (!isSuccess)
+			CheckIfMissionCompleted();
 	}
 
 	#endregion

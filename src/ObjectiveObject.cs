@@ -84,8 +84,9 @@ public class ObjectiveObject : MonoBehaviour
 			return;
 		// take dialogs
 		DialogManager dialog = FindObjectOfType<DialogManager>();
+		if (dialog == null || dialog.dialog == null)
+			return;
 
-		// Assumes a DialogManager exists in the scene when the placeholder is not an objective.
 		for (int i = 0; i < dialog.dialog.dialog.Count; i++)
 		{
 			if (dialog.dialog.dialog[i].startAfter == StartAfter.START_AFTER_EVENT)

@@ -58,8 +58,8 @@ public class ObjectivesGroup : MonoBehaviour
 		GameObject go = new GameObject();
 		go.name = "SideObjective_" + transform.childCount;
 		SideObjective so = go.AddComponent<SideObjective>();
-		// The id is the current millisecond, 0 to 999, so two side objectives can get the same id.
-		so.objectiveId = DateTime.Now.Millisecond;
+		// The id is taken from the current time in ticks, so side objectives made apart get distinct ids.
+		so.objectiveId = (int)(DateTime.Now.Ticks % int.MaxValue);
 		go.transform.parent = transform;
 
 		//Should not happen

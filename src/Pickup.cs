@@ -126,7 +126,7 @@ public class Pickup : MonoBehaviour
         drop = objectiveBase.GetComponentInChildren<PickupReferences>().gameObject;
         
         drop.transform.parent = shipmodelTransform;
-        drop.transform.localPosition = shipmodelTransform.localPosition + offset;
+        drop.transform.localPosition = offset;
         drop.transform.localRotation = shipmodelTransform.transform.localRotation;
 
         var dropref = drop.GetComponent<PickupReferences>();

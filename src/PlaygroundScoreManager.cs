@@ -34,6 +34,7 @@ public class PlaygroundScoreManager : MonoBehaviour
     public void DeclareStartingValues()
     {
         this.playerSynchronization = this.maxSynchronization;
+        this.synchronizationPercents = 1;
     }
 
     public void CalculateFinalScore()

@@ -98,16 +98,15 @@ public class RefsCenter : MonoBehaviour
             // Int32.Parse throws on a non-numeric part, which aborts Awake.
             Int32 planetNumber = Int32.Parse(sceneName[1]);
             Debug.Log(" planetNumber : " + planetNumber);
-            // Strict less-than with a one-based number, so with 5 planets only numbers 1 to 4 are
-            // accepted.
-            if (planetNumber < DataCenter.universe.Get.planets.Count)
+            // A one-based number, so with 5 planets numbers 1 to 5 are accepted.
+            if (planetNumber <= DataCenter.universe.Get.planets.Count)
             {
                 // Stored zero-based: planet number 2 becomes index 1.
                 CurrentPlanetIndex = planetNumber - 1;
                 Int32 missionNumber = Int32.Parse(sceneName[2]);
                 Debug.Log(" missionNumber : " + missionNumber);
                 // Checked against the planet just selected, so the planet must be set first.
-                if (missionNumber < CurrentPlanet.missionsDatabases.Count)
+                if (missionNumber <= CurrentPlanet.missionsDatabases.Count)
                 {
                     CurrentMissionIndex = missionNumber - 1;
                 }

@@ -50,6 +50,22 @@ namespace Game.Tests
             Assert.InRange(LevelTime.GetLevelTime, 1, 2);
         }
 
+        [Fact]
+        public void ALevelsSceneNameSetsTheCurrentPlanetAndMissionTheLastOnesToo()
+        {
+            StartGame(false);
+            RefsCenter.CurrentPlanetIndex = 0;
+            RefsCenter.CurrentMissionIndex = 0;
+            SceneManager.LoadScene("Deris_1_2");
+            Do("run 1");
+            Assert.Equal(1, RefsCenter.CurrentMissionIndex);
+            Assert.NotNull(GameObject.Find("Beacon"));
+            SceneManager.LoadScene("Noxis_5_1");
+            Do("run 1");
+            Assert.Equal(new[] { 4, 0 }, new[] { RefsCenter.CurrentPlanetIndex, RefsCenter.CurrentMissionIndex });
+            Assert.NotNull(GameObject.Find("Reactor"));
+        }
+
         [Theory]
         [InlineData(0, "tilt 0 0 -1", "hold MoveForward", "tilt 0.6 0 -0.8")]
         [InlineData(1, "run 0", "drag MoveStick 0.5 0", "drag RotateStick 0 0.5")]

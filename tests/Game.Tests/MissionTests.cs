@@ -424,6 +424,80 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMissionWithoutADialogStartsSwapsItsPlaceholdersAndItsTargetsFall()
+        {
+            StartGame(false);
+            RefsCenter.CurrentPlanetIndex = 1;
+            RefsCenter.CurrentMissionIndex = 0;
+            RefsCenter.CurrentMission.dialog = null;
+            LoadMission(1, 0);
+            Assert.True(Objective("Uplink").isActive);
+            Assert.Null(GameObject.Find("Tank"));
+            Destroy("Tank(Clone)");
+            Do("run 0.5");
+            Assert.Null(GameObject.Find("Tank(Clone)"));
+            Hold("Uplink", 3.5f);
+            Assert.True(Objective("Outpost").isActive);
+        }
+
+        [Fact]
+        public void ObjectivesCompletedByTheirEventWhileTargetsRemainScoreOnce()
+        {
+            Enter(2, 0);
+            Destroy("Gen1", "Gen2", "Gen3");
+            Do("run 0.5");
+            Teleport(0, -1000);
+            int score = int.Parse(TextOf("HUD/Counters/Score"));
+            Objective("Crates").CompleteThisObjective();
+            Objective("Cores").CompleteThisObjective();
+            Do("run 1");
+            Assert.Equal(score + 100, int.Parse(TextOf("HUD/Counters/Score")));
+        }
+
+        [Fact]
+        public void CrystalsCollectedAfterTheLastObjectiveDoNotGrantTheRewardsAgain()
+        {
+            Enter(2, 1);
+            int gold = PlayerData.Data.gold;
+            Hold("Terminal", 3.5f);
+            Teleport(-150, 250);
+            Do("run 4");
+            foreach (IntelligentEnemy enemy in Object.FindObjectsOfType<IntelligentEnemy>())
+                enemy.TakeDamage(1000);
+            Do("run 0.5");
+            Teleport(-40, 200);
+            Destroy("Bunker", "Radar");
+            Do("run 10");
+            Assert.Empty(Object.FindObjectsOfType<InventoryItem>());
+            Assert.Equal(gold + 5000 + int.Parse(TextOf("HUD/Counters/Coins")), PlayerData.Data.gold);
+        }
+
+        [Fact]
+        public void LeavingTheRidgeInALongFrameStopsItsClock()
+        {
+            Enter(1, 0);
+            Teleport(-60, 110);
+            Do("run 0.5", "key W down");
+            for (int frame = 0; frame < 5 && RefsCenter.PlayerShip.transform.position.z < 125; frame++)
+                Engine.Step(1f);
+            Do("key W up", "run 0.5");
+            Assert.True(RefsCenter.PlayerShip.transform.position.z > 115);
+            Teleport(0, -200);
+            Do("run 5");
+            Assert.False(Side("Ridge").isCompleted);
+        }
+
+        [Fact]
+        public void ACrystalNearTheShipGrowsAsItClosesIn()
+        {
+            Enter(0, 1);
+            Destroy("Hangar");
+            Do("run 1.2");
+            Transform crystal = Find("Crystal(Clone)").transform;
+            Assert.InRange(crystal.Find("Model").localScale.x, 1 - Vector3.Distance(crystal.position, RefsCenter.PlayerShip.transform.position) / 500 - 0.1f, 1);
+        }
+
+        [Fact]
         public void StarsAreKeptOnceEarnedTheBestScoreStaysAndTheNextMissionOpensOnce()
         {
             StartGame(false);

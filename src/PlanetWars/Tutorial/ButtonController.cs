@@ -68,6 +68,7 @@ namespace PlanetWars.Tutorial
                 return;
             }
 
+            StopAllCoroutines();
             ChangeStateTo(false);
         }
 

@@ -39,17 +39,17 @@ namespace PlanetWars.ObjectiveSystem.SideObjectives
 		}
 
 		/// <summary>
-		/// The flag is set after end of frame, so it is raised again each physics step the player
-		/// stays inside, after any exit has cleared it.
+		/// The flag is raised again each physics step the player stays inside, so an exit in a
+		/// later step of the same frame still clears it.
 		/// </summary>
 		IEnumerator OnTriggerStay ( Collider coll )
 		{
 			if ( !coll.CompareTag("Player") )
 				yield break;
 
-			yield return new WaitForEndOfFrame();
-
 			isInsideTrigger = true;
+
+			yield return new WaitForEndOfFrame();
 		}
 
 		IEnumerator CheckIfIsInsideAnyTrigger ()
