@@ -430,7 +430,12 @@ namespace Game.Tests
             RefsCenter.CurrentPlanetIndex = 1;
             RefsCenter.CurrentMissionIndex = 0;
             RefsCenter.CurrentMission.dialog = null;
+            TextWriter console = System.Console.Out;
+            StringWriter output = new StringWriter();
+            System.Console.SetOut(output);
             LoadMission(1, 0);
+            System.Console.SetOut(console);
+            Assert.DoesNotContain("Exception", output.ToString());
             Assert.True(Objective("Uplink").isActive);
             Assert.Null(GameObject.Find("Tank"));
             Destroy("Tank(Clone)");
