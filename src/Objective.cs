@@ -581,8 +581,8 @@ public class Objective : ObjectiveBase
 
     private bool isInsideTrigger;
     /// <summary>
-    /// OnTriggerStay may be a coroutine; the flag is set at once, so an exit in a later physics
-    /// step of the same frame clears it, and is cleared only on exit.
+    /// OnTriggerStay may be a coroutine; the flag is set at once, so an exit later in the same
+    /// frame clears it, and is cleared only on exit.
     /// </summary>
     IEnumerator OnTriggerStay(Collider coll)
     {

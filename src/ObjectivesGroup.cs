@@ -58,7 +58,7 @@ public class ObjectivesGroup : MonoBehaviour
 		GameObject go = new GameObject();
 		go.name = "SideObjective_" + transform.childCount;
 		SideObjective so = go.AddComponent<SideObjective>();
-		// The id is taken from the current time in ticks, so side objectives made apart get distinct ids.
+		// The id is the current time in ticks, so side objectives made apart get distinct ids.
 		so.objectiveId = (int)(DateTime.Now.Ticks % int.MaxValue);
 		go.transform.parent = transform;
 
