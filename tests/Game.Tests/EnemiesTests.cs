@@ -349,6 +349,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheArtifactsRaiseTheShieldAndHullForGoodNotJustAtTheStart()
+        {
+            StartGame(false);
+            SerializationSystem.Data.artifactsData[ArtifactNames.Ea] = new ArtifactSerializationData { currentLevel = 10 };
+            SerializationSystem.Data.artifactsData[ArtifactNames.Gawirond] = new ArtifactSerializationData { currentLevel = 10 };
+            Load(0, 1);
+            ShipStatistics stats = RefsCenter.PlayerShip.Statistics;
+            Do("run 4");
+            Assert.Equal(stats.shield * 1.1f, Ship.currentShieldHP, 3);
+            Ship.currentShieldHP = 0;
+            RefsCenter.PlayerShip.DealDamage(Vector3.zero, 5, Vector3.forward);
+            Assert.Equal(stats.health * 1.1f - 5, Ship.currentHP, 3);
+        }
+
+        [Fact]
         public void AHitEmptiesTheShieldFirstAndTheHitThatEmptiesItAlsoReachesTheHull()
         {
             EnterLevel(1, 0);

@@ -41,6 +41,8 @@ namespace PlanetWars.Player
 		public float shieldRegenPerSecond;
 		public float timeAfterDamageToRegenShield;	
 		private float lastDamageTime;
+		private float maxHP;
+		private float maxShieldHP;
 
 		public bool isPlayerDead;
 
@@ -73,13 +75,13 @@ namespace PlanetWars.Player
 		{
 			base.Awake();
 
-			// The artifact multipliers scale only the starting values; regen and AddBonusHp clamp
-			// to the unscaled Statistics maximums, so any boost above base is lost once clamped.
+			// The artifact multipliers raise the maximums, which regen, hits and AddBonusHp clamp
+			// to.
 			float increaseHpMultiplier = 1 + ArtifactsController.GetArtifactsStatisticMultiplier(ArtifactNames.Ea);
 			float increaseShieldMultiplier = 1 + ArtifactsController.GetArtifactsStatisticMultiplier(ArtifactNames.Gawirond);
 
-			currentHP = playerShip.Statistics.health * increaseHpMultiplier;
-			currentShieldHP = playerShip.Statistics.shield * increaseShieldMultiplier;
+			currentHP = maxHP = playerShip.Statistics.health * increaseHpMultiplier;
+			currentShieldHP = maxShieldHP = playerShip.Statistics.shield * increaseShieldMultiplier;
 			OnPlayerSpawned();
 		}
 
@@ -103,9 +105,9 @@ namespace PlanetWars.Player
 			if (Time.time > lastDamageTime + timeAfterDamageToRegenShield)
 			{
 				currentShieldHP = currentShieldHP + (shieldRegenPerSecond * Time.deltaTime);
-				// The clamp keeps the shield in 0..Statistics.shield, so a full shield still fires
+				// The clamp keeps the shield in 0..its maximum, so a full shield still fires
 				// OnPlayerShieldChanged every frame.
-				currentShieldHP = Mathf.Clamp(currentShieldHP, 0, playerShip.Statistics.shield);
+				currentShieldHP = Mathf.Clamp(currentShieldHP, 0, maxShieldHP);
 
 				OnPlayerShieldChanged(GetShieldPercent);
 			}
@@ -150,7 +152,7 @@ namespace PlanetWars.Player
 		{
 			get
 			{
-				return (int) ((currentHP / playerShip.Statistics.health) * 100);
+				return (int) ((currentHP / maxHP) * 100);
 			}
 
 		}
@@ -164,7 +166,7 @@ namespace PlanetWars.Player
 		{
 			get
 			{
-				return (int)((currentShieldHP / playerShip.Statistics.shield) * 100);
+				return (int)((currentShieldHP / maxShieldHP) * 100);
 			}
 		}
 
@@ -185,9 +187,9 @@ namespace PlanetWars.Player
 		{
 			this.currentHP = currentHP + GetHpValueFromPercent(percent);
 
-			if (currentHP > playerShip.Statistics.health)
+			if (currentHP > maxHP)
 			{
-				currentHP = playerShip.Statistics.health;
+				currentHP = maxHP;
 			}
 
 			OnPlayerHpChanged(GetHpPercent);
@@ -221,7 +223,7 @@ namespace PlanetWars.Player
 				{
 					currentShieldHP = currentShieldHP - damage;
 
-					currentShieldHP = Mathf.Clamp(currentShieldHP, 0, playerShip.Statistics.shield);
+					currentShieldHP = Mathf.Clamp(currentShieldHP, 0, maxShieldHP);
 
 					OnPlayerShieldChanged(GetShieldPercent);
 				}
@@ -233,7 +235,7 @@ namespace PlanetWars.Player
 				if (currentShieldHP <= 0 && currentSceneName != "Deris_tutorial")
 				{
 					currentHP = currentHP - damage;
-					currentHP = Mathf.Clamp(currentHP, 0, playerShip.Statistics.health);
+					currentHP = Mathf.Clamp(currentHP, 0, maxHP);
 
 					OnPlayerHpChanged(GetHpPercent);
 
