@@ -270,8 +270,7 @@ public class Weapon : MonoBehaviour
             isBlocked = false;
         }
 
-        // Reads cannons[0], so a weapon with no cannons throws here.
-        if (cannons[0] is ChannelLaserGun && tTarget_new == null)
+        if (cannons.Length > 0 && cannons[0] is ChannelLaserGun && tTarget_new == null)
         {
             isBlocked = false;
         }

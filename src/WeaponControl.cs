@@ -342,6 +342,7 @@ public class WeaponControl : MonoBehaviour
         if (hit.distance <= 0)
         {
             hit.point = Camera.main.transform.position + dir * rayDistance;
+            hit.distance = rayDistance;
         }
         return hit;
     }

@@ -82,8 +82,9 @@ namespace Game.Tests
                 Do("hold " + button, "run 0.25");
                 if (i == 0)
                     Assert.NotNull(GameObject.Find(shot + "(Clone)"));
+                // A chain lands some 0.8 s after its shot; the next waits for it.
                 if (!primary)
-                    Do("release " + button, "run 0.25");
+                    Do("release " + button, gun == WeaponType.ChannelLaser ? "run 0.75" : "run 0.25");
             }
             Do("release " + button, "run 0.5");
 
@@ -129,6 +130,18 @@ namespace Game.Tests
             Assert.Equal(1f, fill.fillAmount);
             Do("hold PrimaryFire", "run 0.5");
             Assert.True(shots[0] > blockedAt);
+        }
+
+        [Fact]
+        public void AnOverheatedGunsButtonStaysBlockedWhenTheControlsComeBack()
+        {
+            EnterLevel(0, new[] { WeaponType.Minigun }, new WeaponType[0]);
+            UI_Button button = Host.Program.Find("PrimaryFire", true).GetComponent<UI_Button>();
+            Do("hold PrimaryFire", "run 3.2", "release PrimaryFire");
+            Assert.True(Control.primaryWeapon.isWeaponBlocked);
+            Do("tap DevBar/InputMode", "tap DevBar/InputMode", "tap DevBar/InputMode", "run 0.1");
+            Assert.True(Shown("Input/InputMode0") && button.isBlocked);
+            Assert.Equal(button.blockedColor, button.Get_UI_ButtonMaterial.GetColor("_Color"));
         }
 
         [Fact]
@@ -202,6 +215,27 @@ namespace Game.Tests
             Assert.Null(Control.secondaryWeapon.tTarget_new);
             Assert.True(Shown("HUD/NoTarget"));
             Assert.Equal(2, SerializationSystem.Data.weaponsData[WeaponType.ChannelLaser].ammoCount);
+        }
+
+        [Fact]
+        public void AChainFiredWhileAnotherIsInFlightLeavesTheFirstOnItsWay()
+        {
+            EnterLevel(2, new WeaponType[0], new[] { WeaponType.ChannelLaser }, 2);
+            Do("key Mouse1 down", "run 0.1", "key Mouse1 up", "run 0.2", "key Mouse1 down", "run 0.1", "key Mouse1 up", "run 0.5");
+            // The first chain has landed (27.5 on the hangar), the second not yet.
+            Assert.Equal(12.5f, Target("Hangar").Hp, 3);
+            Do("run 0.5");
+            Assert.Null(Target("Hangar"));
+            Assert.Equal(12.5f, Target("Silo").Hp, 3);
+        }
+
+        [Fact]
+        public void TheAimWidensWhereTheCrosshairMissesAndLocksOnATargetBesideIt()
+        {
+            EnterLevel(2, new[] { WeaponType.Rockets }, new WeaponType[0]);
+            Do("mouse 1100 540", "run 1.5", "key Mouse0 down", "run 0.1", "key Mouse0 up");
+            Assert.InRange(RefsCenter.PlayerShip.shipModelRoot.eulerAngles.y, 15, 30);
+            Assert.Same(GameObject.Find("Hangar").transform.Find("Snap"), Control.primaryWeapon.tTarget_new);
         }
 
         [Fact]

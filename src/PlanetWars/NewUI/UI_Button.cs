@@ -69,11 +69,11 @@ namespace PlanetWars.NewUI
         /// </summary>
         void OnEnable()
         {
-            CreateMaterial();
             OnNormalState   += HandleOnNormalState;
             OnHoverState    += HandleOnHoverState;
             OnInactiveState += HandleInactiveState;
             OnBlockedState  += HandleOnBlockedState;
+            CreateMaterial();
 
             // Elements read this button's colours when they build their materials, so they are
             // initialised after AssignGlobalColors has run inside CreateMaterial.

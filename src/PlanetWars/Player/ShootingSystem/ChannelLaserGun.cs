@@ -13,9 +13,6 @@ namespace PlanetWars.Player.ShootingSystem
     /// </summary>
     public class ChannelLaserGun : CannonBase
     {
-        int rocketMainProgress = 0;
-        float internalProgress = 0;
-
         [Header("Channel Gun")]
         public float speedMax = 100f;
         public int jumps = 3;
@@ -92,17 +89,17 @@ namespace PlanetWars.Player.ShootingSystem
             }
         }
 
-        void CalculateDamage() 
+        void CalculateDamage(List<DestructibleObject> path) 
         {
             if(path == null || path.Count == 0) 
             {
                 return;
             }
 
-            StartCoroutine(TakeDamage());
+            StartCoroutine(TakeDamage(path));
         }
 
-        IEnumerator TakeDamage() 
+        IEnumerator TakeDamage(List<DestructibleObject> path) 
         {
             yield return new WaitForSeconds(0.1f);
             // Damage falls off by hop: with damage 90 the links take 90, 45 and 30.
@@ -143,7 +140,11 @@ namespace PlanetWars.Player.ShootingSystem
 
         IEnumerator ContorlBullet() 
         {
-            rocketMainProgress = 0;
+            // Each shot keeps its own path and progress, so a shot fired while it is in flight
+            // neither restarts it nor takes over its damage.
+            List<DestructibleObject> path = new List<DestructibleObject>(this.path);
+            int rocketMainProgress = 0;
+            float internalProgress = 0;
             ChannelRocket instantiatedObject = spawnBullet();
 
             GameObject flashInst = Instantiate(weapon.flash, transform.position, transform.rotation);
@@ -157,13 +158,16 @@ namespace PlanetWars.Player.ShootingSystem
             // The bullet visits each link in turn and ends once past the last one.
             while(rocketMainProgress < path.Count && instantiatedObject != null) 
             {
-                MoveBullet(instantiatedObject.transform);
+                MoveBullet(instantiatedObject.transform, path, ref rocketMainProgress, ref internalProgress);
                 yield return new WaitForEndOfFrame();
             }
-            // This runs even if the loop stopped because the bullet was destroyed.
-            instantiatedObject.Expire();
+            // The damage is dealt even if the loop stopped because the bullet was destroyed.
+            if (instantiatedObject != null)
+            {
+                instantiatedObject.Expire();
+            }
 
-            CalculateDamage();
+            CalculateDamage(path);
         }
 
         ChannelRocket spawnBullet() 
@@ -175,7 +179,7 @@ namespace PlanetWars.Player.ShootingSystem
             return shellScript;
         }
 
-        void MoveBullet(Transform spawnedBullet)
+        void MoveBullet(Transform spawnedBullet, List<DestructibleObject> path, ref int rocketMainProgress, ref float internalProgress)
         {
             // Index 0 has no previous link, so the bullet skips straight to index 1 and starts its
             // flight at the first enemy. A null link is skipped the same way.
@@ -201,16 +205,16 @@ namespace PlanetWars.Player.ShootingSystem
 
                 if(internalProgress >= 1) 
                 {
-                    GoToNextMain();
+                    GoToNextMain(ref rocketMainProgress, ref internalProgress);
                 }
             }
             else 
             {
-                GoToNextMain();
+                GoToNextMain(ref rocketMainProgress, ref internalProgress);
             }
         }
 
-        void GoToNextMain() 
+        void GoToNextMain(ref int rocketMainProgress, ref float internalProgress) 
         {
             rocketMainProgress++;
             internalProgress = 0;

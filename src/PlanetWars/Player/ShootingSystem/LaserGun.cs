@@ -84,9 +84,9 @@ namespace PlanetWars.Player.ShootingSystem
                 return;
             }
 
-            // While blocked, DestroyLaser is started every frame, so several fades may run at
-            // once.
-            if((tempLaser != null && !weapon.shoot) || weapon.isWeaponBlocked) 
+            // While the laser is off or blocked, DestroyLaser is started every frame until the
+            // laser is gone, so several fades may run at once.
+            if(tempLaser != null && (!weapon.shoot || weapon.isWeaponBlocked)) 
             {
                 StartCoroutine(DestroyLaser());
             }

@@ -73,6 +73,7 @@ namespace PlanetWars.Player.ShootingSystem
             if (tracing && tracedEnemy == null)
             {
                 DestroyMissile();
+                return;
             }
             
             CheckIfHitsSomething();
@@ -103,6 +104,7 @@ namespace PlanetWars.Player.ShootingSystem
             // Clears per-shot state so the pooled object starts fresh on its next reuse.
             plasmaGun = null;
             tTarget = null;
+            tracedEnemy = null;
             tracing = false;
             homing = false;
             speed = 0f;

@@ -35,7 +35,7 @@ namespace PlanetWars.Player.ShootingSystem
             s.tTarget = weapon.tTarget_new;
             Transform targetTransform = weapon.tTarget_new;
             // The target may be a snap point on an enemy or the enemy itself; the snap point's
-            // owner takes priority. With no target, tracedEnemy keeps its earlier value.
+            // owner takes priority. With no target, tracedEnemy stays unset.
             if (targetTransform != null)
             {
                 EnemySnapPoint snapPoint = targetTransform.GetComponent<EnemySnapPoint>();

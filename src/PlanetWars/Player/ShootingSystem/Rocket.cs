@@ -92,6 +92,7 @@ namespace PlanetWars.Player.ShootingSystem
             if(tracing && tracedEnemy == null) 
             {
                 DestroyMissile();
+                return;
             }
 
             CheckIfHitsSomething();
@@ -128,6 +129,7 @@ namespace PlanetWars.Player.ShootingSystem
             base.DestroyMissile();
             rocketGun = null;
             tTarget_new = null;
+            tracedEnemy = null;
             homing = false;
             tracing = false;
             speed = 0f;
