@@ -114,9 +114,9 @@ public class CameraControler : MonoBehaviour
         if ( CamZRotateScale < 0.99f )
         {
             Vector3 euler = newRotation.eulerAngles;
-            // Euler z comes back in 0..360; values above 90 are shifted to negative, so 350
+            // Euler z comes back in 0..360; values above 180 are shifted to negative, so 350
             // becomes -10 and scales toward 0 instead of toward 180.
-            if (euler.z>90)
+            if (euler.z>180)
             {
                 euler.z -= 360;
             }

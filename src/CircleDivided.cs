@@ -41,8 +41,11 @@ public class CircleDivided : MonoBehaviour
     {
         mat = GetComponent<Image>().material;
 
-        if (mat == null )
+        // Without a material of its own the Image reads the shared default UI material, which is
+        // not this component's to change or destroy.
+        if (mat == null || mat == GetComponent<Image>().defaultMaterial )
         {
+            mat = null;
             return;
         }
     }

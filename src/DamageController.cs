@@ -54,12 +54,12 @@ public class DamageController : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts one index before the second half, so the middle particle is shared with the first
-    /// level; with 5 particles that is indices 1 through 4.
+    /// Handles the particles after the first level's; with 5 particles that is indices 2 through
+    /// 4.
     /// </summary>
     void SecondLevelOfDamage(bool activate)
     {
-        int firstToLaunch = GetParticlesToLaunch() - 1;
+        int firstToLaunch = GetParticlesToLaunch();
 
         for (int i = firstToLaunch; i < smokeParticles.Length; i++)
         {

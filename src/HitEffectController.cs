@@ -77,6 +77,7 @@ public class HitEffectController : MonoBehaviour
         float angle = Mathf.Atan2(screenPosition.x - 0.5f, screenPosition.y - 0.5f);
         hitPosition.x = angle - range;
         hitPosition.y = angle + range;
+        blurMaterial.SetVector("_HitPosition", hitPosition);
         blurMaterial.SetFloat("_RangeMultiplier", rangeMultiplier);
     }
 

@@ -67,6 +67,7 @@ namespace Game.Tests
 
             Do(forward, "run 1");
             Assert.True(ShipAt.z > start.z + 10);
+            Assert.InRange(ShipAt.y, start.y - 0.1f, start.y + 0.1f);
             Do(turn, "run 1");
             Assert.InRange(RefsCenter.PlayerShip.shipModelRoot.eulerAngles.y, 30, 180);
             Assert.InRange(ShipAt.y, 9.9f, 50f);

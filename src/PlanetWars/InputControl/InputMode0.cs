@@ -79,11 +79,13 @@ namespace PlanetWars.InputControl
 
         private void AccelometerInput()
         {
-            // Calibration is requested once, on the first Update, and AccData restarts at zero.
+            // Calibration is requested once, on the first Update, and AccData restarts at zero;
+            // the first frame's change is measured from the calibrated reading at that moment.
             if(!isCalibrated)
             {
                 gyro.CalibrateAccelerometer();
                 AccData = new Vector2(0,0);
+                deltaAcc = GetAcceleration();
                 isCalibrated = true;
             }
             

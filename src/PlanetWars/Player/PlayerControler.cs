@@ -115,7 +115,7 @@ namespace PlanetWars.Player
         {
             base.Start();
 
-            if (PlayerData.Data.soundMuted == 1)
+            if (PlayerData.Data.soundMuted == 1 && EngineAudio)
                 EngineAudio.gameObject.SetActive(false);
 
             rigid = GetComponent<Rigidbody>();
@@ -181,7 +181,7 @@ namespace PlanetWars.Player
 
         protected void FixedUpdate()
         {
-            if (LevelManager.Instance.isGamePaused || isControllsDisabled)
+            if ((LevelManager.Instance && LevelManager.Instance.isGamePaused) || isControllsDisabled)
             {
                 return;
             }
