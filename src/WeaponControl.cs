@@ -342,7 +342,6 @@ public class WeaponControl : MonoBehaviour
         if (hit.distance <= 0)
         {
             hit.point = Camera.main.transform.position + dir * rayDistance;
-            hit.distance = rayDistance;
         }
         return hit;
     }

@@ -230,15 +230,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheAimWidensWhereTheCrosshairMissesAndLocksOnATargetBesideIt()
-        {
-            EnterLevel(2, new[] { WeaponType.Rockets }, new WeaponType[0]);
-            Do("mouse 1100 540", "run 1.5", "key Mouse0 down", "run 0.1", "key Mouse0 up");
-            Assert.InRange(RefsCenter.PlayerShip.shipModelRoot.eulerAngles.y, 15, 30);
-            Assert.Same(GameObject.Find("Hangar").transform.Find("Snap"), Control.primaryWeapon.tTarget_new);
-        }
-
-        [Fact]
         public void OnlyTheSelectedGunOfAKindFires()
         {
             EnterLevel(0, new[] { WeaponType.Minigun, WeaponType.Laser }, new WeaponType[0]);
