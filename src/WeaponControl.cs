@@ -337,8 +337,8 @@ public class WeaponControl : MonoBehaviour
     {
         Physics.Raycast(Camera.main.transform.position, dir, out RaycastHit hit, rayDistance, EnemyLayer, QueryTriggerInteraction.Ignore);
         
-        // A raycast miss leaves distance at 0, so the point is placed at full range and the sphere
-        // radius is not collapsed.
+        // A raycast miss leaves distance at 0, so the point is placed at full range; the sphere
+        // radius, taken from the distance, stays 0.
         if (hit.distance <= 0)
         {
             hit.point = Camera.main.transform.position + dir * rayDistance;
