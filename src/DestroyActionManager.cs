@@ -19,7 +19,7 @@ public class DestroyActionManager : MonoBehaviour
 			// 1 passes. Only the first entry is ever dropped in this mode.
 			bool needInstante = UnityEngine.Random.Range(0, 2) >= 1;
 			if (needInstante) {
-				GameObject go = MonoBehaviour.Instantiate (DestroyActions [0].gameObject, this.transform.position, this.transform.rotation) as GameObject;
+				GameObject go = MonoBehaviour.Instantiate (DestroyActions [0].gameObject, this.transform.position, this.transform.rotation);
 				go.GetComponent<InventoryItem> ().pref = DestroyActions [0];
 			}
 		} else {
@@ -29,7 +29,7 @@ public class DestroyActionManager : MonoBehaviour
 				// minValue, minValue is returned.
 				int currval = UnityEngine.Random.Range (minValue, maxValue);
 				for (int j = 0; j < currval; j++) {
-					GameObject go = MonoBehaviour.Instantiate (DestroyActions [i].gameObject, this.transform.position, this.transform.rotation) as GameObject;
+					GameObject go = MonoBehaviour.Instantiate (DestroyActions [i].gameObject, this.transform.position, this.transform.rotation);
 					go.GetComponent<InventoryItem> ().pref = DestroyActions [i];
 				}
 			}

@@ -48,7 +48,7 @@ public class EnemyShield : MonoBehaviour {
 	//this is called externaly
 	public void DestroyShield() {
 		if(DestroyEffectPrefab != null) {
-			GameObject effect = (GameObject)Instantiate(DestroyEffectPrefab, transform.position, Quaternion.identity);
+			GameObject effect = Instantiate(DestroyEffectPrefab, transform.position, Quaternion.identity);
 			Destroy(effect, DestroyEffectLenght);
 		}
 
