@@ -73,7 +73,6 @@ public class ArtifactSubPanel : MonoBehaviour
 
     private string GetInfoText(ArtifactNames _artifactName)
     {
-        string rtrnString;
         string arrayScrPoint = string.Empty;
 
         switch (_artifactNames)
@@ -98,8 +97,7 @@ public class ArtifactSubPanel : MonoBehaviour
         }
         // Builds a line like "Ability: +1% Damage per Level", with the label localised per
         // artifact.
-        rtrnString = LocalizationSystem.GetText("ABILITY") + ": +1% " + arrayScrPoint + " per Level"; 
-        return rtrnString;
+        return LocalizationSystem.GetText("ABILITY") + ": +1% " + arrayScrPoint + " per Level"; 
     }
 
     #endregion

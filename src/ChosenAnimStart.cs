@@ -15,7 +15,6 @@ public class ChosenAnimStart : MonoBehaviour {
     /// </summary>
     public void StartChosenAnim(AnimationClip choseAnim)
     {
-        string name = choseAnim.name;
-        myAnim.Play(name);
+        myAnim.Play(choseAnim.name);
     }
 }

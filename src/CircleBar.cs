@@ -28,9 +28,8 @@ public class CircleBar : MonoBehaviour
             return;
         }
 
-        float temp = range * 2f; 
         // Example: range 1.57 sets _blankSpace to 0, half of the -3.14..3.14 span.
-        mat.SetFloat("_blankSpace", -3.14f + temp);
+        mat.SetFloat("_blankSpace", -3.14f + range * 2f);
 	}
 
 

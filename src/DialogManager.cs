@@ -332,8 +332,7 @@ public class DialogManager : MonoBehaviour {
     }
     ElsaFen.Serialization.DialogDataProperty GetDialogDataProperty(string id)
     {
-        ElsaFen.Serialization.DialogDataProperty result = PlayerData.GetDialogDataById(id);
-        return result;
+        return PlayerData.GetDialogDataById(id);
     }
     DialogObject nextDialogText
     {

@@ -92,8 +92,6 @@ public class Explode : MonoBehaviour
         // Falls off linearly to zero at the edge of the radius, then is clamped to between 25% and
         // 100% of damage.
         float calculatedDamage = damage - ((distance / radius) * damage);
-        float result = Mathf.Clamp(calculatedDamage, damage * 0.25f, damage);
-
-        return result;
+        return Mathf.Clamp(calculatedDamage, damage * 0.25f, damage);
     }
 }

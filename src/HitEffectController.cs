@@ -92,9 +92,7 @@ public class HitEffectController : MonoBehaviour
         Vector3 dirToFlip = new Vector3(hitDir.x, 0f, hitDir.z);
         Vector3 retDir = dirToFlip.normalized;
         retDir = RefsCenter.PlayerShip.shipModelRoot.rotation * retDir;
-        Vector2 retDir2 = new Vector2(retDir.x, retDir.z);
-
-        return retDir2;
+        return new Vector2(retDir.x, retDir.z);
     }
 
     /// <summary>
