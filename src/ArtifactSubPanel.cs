@@ -73,31 +73,31 @@ public class ArtifactSubPanel : MonoBehaviour
 
     private string GetInfoText(ArtifactNames _artifactName)
     {
-        string arrayScrPoint = string.Empty;
+        string statLabel = string.Empty;
 
         switch (_artifactNames)
         {
             case ArtifactNames.Natori:
-                arrayScrPoint = LocalizationSystem.GetText("RESEARCH_TIME");
+                statLabel = LocalizationSystem.GetText("RESEARCH_TIME");
                 break;
             case ArtifactNames.Ea:
-                arrayScrPoint = LocalizationSystem.GetText("HEALTH_LABEL");
+                statLabel = LocalizationSystem.GetText("HEALTH_LABEL");
                 break;
             case ArtifactNames.Gawirond:
-                arrayScrPoint = LocalizationSystem.GetText("SHIELD_LABEL");
+                statLabel = LocalizationSystem.GetText("SHIELD_LABEL");
                 break;
             case ArtifactNames.Omikron:
-                arrayScrPoint = LocalizationSystem.GetText("CATEGORY_GOLD");
+                statLabel = LocalizationSystem.GetText("CATEGORY_GOLD");
                 break;
             case ArtifactNames.Sharaf:
-                arrayScrPoint = LocalizationSystem.GetText("DAMAGE");
+                statLabel = LocalizationSystem.GetText("DAMAGE");
                 break;
             default:
                 break;
         }
         // Builds a line like "Ability: +1% Damage per Level", with the label localised per
         // artifact.
-        return LocalizationSystem.GetText("ABILITY") + ": +1% " + arrayScrPoint + " per Level"; 
+        return LocalizationSystem.GetText("ABILITY") + ": +1% " + statLabel + " per Level"; 
     }
 
     #endregion
