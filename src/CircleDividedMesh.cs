@@ -4,7 +4,7 @@ using System.Collections.Generic;
 //ADD [ExecuteInEditMode] if you want to see changes in EDITOR or you want to create new materials
 //REMOVE [ExecuteInEditMode] if you don't want to see changes in EDITOR and you don't want to create new materials
 [ExecuteInEditMode]
-public class CircleDivided1 : MonoBehaviour
+public class CircleDividedMesh : MonoBehaviour
 {
     //Required variables
     public List<ListValues> listValues;
