@@ -3,8 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.AI;
 
-using InputKit.Scripts;
-
 /// <summary>
 /// Serializable wrapper so a collectable item can be edited in the inspector.
 /// </summary>

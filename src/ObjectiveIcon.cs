@@ -4,9 +4,8 @@ using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
-using InputKit.Scripts;
 using PlanetWars.GameCore;
-using Random = InputKit.Scripts.Random;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Floating marker for an objective that tracks a target, faces the main camera and grows with

@@ -1,6 +1,5 @@
 using PlanetWars.GameCore.Energy;
 using PlanetWars.ObjectiveSystem.SideObjectives;
-using InputKit.Scripts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
-using InputKit.Scripts;
 using PlanetWars.Enemies;
 using PlanetWars.ObjectiveSystem.SideObjectives;
 

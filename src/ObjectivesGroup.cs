@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using InputKit.Scripts;
 using PlanetWars.ObjectiveSystem.SideObjectives;
 using PlanetWars.Enemies;
-using Random = InputKit.Scripts.Random;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Holds the ordered objective entries and side objectives of one mission stage; the helpers below
