@@ -440,8 +440,7 @@ public class MoveOnPath : MonoBehaviour
     {
         // Moves 5 * deltaTime of the remaining distance each frame, so the unit trails the curve
         // point instead of jumping onto it.
-        Vector3 smoothPos = Vector3.Lerp(currPos, pos, 5f * Time.deltaTime);
-        return smoothPos;
+        return Vector3.Lerp(currPos, pos, 5f * Time.deltaTime);
     }
     /// <summary>
     /// Called when progress reaches 1. Either moves onto the next segment, or stops at a dead end

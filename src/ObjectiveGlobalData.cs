@@ -22,17 +22,13 @@ public class ObjectiveGlobalData : ScriptableObject
         {
             case EObjectiveType.OBJECTIVE_TYPE_DESTROY_ALL:
                 // The class field must be assigned in the asset, or this throws.
-                GameObject iconDestroyAll = DESTROY_ALL_Icon.icon;
-                return iconDestroyAll;
+                return DESTROY_ALL_Icon.icon;
             case EObjectiveType.OBJECTIVE_TYPE_PROTECT:
-                GameObject iconProtect = PROTECT_Icon.icon;
-                return iconProtect;
+                return PROTECT_Icon.icon;
             case EObjectiveType.OBJECTIVE_TYPE_STAY_INSIDE_FOR:
-                GameObject iconStayInsideFor = STAY_INSIDE_FOR_Icon.icon;
-                return iconStayInsideFor;
+                return STAY_INSIDE_FOR_Icon.icon;
             case EObjectiveType.OBJECTIVE_TYPE_HOLD_TO_ACTION:
-                GameObject iconTakeOver = TAKE_OVER_Icon.icon;
-                return iconTakeOver;
+                return TAKE_OVER_Icon.icon;
             default:
                 return null;
         }

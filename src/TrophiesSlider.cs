@@ -173,8 +173,7 @@ public class TrophiesSlider : MonoBehaviour
                 {
                     WeaponSerializationData weaponData;
                     SerializationSystem.Data.weaponsData.TryGetValue(WeaponType.Laser, out weaponData);
-                    int weaponLvl = weaponData.level;
-                    return weaponLvl;
+                    return weaponData.level;
                 }
                 else
                     return 0;
@@ -183,8 +182,7 @@ public class TrophiesSlider : MonoBehaviour
                 {
                     WeaponSerializationData weaponData;
                     SerializationSystem.Data.weaponsData.TryGetValue(WeaponType.Minigun, out weaponData);
-                    int weaponLvl = weaponData.level;
-                    return weaponLvl;
+                    return weaponData.level;
                 }
                 else
                     return 0;
@@ -193,8 +191,7 @@ public class TrophiesSlider : MonoBehaviour
                 {
                     WeaponSerializationData weaponData;
                     SerializationSystem.Data.weaponsData.TryGetValue(WeaponType.Rockets, out weaponData);
-                    int weaponLvl = weaponData.level;
-                    return weaponLvl;
+                    return weaponData.level;
                 }
                 else
                     return 0;
