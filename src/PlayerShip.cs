@@ -104,17 +104,15 @@ public class PlayerShip : MonoBehaviour, IAlly
 
 
 
-	public void AddPlayerBehaviour(PlayerBehaviour enemyBehaviour)
+	public void AddPlayerBehaviour(PlayerBehaviour playerBehaviour)
 	{
-		Type temp = enemyBehaviour.GetType();
-
 		// Registers the behaviour under its own type and each base type up to PlayerBehaviour, so
 		// lookup by base class works; the first registered behaviour per type wins.
-		for (var type = temp; type != typeof(PlayerBehaviour); type = type.BaseType)
+		for (var type = playerBehaviour.GetType(); type != typeof(PlayerBehaviour); type = type.BaseType)
 		{
 			if (!playerBehaviours.ContainsKey(type))
 			{
-				playerBehaviours.Add(type, enemyBehaviour);
+				playerBehaviours.Add(type, playerBehaviour);
 			}
 		}
 	}
@@ -154,9 +152,7 @@ public class PlayerShip : MonoBehaviour, IAlly
 		var tierMin = startStatistics * DataCenter.coreData.Get.fractions.ShipStatsBonus;
 		// Levels step linearly in fifths from the bonus-scaled tier minimum toward the tier max;
 		// with min 100, max 200 and level 5 the result is 200.
-		var currStatsTier = tierMin + (maxStatistics - tierMin) / 5.0f * levels;
-
-		return currStatsTier;
+		return tierMin + (maxStatistics - tierMin) / 5.0f * levels;
 	}
 
 	private void CalculateTargettingData()
