@@ -338,7 +338,7 @@ public class Objective : ObjectiveBase
             {
                 if (objects[i] == null)
                     continue;
-                icon = GameObject.Instantiate(iconPrefab) as GameObject;
+                icon = GameObject.Instantiate(iconPrefab);
                 icons.Add(icon);
                 icon.transform.position = new Vector3(objects[i].transform.position.x, objects[i].transform.position.y, objects[i].transform.position.z);
                AssignObjectiveIcon(icon, objects[i].transform);
@@ -346,7 +346,7 @@ public class Objective : ObjectiveBase
         }
         else
         {
-            icon = GameObject.Instantiate(iconPrefab) as GameObject;
+            icon = GameObject.Instantiate(iconPrefab);
             icons.Add(icon);
             icon.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
             AssignObjectiveIcon(icon, transform);
@@ -465,7 +465,7 @@ public class Objective : ObjectiveBase
             currTime += Time.deltaTime;
 
             // Whole seconds left; e.g. time 30, currTime 12.7 gives 18.
-            timeLeft = (int)time - (int)currTime;
+            timeLeft = time - (int)currTime;
 
             yield return new WaitForEndOfFrame();
         }

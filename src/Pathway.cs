@@ -815,7 +815,7 @@ public class Pathway : MonoBehaviour
       
 		// The copy is kept inactive while its mover and plug data are added, then shown once set
 		// up.
-		GameObject spawn = GameObject.Instantiate(spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].Object) as GameObject;
+		GameObject spawn = GameObject.Instantiate(spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].Object);
 		spawn.SetActive(false);
         if (this.pluggedPaths == null)
             this.pluggedPaths = new List<MoveOnPath>();
