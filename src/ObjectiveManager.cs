@@ -138,20 +138,18 @@ public class ObjectiveManager : Singleton<ObjectiveManager>
 			OnObjectiveChanged(null);
 		}
 
-		// Despite its name, the flag is true while the current entry still has unfinished
-		// objectives.
-		bool shouldStartNewObjectives = false;//Check if we should proceed to next objective group
+		bool hasUnfinishedObjectives = false;//Check if we should proceed to next objective group
 		if (currentObjectives == null) return;
 		for (int i = 0; i < currentObjectives.objective.Count; i++)
 		{
 			if (!currentObjectives.objective[i].isCompleted)
 			{
-				shouldStartNewObjectives = true;
+				hasUnfinishedObjectives = true;
 				break;
 			}
 		}
 
-		if (!shouldStartNewObjectives)
+		if (!hasUnfinishedObjectives)
 		{
 			currentObjectives.isCompleted = true;
 			currObjectives++;
@@ -176,7 +174,7 @@ public class ObjectiveManager : Singleton<ObjectiveManager>
 		}
 
 		// On advancing, the objectives of the new entry are reset, switched on and activated.
-		if (!shouldStartNewObjectives)
+		if (!hasUnfinishedObjectives)
 		{
 			for (int i = 0; i < currentObjectivesGroup.objectives[currObjectives].objective.Count; i++)
 			{
