@@ -1,1032 +1,878 @@
-using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+ 
+using UnityEngine;
 using System.Linq;
-using System;
+using PlanetWars.Enemies; 
 
-[System.Serializable]
-[ExecuteInEditMode]
-public class Pathway : MonoBehaviour
+ 
+/// <summary>
+/// Drives one unit along a Bezier segment between two waypoints, splitting the segment into 19
+/// sub-steps so speed stays near constant along the curve.
+/// </summary>
+public class MoveOnPath : MonoBehaviour
 { 
-    private GameObject mTEMP =null;
+    [HideInInspector] public float speed = 10f;
+    [HideInInspector] public Pathway pathManager;
+    [HideInInspector] public int arrayNumber;
+    [HideInInspector] public bool snapToGround;
+    [HideInInspector] public bool changeDirection;
+
+    [HideInInspector] public ECollisionBehavior avoidBehavior;
+    [HideInInspector] public ERotationAxis rotationAxis;
+    [HideInInspector]
+    public float rotationMultiplier = 1;
+
+    [HideInInspector]
+    public AnimationCurve avoidAnimationCurve = null;
+    
+    [HideInInspector] public float offset;
+    [HideInInspector] public float currProgress;
+    Transform RealEnemyObj;
+    Rigidbody RealEnemyObjRigid;
+    Vector3 newPos;
+    Vector3 newLookAtPos;
+    
+    
+    [HideInInspector] 
+    public int currWaypoint;
+
+    private Vector3 currentOffset = Vector3.zero; 
+
+    [HideInInspector]
+    public int nextWaypoint;
+
+    [HideInInspector]
+    public bool forwardDirection = true;
+
+    
+    [HideInInspector]
+    public float turnArroundTime=0.5f;
+
+    [HideInInspector]
+    public float valueX = 180;
+
+   
+
+
+
+
+    Vector3 currPos;
+    Vector3 currPosF;
+    Vector3 nextPosB;
+    Vector3 nextPosMain;
+    bool readyForMove=false;
+    [HideInInspector]
+    public bool finished=false;
+    bool isInCollisionWay=false;
+    bool isOnOneWayRoute;
+
+   
+
+    [HideInInspector]
+
+    public bool isPaused = false;
+
+   
+
+    
+
+    DestructibleObject enemyBase;
+    public bool IsEnemy => enemyBase;
+
+    #region Curve Calculation Variables
+    
+    float MicroProgress;
+    int MicroWaypoint;
+    List<float> Dist;
+
+    int route;
+    int myRoute = -1;
+    #endregion
+
+
+    Vector3 CurrentNewPos;
+    Vector3 CurrentNewPosNext;  
+
+    public bool m_loaded = false;
     /// <summary>
-    /// Created on first use; any object tagged "TEMP" is destroyed first so only one holder exists.
+    /// First read does the one-time setup: copies settings, sets up physics for snapping, finds the
+    /// start segment, computes segment lengths and registers in traffic. Update reads this before
+    /// any movement.
     /// </summary>
-    private GameObject TEMP
-    { 
-        get
-        { 
-            if (mTEMP == null)
-            {
-                GameObject[] end=GameObject.FindGameObjectsWithTag("TEMP");
-                for (int a=0; a<end.Length; a++)
-                {
-                    Destroy(end[a]);
-                }
-
-                mTEMP=new GameObject ();
-                mTEMP.name="_TEMP";
-            }
-            return mTEMP;
-        }
-    }
-
-    public List<PathPosition> pathData;
-    public List<PathPosition> pathDataPlayMode;
-    public List<float> startProgress;
-    public List<int> startWaypoint;
-    public List<int> startNext;
-    public List<bool> showObject;
-    public List<float> speed;
-    public List<bool> snapToGround;
-    public List<ERotationAxis> rotationAxis;
-    public List<EStartDirection> startDirection;
-    public List<float> rotationMultiplier;
-    public List<float> offset;
-
-    public PathData pd_asset;
-    public PathData pd_asset_temp;
-
-    public bool waypointList_foldout;
-    public List<Waypoints> WaypointsList;
-    public List<GameObject> pluggedObjects;
-    public List<GameObject> tempPluggedObjects;
-    public List<MoveOnPath> pluggedPaths;
-    public List<TrafficOnRoute> trafficOnRoute;
-    public List<SpawnPoint> spawnPointData;
-    public List<bool> isSpawnPoint;
-    public List<PlanetWars.Enemies.DestructibleObject> attachedEnemies;
-    
-    public bool isActive = true;
-    
-    private bool m_loaded=false;
-    
-    public ECollisionBehavior avoidBehavior = ECollisionBehavior.COLLISION_BEHAVIOR_TURN_AROUND;
-
-    [SerializeField]
-    public List<MoveActionArray> moveActions = new List<MoveActionArray>();
-    
-    public float turnArroundTime= 0.5f;
-    
-    public int this_ID;
-    public  bool generateID= false;
-
-    public int A;
-
-	public System.Action OnMoveStoped;
-
-    public bool isDataLoaded = false;
-    
-    public void UnPause()
-    {
-        foreach(var mov in pluggedPaths)
-        {
-            mov.Play();   
-        }
-    }
-    
-    void OnDestroy()
-    {
-        Hide();
-    }
-    
-    /// <summary>
-    /// Appends one entry to each parallel list; all lists must stay the same length because they
-    /// are read by the same index.
-    /// </summary>
-    public void PlugNewObject(GameObject obj, float startProgress, int startWaypoint, int startNext,
-        float speed, bool snapToGround, ERotationAxis rotationAxis, EStartDirection startDirection,
-        float rotationMultiplier, float offset)
-    {
-        if (this.startDirection == null) this.startDirection = new List<EStartDirection>();
-        if (this.startProgress == null) this.startProgress = new List<float>();
-        if (this.startWaypoint == null) this.startWaypoint = new List<int>();
-        if (this.startNext == null) this.startNext = new List<int>();
-        if (this.speed == null) this.speed = new List<float>();
-        if (this.snapToGround == null) this.snapToGround = new List<bool>();
-        if (this.rotationAxis == null) this.rotationAxis = new List<ERotationAxis>();
-        if (this.rotationMultiplier == null) this.rotationMultiplier = new List<float>();
-        if (this.offset == null) this.offset = new List<float>();
-        if (this.pluggedObjects == null) this.pluggedObjects = new List<GameObject>();
-        if (this.showObject == null) this.showObject = new List<bool>();
-
-        this.startDirection.Add(startDirection);
-        this.startProgress.Add(startProgress);
-        this.startWaypoint.Add(startWaypoint);
-        this.startNext.Add(startNext);
-        this.speed.Add(speed);
-        this.snapToGround.Add(snapToGround);
-        this.rotationAxis.Add(rotationAxis);
-        this.rotationMultiplier.Add(rotationMultiplier);
-        this.offset.Add(offset);
-
-        // Objects plugged in the editor start shown; those plugged during play start hidden.
-        if (Application.isPlaying == false)
-        {
-            this.showObject.Add(true);
-        }
-        else
-        {
-            this.showObject.Add(false);
-        }
-        this.pluggedObjects.Add(obj);
-    }
-
-    /// <summary>
-    /// Removes every per-object entry at this index from all parallel lists, so they keep the same
-    /// length and order.
-    /// </summary>
-    public void UnplugAt(int position)
-    {
-        // Components are only destroyed in play mode; in the editor just the stored entries are
-        // removed.
-        if (Application.isPlaying == true)
-        {
-            if (this.pluggedObjects[position] != null)
-            {
-                MoveActionListener ct = this.pluggedObjects[position].GetComponent<MoveActionListener>();
-                if (ct != null)
-                    Destroy(ct);
-
-                MoveOnPath mp = this.pluggedObjects[position].GetComponent<MoveOnPath>();
-                if (mp != null)
-                    Destroy(mp);
-            }
-        }
-
-        startDirection.RemoveAt(position);
-        startProgress.RemoveAt(position);
-        startWaypoint.RemoveAt(position);
-        startNext.RemoveAt(position);
-        speed.RemoveAt(position);
-        snapToGround.RemoveAt(position);
-        rotationAxis.RemoveAt(position);
-        rotationMultiplier.RemoveAt(position);
-        offset.RemoveAt(position);
-        // showObject may be shorter than the others, so it is only trimmed when it has an entry at
-        // this index.
-        if (showObject != null && showObject.Count() > position)
-        {
-            showObject.RemoveAt(position);
-        }
-
-        pluggedObjects.RemoveAt(position);
-
-
-
-        if (pluggedPaths != null && pluggedPaths.Count > position)
-        {
-            pluggedPaths.RemoveAt(position);
-        }
-
-        if (pluggedPaths == null || pluggedPaths.Count() == 0)
-            return;
-
-        // After a removal the later movers shift down, so every slot number is rewritten to match
-        // its new list index.
-        for (int a = 0; a < pluggedPaths.Count(); a++)
-        {
-            pluggedPaths[a].arrayNumber = a;
-        }
-    }
-
-    public void RePluggObject(GameObject obj, float startProgress, int startWaypoint, int startNext,
-        float speed, bool snapToGround, ERotationAxis rotationAxis, EStartDirection startDirection,
-        float rotationMultiplier, float offset, int inArray)
-    {
-        if (this.pluggedPaths == null)
-            this.pluggedPaths = new List<MoveOnPath>();
-
-        // Uses the current mover count as the slot before PlugNewObject appends, keeping the slot
-        // equal to the new list index; the inArray value is not used here.
-        this.AddMoveOnPath(obj, this.pluggedPaths.Count());
-        this.PlugNewObject(obj, startProgress, startWaypoint, startNext, speed, snapToGround, rotationAxis, startDirection,
-                rotationMultiplier, offset);
-    }
-    
-    /// <summary>
-    /// Rebuilds each waypoint's next links from the asset, mapping stored indices to waypoint
-    /// components. It stops at the first waypoint whose next list is missing.
-    /// </summary>
-    private void UpdateWaypoints()
-    {
-        for (int a = 0; a < WaypointsList.Count; a++)
-        {
-            NodeWaypointMain wp = WaypointsList[a].mainWaypoint.GetComponent<NodeWaypointMain>();
-            List<NodeWaypointMain> newTempNext = new List<NodeWaypointMain>();
-
-            if (pd_asset.pathPositions[a].positions.next == null)
-                return;
-
-            if (wp.Next == null)
-                wp.Next = new List<NodeWaypointMain>();
-
-            for (int f = 0; f < pd_asset.pathPositions[a].positions.next.Count; f++)
-            {
-                newTempNext.Add(WaypointsList[pd_asset.pathPositions[a].positions.next[f]].mainWaypoint.GetComponent<NodeWaypointMain>());
-            }
-            wp.Next = newTempNext;
-        }
-    }
-    
-    /// <summary>
-    /// Destroys the holder and its waypoints and clears the waypoint list; the asset is cleared
-    /// only outside play mode, so play mode keeps its loaded data.
-    /// </summary>
-    public void Hide()
-    {
-        if(mTEMP)
-        {
-            foreach(Transform child in mTEMP.transform)
-            {
-                child.SendMessage("HideWaypointMain");
-            }
-            
-            DestroyImmediate (mTEMP);
-        }
-
-        if (!Application.isPlaying)
-        { 
-            pd_asset = null;
-        }
-        
-        WaypointsList = new List<Waypoints>();
-        isDataLoaded = false;
-    }
-    
-    /// <summary>
-    /// The first read loads the path asset, attaches movers to plugged objects and builds one
-    /// traffic entry per directed link; later reads only return the flag. It stays false, and is
-    /// retried each frame, while no asset or no positions are found.
-    /// </summary>
-    private bool loaded
+    bool loaded
     {
         get
         {
-            if (m_loaded == false)
+            if (!m_loaded)
             {
-                LoadDataFile_PlayMode();
-                
-                if (pd_asset == null) return false;
-                if (pd_asset.pathPositions == null) return false;
-                
-                AssignChilds();
-                
-                trafficOnRoute= new List<TrafficOnRoute>();
-                
-                int waypoints=0;
-                
-                for (int a = 0; a < pd_asset.pathPositions.Count(); a++)
+                UpdateValues();
+                RealEnemyObj = transform;
+
+                if (RealEnemyObj != null)
                 {
-                    // Counts every outgoing link; each link gets its own entry named "start-end",
-                    // e.g. waypoint 3 linking to 7 becomes "3-7".
-                    waypoints+=pd_asset.pathPositions[a].positions.next.Count();
-                    
-                    for(int b =0; b<pd_asset.pathPositions[a].positions.next.Count(); b++)
+                    RealEnemyObjRigid = RealEnemyObj.GetComponent<Rigidbody>();
+                    // Snapping to ground hands height to physics, so the body is made
+                    // non-kinematic with gravity; otherwise it is kinematic and only moved by this
+                    // script.
+                    if (snapToGround && RealEnemyObjRigid != null)
                     {
-                        int nextPos= pd_asset.pathPositions[a].positions.next[b];
-                        
-                        trafficOnRoute.Add(new TrafficOnRoute( 
-                            (a.ToString()+"-"+nextPos.ToString()),
-                                a,
-                                nextPos,
-                                new List<MoveOnPath>()));
+                        RealEnemyObjRigid.isKinematic = false;
+                        RealEnemyObjRigid.useGravity = true;
+                    } else if(snapToGround == false && RealEnemyObjRigid != null)
+                    {
+                        RealEnemyObjRigid.isKinematic = true;
+                        RealEnemyObjRigid.useGravity = false;
                     }
                 }
-            
+                currWaypoint = pathManager.startWaypoint[arrayNumber];
+                int  next = pathManager.startNext[arrayNumber];
+                currProgress = pathManager.startProgress[arrayNumber];
+                if (pathManager.startDirection[arrayNumber] == EStartDirection.START_DIRECTION_BACKWARD)
+                {
+                    forwardDirection = false;
+                    int curr = 0;
+                    // If the start neighbour appears more than once in the list, route keeps the
+                    // last match while curr keeps the first, so the two can differ.
+                    for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.prev.Count(); i++)
+                    {
+                        if (pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[i] == next)
+                         route = i;
+                    }
+
+                    for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.prev.Count(); i++)
+                    {
+                        if (next == pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[i])
+                        {
+                            curr = i;
+                            break;
+                        }
+                    }
+                    nextWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[curr];
+
+                    currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+                    currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointB;
+                    nextPosB = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[curr]].positions.controlPointF;
+                    nextPosMain = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[curr]].positions.mainPosition;
+                }
+                else
+                {
+                    forwardDirection = true;
+                    int curr = 0;
+                    for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.next.Count(); i++)
+                    {
+                        if (pathManager.pd_asset.pathPositions[currWaypoint].positions.next[i] == next)
+                            route = i;
+                    }
+
+                    for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.next.Count(); i++)
+                    {
+                        if (next == pathManager.pd_asset.pathPositions[currWaypoint].positions.next[i])
+                        {
+                            curr = i;
+                            break;
+                        }
+                    }
+                    nextWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.next[curr];
+
+                    currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+                    currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointF;
+                    nextPosB = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.next[curr]].positions.controlPointB;
+                    nextPosMain = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.next[curr]].positions.mainPosition;
+                    // Only the forward branch reads the one-way flag at start; a backward start
+                    // keeps the default of false.
+                    isOnOneWayRoute = pathManager.pd_asset.pathPositions[currWaypoint].positions.isOneWay;
+                }
+
+                #region Curve Calculation
+
+                // Progress 0..1 maps onto 19 sub-steps; for example progress 0.5 gives 9.5, so
+                // sub-step 9 at 0.5 within it.
+                float CurProgress = 19 * currProgress;
+
+                MicroWaypoint = Mathf.FloorToInt(CurProgress);
+                MicroProgress = CurProgress - MicroWaypoint;
+
+                newPos = Bezier.GetPointAtTime(currPos, nextPosMain, currPosF, nextPosB, currProgress);
+                StartCoroutine(Calculate());
+                #endregion
+
+
+                // The height is read before the move but written back into newPos only afterwards,
+                // so the transform takes the full curve height on this first frame.
+                float y = RealEnemyObj.transform.position.y;
+
+
+                RealEnemyObj.transform.position = newPos;
+                newPos.y = y;
+                #region Traffic Initialization
+                AddToTraffic();
+                #endregion
+
+                // Registers this mover in the manager's slot so it can be released in OnDestroy.
+                pathManager.pluggedPaths[arrayNumber] = this;
                 m_loaded = true;
+                readyForMove = true;
+               
             }
-            
+
+            // Runs on every read, not only the first, so enemyBase is refreshed each frame.
+            enemyBase = GetComponent<DestructibleObject>();
+       
             return m_loaded;
         }
     }
-    private List<SpawnPointList> spawnPoints;
+
+    public int GetCurrentWaypoint
+    {
+        get
+        {
+            return currWaypoint;
+        }
+    }
+
+    public int GetCurrentRoute
+    {
+        get
+        {
+            return route;
+        }
+    }
+
+    public bool GetIsForwardDirection
+    {
+        get
+        {
+            return forwardDirection;
+        }
+    }
+    public int GetNextWaypoint
+    {
+        get
+        {
+            return nextWaypoint;
+        }
+    }
     /// <summary>
-    /// Spawn points start half a second after play begins, and only in play mode.
+    /// Looks up the traffic entry for the current segment in either direction; myRoute stays -1
+    /// when there is no traffic list or no match, and removal then does nothing.
     /// </summary>
-    private IEnumerator Start()
+    void AddToTraffic()
+    {
+        myRoute = -1;
+        if (pathManager.trafficOnRoute == null)
+            return; 
+        bool isFinnd = false;
+        for (int i = 0; i < pathManager.trafficOnRoute.Count(); i++)
+        {
+            int route1 = pathManager.trafficOnRoute[i].startRoute;
+            int route2 = pathManager.trafficOnRoute[i].endRoute;
+            if (route1 == currWaypoint && route2 == nextWaypoint)
+            {
+                myRoute = i;
+                isFinnd = true;
+                break;
+            }
+        }
+
+        if (!isFinnd)
+        {
+            for (int i = 0; i < pathManager.trafficOnRoute.Count(); i++)
+            {
+                int route1 = pathManager.trafficOnRoute[i].startRoute;
+                int route2 = pathManager.trafficOnRoute[i].endRoute;
+                if (route1 == nextWaypoint && route2 == currWaypoint)
+                {
+                    myRoute = i;
+                    isFinnd = true;
+                    break;
+                }
+            }
+        }
+        if (myRoute == -1)
+        {
+            Debug.Log("Route not found!");
+            return;
+        }
+        pathManager.trafficOnRoute[myRoute].objects.Add(this);
+    }
+
+    void RemoveFromTraffic()
+    {
+        if (myRoute == -1)
+        {
+            Debug.Log("Route not found!");
+            return;
+        } 
+        pathManager.trafficOnRoute[myRoute].objects.Remove(this);
+    }
+
+    /// <summary>
+    /// Trigger colliders are disabled for the first second and then re-enabled, as in the linked
+    /// note.
+    /// </summary>
+    IEnumerator Start()
+    {
+        //https://answers.unity.com/questions/833876/sudden-increases-in-frame-times-when-colliders-are.html Trigger bug fix
+        Collider[] collids = GetComponents<Collider>();
+        for (int i = 0; i < collids.Length; i++)
+        {
+            if (collids[i].isTrigger)
+            {
+                collids[i].enabled = false;
+            }
+        }
+        yield return new WaitForSeconds(1);
+        for (int i = 0; i < collids.Length; i++)
+        {
+            if (collids[i].isTrigger)
+            {
+                collids[i].enabled = true;
+            }
+        }
+
+    } 
+
+    /// <summary>
+    /// Leaves traffic before releasing the manager slot.
+    /// </summary>
+    void OnDestroy()
+    {
+        RemoveFromTraffic();
+        if (pathManager!=null)
+        pathManager.UnplugAt(arrayNumber);
+    }
+
+    void Update()
     {
         if (Application.isPlaying)
         {
-            yield return new WaitForSeconds(0.5f);
-            IntitializeSpawnPoints();
-        }
-    }
-
-    /// <summary>
-    /// Attaches a mover to each plugged object using its list index as the slot, stopping at the
-    /// first missing object.
-    /// </summary>
-    private void AssignChilds()
-    {
-        if (pluggedObjects == null) return;
-        
-        if(pluggedPaths == null) pluggedPaths=new  List<MoveOnPath>();
-        
-        for(int a=0; a<pluggedObjects.Count (); a++)
-        {
-            if (pluggedObjects[a] == null) return;
-            this.AddMoveOnPath(pluggedObjects[a], a);
-        }
-    }
-
-    /// <summary>
-    /// Each mover knows its manager and slot; the action listener is added only when this path has
-    /// move actions, and gets all of them.
-    /// </summary>
-    private void AddMoveOnPath(GameObject participant, int arrayNumber)
-    {
-        participant.AddComponent<MoveOnPath>();
-        MoveOnPath MoP = participant.GetComponent<MoveOnPath>();
-        MoP.pathManager = this;
-        MoP.arrayNumber = arrayNumber;
-        
-        this.pluggedPaths.Add(MoP);
-
-        if (moveActions != null && moveActions.Count > 0)
-        {
-            MoveActionListener ct = participant.AddComponent<MoveActionListener>();
-
-            if (ct.waypointsArray == null)
-                ct.waypointsArray = new List<MoveActionArray>();
-
-            for (int i = 0; i < moveActions.Count; i++)
-            {
-                ct.waypointsArray.Add(moveActions[i]);
-            }
-
-            ct.isReady = true;
-        }
-    }
-
-    /// <summary>
-    /// In play mode the path data and traffic table are built lazily here on the first frame that
-    /// can load them.
-    /// </summary>
-    void Update()
-    {
-        if (Application.isPlaying == true)
-        {
+            // Reading loaded runs setup the first time; it returns true after that.
             if (!loaded) return;
+            if (!readyForMove||isPaused)
+            {
+                return;
+            }
+            UpdateValues();
+            UpdatePos();
+            if (changeDirection) 
+                OnChangeMoveDirection();
         }
     }
-
-    /// <summary>
-    /// Returns false if any per-object list is missing, so positioning does nothing until all
-    /// exist.
-    /// </summary>
-    bool CheckForNull()
+    void UpdateValues()
     {
-        if (startDirection == null)
-            return false;
-        if (startProgress == null)
-            return false;
-        if (startWaypoint == null)
-            return false;
-        if (startNext == null)
-            return false;
-        if (speed == null)
-            return false;
-        if (snapToGround == null)
-            return false;
-        if (rotationAxis == null)
-            return false;
-        if (startDirection == null)
-            return false;
-        if (rotationMultiplier == null)
-            return false;
-        if (offset == null)
-            return false;
-        if (showObject == null)
-            return false;
-
-        return true;
+        avoidBehavior = pathManager.avoidBehavior;
+        speed = pathManager.speed[arrayNumber];
+        snapToGround = pathManager.snapToGround[arrayNumber];
+        rotationAxis = pathManager.rotationAxis[arrayNumber];
+        rotationMultiplier = pathManager.rotationMultiplier[arrayNumber];
+        turnArroundTime = pathManager.turnArroundTime;
+        offset = pathManager.offset[arrayNumber];
     }
-
-    /// <summary>
-    /// Places the object at its start progress on the curve from its start waypoint towards its
-    /// next one. It does nothing if that neighbour is not linked in the chosen direction.
-    /// </summary>
-    public void RefreshObjectPosition(int childNumber)
+    void UpdatePos()
     {
-        bool foundNext = false;
-        int nextNumber = 0;
-        if (!CheckForNull())
+        // The index test allows currWaypoint equal to the count, so it only rejects indices
+        // strictly above the count.
+        if (!RealEnemyObj || !pathManager.pd_asset || pathManager.pd_asset.pathPositions.Count< currWaypoint || pathManager.pd_asset.pathPositions[currWaypoint]==null|| !readyForMove||finished|| isInCollisionWay)
             return;
+        
+        #region Curve Calculation Movement
+        // Each sub-step advances by distance over its own length, so a long sub-step takes longer.
+        // Overshoot past 1 is dropped rather than carried into the next sub-step.
+        MicroProgress += Time.deltaTime * speed / Dist[MicroWaypoint];
 
-        Vector3 waypoint1Position, waypoint2Position, cp1Position,cp2Position;
-
-        if (startDirection[childNumber] == EStartDirection.START_DIRECTION_FORWARD)
+        if (MicroProgress >= 1f)
         {
-            for (int a = 0; a < pd_asset.pathPositions[startWaypoint[childNumber]].positions.next.Count(); a++)
-            {				
-                if (startNext[childNumber] == pd_asset.pathPositions[startWaypoint[childNumber]].positions.next[a])
+            MicroWaypoint += 1;
+            MicroProgress = 0f;
+        }
+
+
+        // For example sub-step 18 at 1.0 rolls to 19 at 0, giving progress exactly 1 and ending
+        // the segment.
+        currProgress = (MicroWaypoint + MicroProgress) / 19f;
+
+         
+        #endregion
+
+        if (currProgress >= 1)
+        {
+            OnProgressEnd();
+        }
+        // When travelling backward the sideways offset flips sign, so the unit stays on its own
+        // side relative to the way it is going.
+        if (forwardDirection)
+            currentOffset = transform.right * offset;
+        else
+            currentOffset = new Vector3(-transform.right.x, -transform.right.y, -transform.right.z) * offset;
+
+        GetCurrentNewPos();
+        GetCurrentNewPosNext();
+
+        newPos = CurrentNewPos;
+        newLookAtPos = CurrentNewPosNext;
+        if (snapToGround)
+        {
+            newPos.y = RealEnemyObj.transform.position.y;
+            newLookAtPos.y = RealEnemyObj.transform.position.y;
+        }
+
+        // Pitch is read after LookAt so a steep result between 40 and 320 degrees can be pulled
+        // 30% back toward level.
+        Vector3 SmoothNewPos = GetSmoothNewPosition(RealEnemyObj.transform.position, newPos + currentOffset);
+
+        RealEnemyObj.transform.position = SmoothNewPos;
+       
+        RealEnemyObj.transform.LookAt(newLookAtPos + currentOffset);
+        float CurrentAngle = RealEnemyObj.transform.localEulerAngles.x;
+
+        if(CurrentAngle < 320f && CurrentAngle > 40f)
+            CurrentAngle = Mathf.LerpAngle(CurrentAngle, 0, 0.3f);
+
+        if (CurrentAngle != RealEnemyObj.transform.localEulerAngles.x)
+        RealEnemyObj.transform.localEulerAngles = new Vector3(CurrentAngle, RealEnemyObj.transform.localEulerAngles.y, RealEnemyObj.transform.localEulerAngles.z);
+
+        if (rotationAxis == ERotationAxis.X_Y)
+            Rotate_X();
+    }
+
+    Vector3 GetSmoothNewPosition(Vector3 currPos, Vector3 pos)
+    {
+        // Moves 5 * deltaTime of the remaining distance each frame, so the unit trails the curve
+        // point instead of jumping onto it.
+        return Vector3.Lerp(currPos, pos, 5f * Time.deltaTime);
+    }
+    /// <summary>
+    /// Called when progress reaches 1. Either moves onto the next segment, or stops at a dead end
+    /// or before a one-way node and hands over to Finish.
+    /// </summary>
+    void OnProgressEnd()
+    {
+        RemoveFromTraffic();
+        if (forwardDirection)
+        {
+            if (pathManager.pd_asset.pathPositions[nextWaypoint].positions.next == null || pathManager.pd_asset.pathPositions[nextWaypoint].positions.next.Count() == 0
+                )
+            {
+              
+                if (Finish(currWaypoint, nextWaypoint, route))
                 {
-                    nextNumber = a;
-                    foundNext = true;
-                    break;
+                    OnReach(nextWaypoint);
                 }
+                return;
             }
 
-            if (!foundNext)
-                return;
 
-            waypoint1Position = pd_asset.pathPositions[startWaypoint[childNumber]].positions.mainPosition;
-            cp1Position = pd_asset.pathPositions[startWaypoint[childNumber]].positions.controlPointF;
-            cp2Position = pd_asset.pathPositions[pd_asset.pathPositions[startWaypoint[childNumber]].positions.next[nextNumber]].positions.controlPointB;
-            waypoint2Position = pd_asset.pathPositions[pd_asset.pathPositions[startWaypoint[childNumber]].positions.next[nextNumber]].positions.mainPosition;
+            int temp_CurrentWaypoint = currWaypoint;
+            int temp_NextWaypoint = nextWaypoint;
+            int temp_Route = route;
+
+            // Reached node becomes current; the stored route indexes the old node's list, and the
+            // new route is chosen for the reached node.
+            currWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.next[route];
+
+            route = pathManager.ChooseNewRoute(arrayNumber); // Choose the next route
+
+            nextWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.next[route];
+
+            // A one-way next node is not entered: the previous segment is restored through Finish,
+            // and the reached node is still reported when it is an objective.
+            if (pathManager.pd_asset.pathPositions[nextWaypoint].positions.isOneWay)
+            {
+                if (Finish(temp_CurrentWaypoint, temp_NextWaypoint, temp_Route))
+                {
+                    OnReach(currWaypoint);
+                }
+                return;
+            }
+
+            currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+            currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointF;
+            nextPosB = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.next[route]].positions.controlPointB;
+            nextPosMain = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.next[route]].positions.mainPosition;
         }
         else
         {
-            for (int a = 0; a < pd_asset.pathPositions[startWaypoint[childNumber]].positions.prev.Count(); a++)
-            {				
-                if (startNext[childNumber] == pd_asset.pathPositions[startWaypoint[childNumber]].positions.prev[a])
+            if (pathManager.pd_asset.pathPositions[nextWaypoint].positions.prev == null || pathManager.pd_asset.pathPositions[nextWaypoint].positions.prev.Count() == 0
+                )
+            {
+        
+                if (Finish(currWaypoint, nextWaypoint, route))
                 {
-                    nextNumber = a;
-                    foundNext = true;
-                    break;
+                    OnReach(nextWaypoint);
+
                 }
+                return;
             }
 
-            if (!foundNext)
+
+            int temp_CurrentWaypoint = currWaypoint;
+            int temp_NextWaypoint = nextWaypoint;
+            int temp_Route = route;
+
+            currWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[route];
+
+            route = pathManager.ChooseNewRoute(arrayNumber); // Choose the next route
+
+            nextWaypoint = pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[route];
+
+            if (pathManager.pd_asset.pathPositions[nextWaypoint].positions.isOneWay)
+            {
+                if (Finish(temp_CurrentWaypoint, temp_NextWaypoint, temp_Route))
+                {
+                    OnReach(currWaypoint);
+                }
                 return;
+            }
 
-            waypoint1Position = pd_asset.pathPositions[startWaypoint[childNumber]].positions.mainPosition;
-            // Backward travel uses the back control point here and the far end's forward one, the
-            // mirror of the forward case.
-            cp1Position = pd_asset.pathPositions[startWaypoint[childNumber]].positions.controlPointB;
-            cp2Position = pd_asset.pathPositions[pd_asset.pathPositions[startWaypoint[childNumber]].positions.prev[nextNumber]].positions.controlPointF;
-            waypoint2Position = pd_asset.pathPositions[pd_asset.pathPositions[startWaypoint[childNumber]].positions.prev[nextNumber]].positions.mainPosition;            
+            currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+            currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointB;
+            nextPosB = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[route]].positions.controlPointF;
+            nextPosMain = pathManager.pd_asset.pathPositions[pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[route]].positions.mainPosition;
         }
+        // Keeps any overshoot past 1 in currProgress, but the sub-step state resets to the segment
+        // start.
+        currProgress--;
+        MicroProgress = 0;
+        MicroWaypoint = 0;
 
-        Vector3 pos = Bezier.GetPointAtTime(waypoint1Position, waypoint2Position, cp1Position, cp2Position, startProgress[childNumber]);
-        // Faces a point 0.01 further along the curve so the object looks along its path.
-        Vector3 lookAt = Bezier.GetPointAtTime(waypoint1Position, waypoint2Position, cp1Position, cp2Position, startProgress[childNumber] + 0.01f);
+     
+        isOnOneWayRoute = pathManager.pd_asset.pathPositions[currWaypoint].positions.isOneWay;
 
-        pluggedObjects[childNumber].transform.position = pos;
-        pluggedObjects[childNumber].transform.LookAt(lookAt);
+        // Traffic is joined only after both ends of the new segment are set, so the lookup finds
+        // the new segment.
+        AddToTraffic();
+        #region Curve Calculation In on progress End
+
+        StartCoroutine(Calculate());
+        #endregion
+
+        OnReach(currWaypoint);
     }
 
     /// <summary>
-    /// Picks which neighbour the mover at this slot takes next, by least traffic and then least
-    /// oncoming traffic. Returns an index into the next or prev list of its current waypoint, or -1
-    /// when none is found.
+    /// With turn-around behaviour and no objective at the reached node, restores the previous
+    /// segment and requests a turn. Always marks the unit finished; returns whether the node is an
+    /// objective.
     /// </summary>
-    public int ChooseNewRoute (int ArrayNumber)
+    bool Finish(int temp_CurrentWaypoint, int temp_NextWaypoint, int temp_Route)
     {
-        int myWaypoint = pluggedPaths[ArrayNumber].GetCurrentWaypoint;
-        bool forward= pluggedPaths[ArrayNumber].GetIsForwardDirection;
-        
-        int nextTempLenght;
-        List<AvailableRoutes> availableRoutes= new List<AvailableRoutes>();
-        
-        // Going forward a route is stored as (this waypoint, next); going backward it is stored as
-        // (prev, this waypoint), so both directions share the same traffic entry for one segment.
-        if (forward)
+        bool isObjectiveNode = false;
+        if (avoidBehavior== ECollisionBehavior.COLLISION_BEHAVIOR_TURN_AROUND)
         {
-            nextTempLenght = pd_asset.pathPositions[myWaypoint].positions.next.Count();
-            
-            for(int a=0; a<nextTempLenght; a++)
+            MoveActionListener act = GetComponent<MoveActionListener>();
+            if (act !=null)
             {
-                int startRoute= myWaypoint;
-                int endRoute= pd_asset.pathPositions[myWaypoint].positions.next[a];
-
-                // A neighbour marked one-way is never offered as a route from here.
-                if (pd_asset.pathPositions[pd_asset.pathPositions[myWaypoint].positions.next[a]].positions.isOneWay)
+                for (int i=0;i< act.waypointsArray.Count;i++)
                 {
-                    continue;
+                    if (act.waypointsArray[i].waypoint == temp_NextWaypoint)
+                        isObjectiveNode = true;
                 }
 
-                for( int b=0; b< trafficOnRoute.Count(); b++)
-                {
-                    if (
-                        trafficOnRoute[b].startRoute == startRoute
-                        && trafficOnRoute[b].endRoute == endRoute
-                        )
-                    {
-                        // Stores the traffic entry index and the neighbour at the far end, which
-                        // is endRoute going forward and startRoute going backward.
-                        availableRoutes.Add(new AvailableRoutes(b, trafficOnRoute[b].endRoute));
-                        break;
-                    }
-                }
             }
-        }
-        else
-        {
-            nextTempLenght = pd_asset.pathPositions[myWaypoint].positions.prev.Count();
-            
-            for(int a=0; a<nextTempLenght; a++)
+            if (!isObjectiveNode)
             {
-                int startRoute= pd_asset.pathPositions[myWaypoint].positions.prev[a];
-                int endRoute= myWaypoint;
+                currWaypoint = temp_CurrentWaypoint;
+                nextWaypoint = temp_NextWaypoint;
+                route = temp_Route;
 
-                if (pd_asset.pathPositions[pd_asset.pathPositions[myWaypoint].positions.prev[a]].positions.isOneWay)
-                {
-                    continue;
-                }
-
-                for( int b=0; b< trafficOnRoute.Count(); b++)
-                {
-                    if (
-                        trafficOnRoute[b].startRoute == startRoute
-                        && trafficOnRoute[b].endRoute == endRoute
-                        )
-                    {
-                        availableRoutes.Add(new AvailableRoutes(b, trafficOnRoute[b].startRoute));
-                        break;
-                    }
-                }
+                changeDirection = true;
             }
+
         }
-        
-        // With no matching route entry left, index 0 is returned, the same value as a lone
-        // neighbour.
-        if (availableRoutes.Count() == 0)
+        finished = true;
+        return isObjectiveNode;
+       
+    }
+
+    void OnReach(int reachedWaypoint)
+    {
+        MoveActionListener act = GetComponent<MoveActionListener>();
+        if (act != null)
         {
-            return 0;
+            act.OnReachedWaypoint(reachedWaypoint);
+        } 
+    }
+
+    public void Play()
+    {
+        isPaused = false;
+    }
+
+    /// <summary>
+    /// With stop behaviour the contact alone halts the unit, until it ends; a turn halts movement
+    /// until Calculate or OneWayDelay sets readyForMove again.
+    /// </summary>
+    void OnChangeMoveDirection()
+    {
+        changeDirection = false;
+        if (avoidBehavior == ECollisionBehavior.COLLISION_BEHAVIOR_STOP)
+        {
+            return;
         }
-        
-        //take out all states where guarded by oneway pass
-        for (int g = 0; g < availableRoutes.Count(); g++)
+        readyForMove = false;
+
+        if (avoidBehavior == ECollisionBehavior.COLLISION_BEHAVIOR_TURN_AROUND)
         {
-            if (forward)
+            if (isOnOneWayRoute)
             {
-                if (pd_asset.pathPositions[trafficOnRoute[availableRoutes[g].position].endRoute].positions.isOneWay
-                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].position].endRoute)
-                {
-                    availableRoutes.RemoveAt(g--);
-                }
+                StartCoroutine(OneWayDelay());
             }
             else
             {
-                if (pd_asset.pathPositions[trafficOnRoute[availableRoutes[g].position].startRoute].positions.isOneWay
-                    && availableRoutes[g].endRoute == trafficOnRoute[availableRoutes[g].position].startRoute)
-                {
-                    availableRoutes.RemoveAt(g--);
-                }
+                StartCoroutine(ChangeDirectionAnimation());
             }
         }
-
-        // These checks use the raw count of neighbours, not the filtered list, so with a single
-        // neighbour its index 0 is returned without looking at traffic.
-        if (nextTempLenght == 0)
+    }
+    /// <summary>
+    /// Turns valueX degrees in total over turnArroundTime, for example 180 degrees over 0.5 s at
+    /// 360 per second, then swaps the segment ends.
+    /// </summary>
+    IEnumerator ChangeDirectionAnimation()
+    {
+        bool isFinished = false;
+        float timeX = 0;
+        while (!isFinished)
         {
-            Debug.Log("Ain't found any next waypoint.");
-            return -1;
-        }
-        
-        if (nextTempLenght == 1)
-        {
-            return 0;
-        }
-
-        List<TrafficOnAvailableRoutes> availableRoutesWithTraffic = new List<TrafficOnAvailableRoutes>();
-        
-        for (int a = 0; a < availableRoutes.Count (); a++)
-        {
-            availableRoutesWithTraffic.Add(
-                new TrafficOnAvailableRoutes(
-                    availableRoutes[a].position,
-                    trafficOnRoute[availableRoutes[a].position].objects.Count()
-                    )
-                );
-        }
-
-        // Candidate routes are sorted by how many movers are on them now, so index 0 always holds
-        // the lowest count and every equal count follows it.
-        availableRoutesWithTraffic = availableRoutesWithTraffic.OrderBy(o=>o.traffic).ToList();
-        
-        List<TrafficOnAvailableRoutes> availableRoutesWithLowTraffic= new List<TrafficOnAvailableRoutes>();
-        
-        availableRoutesWithLowTraffic.Add(availableRoutesWithTraffic[0]);
-        
-        for (int a = 1; a < availableRoutesWithTraffic.Count(); a++)
-        {
-            if (availableRoutesWithLowTraffic[0].traffic == availableRoutesWithTraffic[a].traffic)
+            if (timeX < turnArroundTime)
             {
-                availableRoutesWithLowTraffic.Add(availableRoutesWithTraffic[a]);
-            }
-        }
-        
-        // Ties are only broken when two or more routes share the lowest count and that count is
-        // above zero; with empty routes the first of them is taken as sorted.
-        if (availableRoutesWithLowTraffic.Count()>1 
-            && availableRoutesWithLowTraffic[0].traffic!=0)
-        {						
-            // Each tied route has exactly this many movers, since they all share the lowest count,
-            // so this is the number of entries read from each route's object list.
-            int listLenght= availableRoutesWithLowTraffic[0].traffic;
-
-            for (int a = 0; a < availableRoutesWithLowTraffic.Count(); a++)
-            {
-                for (int b = 0; b < listLenght; b++)
-                {
-                    // Each mover heading the other way adds one, so a route carrying oncoming
-                    // traffic sorts behind one with the same count running our way. Example: two
-                    // routes with 2 movers each, one with a mover heading the other way, end at 2
-                    // and 3, and the first is chosen.
-                    if ( trafficOnRoute[availableRoutesWithLowTraffic[a].position].
-                        objects[b].forwardDirection!=forward)
-                    {
-                        availableRoutesWithLowTraffic[a].traffic += 1;
-                    }				
-                }
-            }
-
-            availableRoutesWithLowTraffic
-            = availableRoutesWithLowTraffic.OrderBy(o=>o.traffic).ToList();		
-        }
-
-        // The result is an index into this waypoint's next or prev list, not a waypoint number, so
-        // the chosen route's far end is looked up again in that list.
-        for (int a = 0; a < nextTempLenght; a++)
-        {
-            if (forward)
-            {
-                if (pd_asset.pathPositions[myWaypoint].positions.next[a] == trafficOnRoute[availableRoutesWithLowTraffic[0].position].endRoute)
-                {
-                    return a;
-                }
+                timeX += Time.deltaTime;
             }
             else
             {
-                if (pd_asset.pathPositions[myWaypoint].positions.prev[a] == trafficOnRoute[availableRoutesWithLowTraffic[0].position].startRoute)
-                {
-                    return a;
-                }
+                isFinished = true;
             }
-        }
-
-        Debug.Log("It's pretty bad. Found multiple routes, but cannot choose one. return -1");
-        return -1;
-    }
-    
-    /// <summary>
-    /// Loads the asset from Resources by the object name and ID, e.g. "Road(4)", only when none is
-    /// assigned.
-    /// </summary>
-    private void LoadDataFile_PlayMode()
-    {
-        if (!pd_asset)
-        {
-            
-            string path = gameObject.name + "(" + this_ID + ")";
-            
-            pd_asset = Resources.Load("DATA/PATHS/" + path, typeof(PathData)) as PathData;
-            pathDataPlayMode = new List<PathPosition>();
-            
-            if (pd_asset == null)
-            {
-                return;
-            }
-            
-            if (pd_asset.pathPositions == null)
-            {
-                return;
-            }
-            
-            pathDataPlayMode = pd_asset.pathPositions;
-        }
-    }
-    
-    public void JumpToPath(Pathway path, int waypoint, int next, EStartDirection direction, MoveOnPath attachedObject,int arrayPos)
-    {
-        StartCoroutine(JumpToPathDelay(path, waypoint, next, direction, attachedObject,arrayPos));
-    }
-    
-    /// <summary>
-    /// Copies the mover's settings before destroying it, then waits a frame so the old component is
-    /// gone before the object is plugged into the target path at progress 0.
-    /// </summary>
-    private IEnumerator JumpToPathDelay(Pathway path, int waypoint, int next, EStartDirection direction, MoveOnPath attachedObject,int arrayPos)
-    {
-        GameObject obj = attachedObject.gameObject;
-        float  startProgress = 0;
-        int startWaypoint = waypoint;
-        int startNext = next;
-        float speed = attachedObject.speed;
-        bool snapToGround = attachedObject.snapToGround;
-        ERotationAxis rotationAxis = attachedObject.rotationAxis;
-        EStartDirection startDirection = direction;
-        float rotationMultiplier = attachedObject.rotationMultiplier;
-        float offset = attachedObject.offset;
-
-        Destroy(attachedObject);
-        yield return new WaitForSeconds(0);
-
-        path.RePluggObject(obj, startProgress, startWaypoint, startNext, speed, snapToGround, rotationAxis, startDirection, rotationMultiplier, offset,arrayPos);
-    }
-    
-    /// <summary>
-    /// One spawn record is made for each waypoint flagged as a spawn point, with its index as the
-    /// waypoint number, and each runs its own repeating coroutine.
-    /// </summary>
-    private void IntitializeSpawnPoints()
-    {
-        spawnPoints = new List<SpawnPointList>();
-        if (isSpawnPoint == null) return;
-
-        for (int a = 0; a < isSpawnPoint.Count(); a++)
-        {
-            if (isSpawnPoint[a] == true)
-            {
-                spawnPoints.Add(new SpawnPointList(a, 0, 0));
-            }
-        }
-
-        for (int a = 0; a < spawnPoints.Count(); a++)
-        {
-            StartCoroutine(UpdateSpawnPoints(spawnPoints[a],true));
-        }
-    }
-
-	private IEnumerator UpdateSpawnPoints(SpawnPointList spawnPoint, bool multipleTimes)
-	{
-        // Spawning waits until the path data and traffic table are built, since spawned movers
-        // rely on them.
-        while (!m_loaded) {
+            RealEnemyObj.Rotate(Vector3.up, valueX * Time.deltaTime / turnArroundTime, Space.World);
+          
             yield return new WaitForSeconds(Time.deltaTime);
         }
-		yield return new WaitForSeconds(spawnPointData[spawnPoint.number].Delay);
-
-        while (multipleTimes)
+        ApplyChangeDirection();
+    }
+    /// <summary>
+    /// Swaps the two ends and mirrors progress so the unit keeps its place on the same curve, now
+    /// read the other way. The control points swap F and B to match.
+    /// </summary>
+    void ApplyChangeDirection()
+    {
+        RemoveFromTraffic();
+        int temp = currWaypoint;
+        currWaypoint = nextWaypoint;
+        nextWaypoint = temp;
+        
+        AddToTraffic();
+        if (forwardDirection)
         {
-            if (isActive)
+            for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.prev.Count(); i++)
             {
-                // A limit of zero or less means spawning never waits on the number of plugged
-                // objects.
-                if (spawnPointData[spawnPoint.number].ifLessThan > 0)
+                if (pathManager.pd_asset.pathPositions[currWaypoint].positions.prev[i] == nextWaypoint)
                 {
-                    while (this.pluggedObjects.Count() >= spawnPointData[spawnPoint.number].ifLessThan)
-                    {
-                        yield return new WaitForSeconds(Time.deltaTime);
-                    }
+                    route = i;
                 }
-
-                // The state counts from 1 and is used as state - 1 to index the spawn entries;
-                // entry 0 is reached on the first pass because the list starts at state 0.
-                spawnPoint.state += 1;
-                // Past the last entry a one-time spawn point stops for good, while a repeating one
-                // wraps back to the first entry. Example: with 3 entries states run 1, 2, 3, then
-                // 1 again.
-                if (spawnPoint.state > spawnPointData[spawnPoint.number].spawnPointData.Count())
-                {
-                    if (spawnPointData[spawnPoint.number].isOneTime == true)
-                    {
-                        multipleTimes = false;
-                        break;
-                    }
-                    else
-                        spawnPoint.state = 1;
-                }
-
-                SpawnObject(spawnPoint);
             }
-            
-            // The wait after a spawn comes from the entry just used, so each entry sets the gap
-            // before the next one; before the first spawn it comes from the first entry.
-            yield return new WaitForSeconds(spawnPointData[spawnPoint.number].spawnPointData[Mathf.Max(spawnPoint.state - 1, 0)].WaitFor);
+
+            currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+            currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointB;
+            nextPosB = pathManager.pd_asset.pathPositions[temp].positions.controlPointF;
+            nextPosMain = pathManager.pd_asset.pathPositions[temp].positions.mainPosition;
         }
-
-	}
-	
-	/// <summary>
-	/// Spawns a copy of the current entry's prefab at its spawn waypoint with progress 0; an empty
-	/// entry skips only that spawn.
-	/// </summary>
-	void SpawnObject(SpawnPointList spawnPoint)
-	{
-		GameObject tempObject=spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].Object;
-		if (tempObject == null)
-		{
-			return;
-		}
-        
-		float  startProgress = 0;
-		int startWaypoint = spawnPoint.number;
-		int startNext = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].nextWaypoint;
-		float speed = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].Speed;
-		bool snapToGround = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].SnapToGroud;
-		ERotationAxis rotationAxis = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].RotationAxis;
-		EStartDirection startDirection = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].StartDirection;
-		float rotationMultiplier = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].rotationMultiplier;
-		float offset = spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].X_Offset;
-      
-		// The copy is kept inactive while its mover and plug data are added, then shown once set
-		// up.
-		GameObject spawn = GameObject.Instantiate(spawnPointData[spawnPoint.number].spawnPointData[spawnPoint.state - 1].Object) as GameObject;
-		spawn.SetActive(false);
-        if (this.pluggedPaths == null)
-            this.pluggedPaths = new List<MoveOnPath>();
-        // The mover gets the next free slot before the plug lists grow, so its slot number matches
-        // the index of its new entries.
-        AddMoveOnPath(spawn, this.pluggedPaths.Count());
-		PlugNewObject(spawn, startProgress,
-          	startWaypoint, startNext, speed, snapToGround,
-          	rotationAxis, startDirection, rotationMultiplier, offset);
-		spawn.SetActive(true);
-	}
-}
-
-#region Custom Data Classes
-
-[System.Serializable]
-public class PathPosition
-{
-    public PathDataControlls positions;
-    public int positionInArray;
-    
-    public PathPosition(PathDataControlls Positions, int PositionInArray)
-    {
-        this.positions = Positions;
-        this.positionInArray = PositionInArray;
-    }
-    
-    [System.Serializable]
-    public class PathDataControlls
-    {
-        public Vector3 mainPosition;
-        public Vector3 controlPointF;
-        public Vector3 controlPointB;
-        public bool isOneWay;
-        
-        public List<int> next;
-        public List<int> prev;
-        public Vector4 offsets;
-        
-        public PathDataControlls(Vector3 MainPosition, Vector3 ControlPointF, Vector3 ControlPointB, List<int> Next, Vector4 Offsets, List<int> Prev, bool IsOneWay)
+        else
         {
-            this.mainPosition = MainPosition;
-            this.controlPointF = ControlPointF;
-            this.controlPointB = ControlPointB;
-            this.next = Next;
-            this.offsets = Offsets;
-            this.prev = Prev;
-            this.isOneWay = IsOneWay;
+            for (int i = 0; i < pathManager.pd_asset.pathPositions[currWaypoint].positions.next.Count(); i++)
+            {
+                if (pathManager.pd_asset.pathPositions[currWaypoint].positions.next[i] == nextWaypoint)
+                {
+                    route = i;
+                }
+            }
+
+            currPos = pathManager.pd_asset.pathPositions[currWaypoint].positions.mainPosition;
+            currPosF = pathManager.pd_asset.pathPositions[currWaypoint].positions.controlPointF;
+            nextPosB = pathManager.pd_asset.pathPositions[temp].positions.controlPointB;
+            nextPosMain = pathManager.pd_asset.pathPositions[temp].positions.mainPosition;
         }
-    }
-}
-
-[System.Serializable]
-public class Waypoints
-{
-    public Transform mainWaypoint;
-    public Transform controlPointF;
-    public Transform controlPointB;
-    
-    public Waypoints(Transform MainWaypoint, Transform ControlPointF, Transform ControlPointB)
-    {
-        this.mainWaypoint = MainWaypoint;
-        this.controlPointF = ControlPointF;
-        this.controlPointB = ControlPointB;
-    }
-}
-
-[System.Serializable]
-public class Traffic
-{
-    public List<MoveOnPath> objects;
-    
-    public Traffic(List<MoveOnPath> objects)
-    {
-        this.objects = objects;
-    }
-    
-}
-
-/// <summary>
-/// One directed link between two waypoints and the movers on it now.
-/// </summary>
-[System.Serializable]
-public class TrafficOnRoute
-{
-    public string RouteName;
-    public int startRoute;
-    public int endRoute;
-    public List<MoveOnPath> objects;
-    
-    public TrafficOnRoute(string RouteName,
-                          int startRoute,
-                          int endRoute,
-                            List<MoveOnPath> objects)
-    {
-        this.RouteName = RouteName;
-        this.objects = objects;
-        this.startRoute = startRoute;
-        this.endRoute = endRoute;
-    }
-}
-
-/// <summary>
-/// A candidate route: index into the traffic table and the neighbour it leads to.
-/// </summary>
-[System.Serializable]
-public class AvailableRoutes
-{
-    public int position;
-    public int endRoute;
-    
-    public AvailableRoutes(int position, int endRoute)
-    {
-        this.position = position;
-        this.endRoute = endRoute;
-    }
-}
-
-[System.Serializable]
-public class TrafficOnAvailableRoutes
-{
-    public int position;
-    public int traffic;
-    
-    public TrafficOnAvailableRoutes(int position, int traffic)
-    {
-        this.position = position;
-        this.traffic = traffic;
-    }
-}
-
-[System.Serializable]
-public class SpawnPoint
-{
-    public List<SpawnPointData> spawnPointData;
-
-    public bool isOneTime;
-    public float Delay;
-    public int ifLessThan;
-
-    public SpawnPoint(List<SpawnPoint.SpawnPointData> spawnPointData,
-                            bool isOneTime,
-                            float Delay,
-                            int ifLessThan)
-    {
-        this.spawnPointData = spawnPointData;
-        this.isOneTime = isOneTime;
-        this.Delay = Delay;
-        this.ifLessThan = ifLessThan;
-    }
-
-    [System.Serializable]
-    public class SpawnPointData
-    {
-        public GameObject Object;
-        public int nextWaypoint;
-        public float Speed;
-        public bool SnapToGroud;
-        public ERotationAxis RotationAxis;
-        public float X_Offset;
-        public EStartDirection StartDirection;
-        public float rotationMultiplier;
-        public float WaitFor;
-        
-        public SpawnPointData(GameObject Object,
-        int nextWaypoint,
-        float Speed,
-        bool SnapToGroud,
-        ERotationAxis RotationAxis,
-        float X_Offset,
-        EStartDirection StartDirection,
-        float rotationMultiplier,
-        float WaitFor)
+        // Mid-segment the position is mirrored, for example sub-step 3 at 0.2 becomes 15 at 0.8;
+        // after finishing, the new segment starts at 0.
+        if (!finished)
         {
-            this.Object = Object;
-            this.nextWaypoint = nextWaypoint;
-            this.Speed = Speed;
-            this.SnapToGroud = SnapToGroud;
-            this.RotationAxis = RotationAxis;
-            this.X_Offset = X_Offset;
-            this.StartDirection = StartDirection;
-            this.rotationMultiplier = rotationMultiplier;
-            this.WaitFor = WaitFor;
+            MicroProgress = 1- MicroProgress;
+            currProgress = 1 - currProgress;
+            MicroWaypoint = (18 - MicroWaypoint);
+        }
+        else
+        {
+            MicroProgress = 0;
+            currProgress = 0;
+            MicroWaypoint = 0;
+        }
+
+        forwardDirection = !forwardDirection;
+        // The unit trails its curve point, which now lies behind it: it is put on the point, or
+        // it would face back at once (and meet again what it turned from).
+        GetCurrentNewPos();
+        RealEnemyObj.position = new Vector3(CurrentNewPos.x, snapToGround ? RealEnemyObj.position.y : CurrentNewPos.y, CurrentNewPos.z) + currentOffset;
+        #region Curve Calculation On Direcion Change
+        StartCoroutine(Calculate());
+        #endregion
+        isInCollisionWay = false;
+        finished = false;
+       
+    }
+
+    #region Curve Calculation Method
+    /// <summary>
+    /// Samples the curve at 0.05 steps into about 20 points and stores the 19 distances between
+    /// them that UpdatePos divides by. Float rounding can drop or add the t=1 sample. It runs to
+    /// the end in one frame; the yield only comes afterwards.
+    /// </summary>
+    IEnumerator Calculate()
+    {
+        float DistProgress = 0;
+        List<Vector3> Positions = new List<Vector3>();
+        Dist = new List<float>();
+        Vector3 PointPos;
+        while (DistProgress <= 1f)
+        {
+            PointPos = Bezier.GetPointAtTime(currPos, nextPosMain, currPosF, nextPosB, DistProgress);
+            DistProgress += 0.05f;
+            Positions.Add(PointPos);
+        }
+
+        float SegmentLenght = 0;
+        for (int i = 1; i < Positions.Count; i++)
+        {
+            SegmentLenght = Vector3.Distance(Positions[i - 1], Positions[i]);
+            Dist.Add(SegmentLenght);
+        }
+        readyForMove = true;
+        yield return Dist;
+    }
+    #endregion
+    void Rotate_X()
+    {
+        Vector3 angle = transform.localEulerAngles;
+
+        if (forwardDirection)
+        {
+            // Roll is set from how far the look-ahead point lies along the forward axis, times
+            // rotationMultiplier.
+            angle.z = Vector3.Dot(transform.forward, CurrentNewPosNext - transform.position) * rotationMultiplier;
+        }
+        else
+        {
+            angle.z = Vector3.Dot(transform.forward, transform.position - CurrentNewPosNext) * rotationMultiplier;
+        }
+        transform.localEulerAngles = angle;
+    }
+    void GetCurrentNewPos()
+    {
+        CurrentNewPos= Bezier.GetPointAtTime(currPos, nextPosMain, currPosF, nextPosB, currProgress);
+    } 
+
+    void GetCurrentNewPosNext()
+    {
+        // The look-ahead 0.001 further along the curve sets the facing direction for LookAt.
+        CurrentNewPosNext = Bezier.GetPointAtTime(currPos, nextPosMain, currPosF, nextPosB, currProgress + 0.001f);
+    }
+   
+
+    /// <summary>
+    /// While touching another Enemy, waits a random 0 to 1 s and then requests a turn if still
+    /// blocked, so two units stuck together don't both react on the same frame.
+    /// </summary>
+    void OnTriggerStay(Collider coll)
+    {
+        if (!readyForMove) return;
+        if (isInCollisionWay) return;
+        if (coll.CompareTag("Enemy"))
+        {
+            isInCollisionWay = true;
+            StartCoroutine(ResetReadyOnMove());
         }
     }
-}
-
-/// <summary>
-/// Runtime state of one spawn point: its waypoint number and current 1-based entry.
-/// </summary>
-[System.Serializable]
-public class SpawnPointList
-{
-    public int number;
-    public int state;
-    public float time;
-
-    public SpawnPointList(int number, int state, float time)
+    void OnTriggerEnter(Collider coll)
     {
-        this.number = number;
-        this.state = state;
-        this.time = time;
+        if (!readyForMove) return;
+        if (isInCollisionWay) return;
+        if (coll.CompareTag("Enemy"))
+        {
+            isInCollisionWay = true;
+          
+            if (avoidBehavior== ECollisionBehavior.COLLISION_BEHAVIOR_STOP)
+            {
+                changeDirection = true;
+            }
+            if (avoidBehavior == ECollisionBehavior.COLLISION_BEHAVIOR_TURN_AROUND)
+            {
+                MoveOnPath opp = coll.GetComponent<MoveOnPath>();
+                // When both units share a segment and direction, only the one behind turns around;
+                // otherwise this unit turns.
+                if (opp && opp.currWaypoint== currWaypoint && opp.forwardDirection== forwardDirection)
+                {
+                    if (currProgress < opp.currProgress)
+                    {
+                        changeDirection = true;
+                    }
+                }
+                else if(opp && (opp.forwardDirection != forwardDirection|| opp.currWaypoint!= currWaypoint))
+                {
+                    changeDirection = true;
+                }
+                if (opp == null)
+                {
+                    changeDirection = true;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// With stop behaviour leaving contact also requests a direction change, which does not turn
+    /// the unit, so it moves on.
+    /// </summary>
+    void OnTriggerExit(Collider coll)
+    {
+        if (!readyForMove) return;
+        if (coll.CompareTag("Enemy"))
+        {
+            isInCollisionWay = false;
+            if (avoidBehavior== ECollisionBehavior.COLLISION_BEHAVIOR_STOP)
+            {
+                changeDirection = true;
+            }
+        }
+    }
+
+    IEnumerator ResetReadyOnMove()
+    {
+        yield return new WaitForSeconds(Random.Range(0f, 1f));
+        if (isInCollisionWay)
+            changeDirection = true;
+        isInCollisionWay = false;
+       
+    }
+    /// <summary>
+    /// On a one-way route the unit does not turn; it waits a second with triggers off and then
+    /// moves on.
+    /// </summary>
+    IEnumerator OneWayDelay()
+    {
+        isInCollisionWay = false;
+        Collider[] collids = GetComponents<Collider>();
+        for (int i = 0; i < collids.Length; i++)
+        {
+            if(collids[i].isTrigger)
+            {
+                collids[i].enabled = false;
+            }
+        }
+        yield return new WaitForSeconds(1);
+        for (int i = 0; i < collids.Length; i++)
+        {
+            if (collids[i].isTrigger)
+            {
+                collids[i].enabled = true;
+            }
+        }
+        readyForMove = true;
     }
 }
-
-#endregion
-
-#region Overrides
-
-public class AfterDelete : MonoBehaviour
-{
-    
-}
-#endregion
