@@ -26,7 +26,7 @@ namespace PlanetWars.Enemies.AI
         public float collisionFactor;
 
         protected float direction;
-        protected Enemy2DMoveController aac;
+        protected Enemy2DMoveController moveController;
         public Dictionary<Side, CollisionData> collisions = new Dictionary<Side, CollisionData>();
 
         /// <summary>
@@ -41,18 +41,18 @@ namespace PlanetWars.Enemies.AI
 
         protected virtual void Start()
         {
-            aac = intelligentEnemy.GetEnemyBehaviour<Enemy2DMoveController>();
+            moveController = intelligentEnemy.GetEnemyBehaviour<Enemy2DMoveController>();
         }
 
         protected virtual void Update()
         {
             CalculateCollisionFactor();
-            aac.AddRotation(GetYRotationTranslation());
+            moveController.AddRotation(GetYRotationTranslation());
 
             // Speed falls as the turn grows. With a rotation speed of 90 and a turn of 45 the
             // factor is 0.5. It is floored at 0.1 so the enemy keeps moving.
             float speedFactor = (avoidingCollisionRotationSpeed - Math.Abs(GetYRotationTranslation())) / avoidingCollisionRotationSpeed;
-            aac.speedFactor = speedFactor > 0.1f ? speedFactor : 0.1f; 
+            moveController.speedFactor = speedFactor > 0.1f ? speedFactor : 0.1f; 
         }
 
         private void FillDictonary()

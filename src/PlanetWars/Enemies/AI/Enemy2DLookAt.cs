@@ -18,7 +18,7 @@ namespace PlanetWars.Enemies.AI
         public float distanceToPoint;
 
         protected Enemy2DAvoidObstaclesSystem enemyAvoidObstaclesSystem;
-        protected Enemy2DMoveController aad;
+        protected Enemy2DMoveController moveController;
         protected Quaternion rotationDifference;
 
         private Transform lookAtTransfrom;
@@ -65,7 +65,7 @@ namespace PlanetWars.Enemies.AI
         protected virtual void Start()
         {
             enemyAvoidObstaclesSystem = intelligentEnemy.GetEnemyBehaviour<Enemy2DAvoidObstaclesSystem>();
-            aad = intelligentEnemy.GetEnemyBehaviour<Enemy2DMoveController>();
+            moveController = intelligentEnemy.GetEnemyBehaviour<Enemy2DMoveController>();
         }
 
         protected virtual void FixedUpdate()
@@ -85,7 +85,7 @@ namespace PlanetWars.Enemies.AI
             // against this step's aim point.
             lastLookAtPoint = LookAtPoint;
 
-            aad.SetRotation(newRotation);
+            moveController.SetRotation(newRotation);
         }
 
         /// <summary>
