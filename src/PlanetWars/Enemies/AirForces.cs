@@ -27,8 +27,8 @@ namespace PlanetWars.Enemies {
         private bool CanShoot() {
             Vector3 dirToPlayer = CurrentTarget.transform.position - transform.position;
 
-            Quaternion tobj1 = Quaternion.LookRotation(dirToPlayer);
-            float angle = Quaternion.Angle(transform.rotation, tobj1);
+            Quaternion lookRotation = Quaternion.LookRotation(dirToPlayer);
+            float angle = Quaternion.Angle(transform.rotation, lookRotation);
 
             return angle < shootIfPlayerInAngle;
         }

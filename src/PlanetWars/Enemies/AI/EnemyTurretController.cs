@@ -69,8 +69,8 @@ namespace PlanetWars.Enemies.AI {
         /// times turnSpeed eases toward the aim rather than snapping.
         /// </summary>
         private void Targetting() {
-            Quaternion tobj1 = Quaternion.LookRotation(target.transform.position - VerticalPivot.position);
-            Quaternion q = Quaternion.Inverse(transform.rotation) * tobj1;
+            Quaternion lookRotation = Quaternion.LookRotation(target.transform.position - VerticalPivot.position);
+            Quaternion q = Quaternion.Inverse(transform.rotation) * lookRotation;
 
             float yAngle = ClampRotation(q.eulerAngles.y, HorizontalAngleMin, HorizontalAngleMax);
 
