@@ -51,7 +51,7 @@ namespace PlanetWars.Enemies
             {
                 foreach (var x in electricWall.electricWallData.particlesHeights)
                 {
-                    var particle = (GameObject)UnityEngine.Object.Instantiate(electricWall.electricWallData.particle, Vector3.zero, Quaternion.identity);
+                    var particle = UnityEngine.Object.Instantiate(electricWall.electricWallData.particle, Vector3.zero, Quaternion.identity);
                     particles.Add(particle);
                     SetTransfrom(particle, electricWall);
                     particle.transform.localPosition += GetHeightOffset(x);

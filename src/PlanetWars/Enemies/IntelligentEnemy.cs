@@ -38,9 +38,9 @@ namespace PlanetWars.Enemies {
             if (useTiers) {
                 // With tiers, the tier table overrides inspector values. Attack range is
                 // activation distance times attackPercent, for example 40 × 0.5 = 20.
-                Hp = DataCenter.tiersDatabase.Get.enemiesTiers[(int) tierId].Hp;
-                activationDistance.distance = DataCenter.tiersDatabase.Get.enemiesTiers[(int) tierId].activationDistance;
-                atackDistance.distance = DataCenter.tiersDatabase.Get.enemiesTiers[(int) tierId].activationDistance * DataCenter.tiersDatabase.Get.enemiesTiers[(int) tierId].attackPercent;
+                Hp = DataCenter.tiersDatabase.Get.enemiesTiers[tierId].Hp;
+                activationDistance.distance = DataCenter.tiersDatabase.Get.enemiesTiers[tierId].activationDistance;
+                atackDistance.distance = DataCenter.tiersDatabase.Get.enemiesTiers[tierId].activationDistance * DataCenter.tiersDatabase.Get.enemiesTiers[tierId].attackPercent;
             }
 
             // These are static events and must be removed in OnDestroy, or they keep calling a
