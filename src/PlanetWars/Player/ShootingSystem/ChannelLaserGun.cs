@@ -229,9 +229,7 @@ namespace PlanetWars.Player.ShootingSystem
             float totalDistance = direction.magnitude;
 
             float distanceToMove = totalDistance * t;
-            Vector3 point = pos_0 + direction.normalized * distanceToMove;
-
-            return point;
+            return pos_0 + direction.normalized * distanceToMove;
         }
 
         public static Action OnNoTarget = delegate{};

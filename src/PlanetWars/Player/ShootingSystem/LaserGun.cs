@@ -38,14 +38,13 @@ namespace PlanetWars.Player.ShootingSystem
         {
             get 
             {
-                Vector3 hitPos = Vector3.zero;
                 if(weapon.tTarget_new != null) 
                 {
-                    return hitPos = weapon.tTarget_new.position;
+                    return weapon.tTarget_new.position;
                 }
                 else 
                 {
-                    return hitPos = weapon.target;
+                    return weapon.target;
                 }
             }
         }
@@ -249,10 +248,8 @@ namespace PlanetWars.Player.ShootingSystem
         Vector2 GetLaserWidth() 
         {
             float mag = calculatedDamage/GetMaxDamage;
-            Vector2 width = 
-                                new Vector2(Mathf.Clamp((laserWidth.x * mag) + 0.25f, laserWidth.x * 1.5f * mag, laserWidth.x), 
-                                            Mathf.Clamp((laserWidth.y * mag) + 0.25f, laserWidth.y * 1.5f * mag, laserWidth.y));
-            return width;
+            return new Vector2(Mathf.Clamp((laserWidth.x * mag) + 0.25f, laserWidth.x * 1.5f * mag, laserWidth.x), 
+                               Mathf.Clamp((laserWidth.y * mag) + 0.25f, laserWidth.y * 1.5f * mag, laserWidth.y));
         }
         IEnumerator DestroyLaser() 
         {
