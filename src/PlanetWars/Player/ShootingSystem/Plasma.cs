@@ -38,7 +38,7 @@ namespace PlanetWars.Player.ShootingSystem
 
             // Tracing only turns on when an enemy is assigned before activation; once that enemy
             // is destroyed, the shot ends.
-            if ((bool)tracedEnemy)
+            if (tracedEnemy)
             {
                 tracing = true;
             }

@@ -52,7 +52,7 @@ namespace PlanetWars.Player.ShootingSystem
             go.SetActive(true);
 
             // Unlike the projectile, the flash is instantiated fresh on every shot.
-            go = Instantiate(weapon.flash, transform.position, transform.rotation) as GameObject;
+            go = Instantiate(weapon.flash, transform.position, transform.rotation);
             go.transform.localScale = new Vector3(weapon.scaleFlash, weapon.scaleFlash, weapon.scaleFlash);
             go.transform.parent = this.transform;
             Flash f = go.GetComponent<Flash>();
