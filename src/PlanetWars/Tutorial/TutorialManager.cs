@@ -35,7 +35,7 @@ namespace PlanetWars.Tutorial
         private void HandleOnInputModeSelected()
         {
             UI_Event.OnButtonStateChange(UI_Event.ButtonType.BUTTON_TYPE_ALL, false);
-            if (PlayerData.Data.inputMode == 0)
+            if (PlayerData.Data.inputMode == (int)InputControl.InputType.accelerometer)
             {
                 gyroTest.gameObject.SetActive(true);
                 gyroTest.Init(this);
