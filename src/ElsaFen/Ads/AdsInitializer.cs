@@ -13,7 +13,7 @@ namespace ElsaFen.Ads
 			try
 			{
 #if HeyZap
-				HeyzapAds.Start(AdsSettings.hayZapId, 0);
+				HeyzapAds.Start(AdsSettings.hayZapId, HeyzapAds.FLAG_NO_OPTIONS);
 #endif
                 AdsSystem.LoadFile();
 
