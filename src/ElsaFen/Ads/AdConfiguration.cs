@@ -14,10 +14,9 @@ namespace ElsaFen.Ads
 
 		public AdType WhatAdShow()
 		{
-            float rand = Random.Range(0f, 1f);
             // For example, a probability of 0.3 picks adType on about 30% of calls. A probability
             // of 0 always returns None.
-            return rand < probability ? adType : AdType.None;
+            return Random.Range(0f, 1f) < probability ? adType : AdType.None;
 		}
 	}
 }

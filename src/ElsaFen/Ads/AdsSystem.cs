@@ -37,8 +37,7 @@ namespace ElsaFen.Ads
         {
             try
             {
-                var trimedResult = result.Trim();
-                var config = JsonConvert.DeserializeObject<AdsSettings.AdsConfig>(trimedResult);
+                var config = JsonConvert.DeserializeObject<AdsSettings.AdsConfig>(result.Trim());
                 DataCenter.adsSettings.Get.config = config;
                 AdsConfiguration = config.tagsConfiguration.ToDictionary(x => x.tag, y => y);
             }

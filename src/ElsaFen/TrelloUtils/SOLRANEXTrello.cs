@@ -61,8 +61,7 @@ namespace ElsaFen.TrelloUtils {
 			}
 
 			// Only the id from the response is copied back to the local card.
-			var answer = JsonUtility.FromJson<AdvTrelloCard>(www.text);
-			card.id = answer.id;
+			card.id = JsonUtility.FromJson<AdvTrelloCard>(www.text).id;
 			www.Dispose();
 
 			OnCardCreated();

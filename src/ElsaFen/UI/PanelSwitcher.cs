@@ -59,8 +59,7 @@ namespace ElsaFen.UI
         {
             if (panelsHistory.Count > 0)
             {
-                PanelType t = panelsHistory.Pop();
-                ShowPanel(t, false);
+                ShowPanel(panelsHistory.Pop(), false);
             }
         }
 		
