@@ -22,7 +22,7 @@ namespace PlanetWars.GUI
     private Text shipname;
     [SerializeField]
     private ShipStatisticsList shipStatisticsArea;
-    public Action<ShopItem> OnItemBought = (Action<ShopItem>) (a => {});
+    public Action<ShopItem> OnItemBought = a => {};
     public static int shipIndex;
     public static int lastSkinId;
     private static GameObject currentShip;
@@ -52,7 +52,7 @@ namespace PlanetWars.GUI
     private Image nextTierIcon;
     [SerializeField]
     private LocalizationText actualTierText;
-    public static Action<PlayerShip> OnNewShipSelected = (Action<PlayerShip>) (a => {});
+    public static Action<PlayerShip> OnNewShipSelected = a => {};
 
     /// <summary>
     /// Reads the static shipIndex, so it reflects whichever ship was spawned most recently.
@@ -68,10 +68,10 @@ namespace PlanetWars.GUI
     protected override void Awake()
     {
       base.Awake();
-      StatisticItem.OnShipStatsUpgrade += new Action(this.ActivateTierUpButton);
+      StatisticItem.OnShipStatsUpgrade += this.ActivateTierUpButton;
       this.ships = DataCenter.shipsDatabase.Get.ships;
       WorkshopPanel.shipIndex = PlayerPrefs.GetInt("CurrentShipId", 0);
-      Ship.OnShipBought += new Action<int>(this.HandleOnShipBought);
+      Ship.OnShipBought += this.HandleOnShipBought;
       // After the first purchase, the saved index is advanced to the next available ship, wrapping
       // around. This loops forever if no ship is available.
       if (PlayerData.Data.firstShipBought == 1)
@@ -87,14 +87,14 @@ namespace PlanetWars.GUI
         // when the loop is skipped.
         WorkshopPanel.shipIndex = WorkshopPanel.shipIndex > this.ships.Count ? this.ships.Count - 1 : WorkshopPanel.shipIndex;
       }
-      WorkshopPanel.OnNewShipSelected += new Action<PlayerShip>(this.UpdateContent);
+      WorkshopPanel.OnNewShipSelected += this.UpdateContent;
     }
 
     private void OnDestroy()
     {
-      StatisticItem.OnShipStatsUpgrade -= new Action(this.ActivateTierUpButton);
-      Ship.OnShipBought -= new Action<int>(this.HandleOnShipBought);
-      WorkshopPanel.OnNewShipSelected -= new Action<PlayerShip>(this.UpdateContent);
+      StatisticItem.OnShipStatsUpgrade -= this.ActivateTierUpButton;
+      Ship.OnShipBought -= this.HandleOnShipBought;
+      WorkshopPanel.OnNewShipSelected -= this.UpdateContent;
     }
 
     private void HandleOnShipBought(int obj)
@@ -130,7 +130,7 @@ namespace PlanetWars.GUI
       base.HideContent();
       foreach (GameObject gameObject in this.upgradeButtons)
         gameObject.SetActive(false);
-      Singleton<MainMenuRefsCenter>.Instance.camRotate.SetRotTarget((Transform) null, SideRotate.DisplaySide.Center);
+      Singleton<MainMenuRefsCenter>.Instance.camRotate.SetRotTarget(null, SideRotate.DisplaySide.Center);
       // Leaving while a locked ship is shown falls back to an owned ship, so the game never keeps
       // a ship the player does not have.
       if (PlayerData.Data.firstShipBought == 1)
@@ -149,17 +149,17 @@ namespace PlanetWars.GUI
           }
           WorkshopPanel.SpawnShip();
         }
-        if ((UnityEngine.Object) RefsCenter.PlayerShip != (UnityEngine.Object) null)
+        if (RefsCenter.PlayerShip != null)
           RefsCenter.PlayerShip.GetPlayerBehaviour<SkinController>().SetSkin(RefsCenter.PlayerShip.Data.skinIndex);
       }
       else
-        UnityEngine.Object.Destroy((UnityEngine.Object) WorkshopPanel.currentShip);
+        UnityEngine.Object.Destroy(WorkshopPanel.currentShip);
     }
 
     private void CleanShipSpawnRoot()
     {
       foreach (Transform transform in Singleton<MainMenuRefsCenter>.Instance.shipRoot.transform)
-        UnityEngine.Object.Destroy((UnityEngine.Object) transform.gameObject);
+        UnityEngine.Object.Destroy(transform.gameObject);
     }
 
     public void NextShip()
@@ -207,13 +207,13 @@ namespace PlanetWars.GUI
 
     public void UpdateLock(bool status, bool showSkins)
     {
-      if ((UnityEngine.Object) this.lockPrefab != (UnityEngine.Object) null)
+      if (this.lockPrefab != null)
         this.lockPrefab.SetActive(!status);
-      if ((UnityEngine.Object) this.skinsPrefab != (UnityEngine.Object) null)
+      if (this.skinsPrefab != null)
         this.skinsPrefab.SetActive(showSkins);
       this.buyButtons.Disable();
       // Buy buttons are shown only for a locked ship's item that has not been bought yet.
-      if ((UnityEngine.Object) this.currentShopItem != (UnityEngine.Object) null && !PlayerData.HasNonConsumableItem(this.currentShopItem.productId))
+      if (this.currentShopItem != null && !PlayerData.HasNonConsumableItem(this.currentShopItem.productId))
         this.buyButtons.Setup(this.currentShopItem);
       this.ActivateTierUpButton();
       this.SetTierDesc();
@@ -228,17 +228,17 @@ namespace PlanetWars.GUI
       if (!(this.ships[shipIndex].shopId == string.Empty) && !PlayerData.HasNonConsumableItem(this.ships[shipIndex].shopId))
       {
         // RefreshView leaves the previous item first, so only the current item holds it, once.
-        if ((UnityEngine.Object) this.currentShopItem != (UnityEngine.Object) null)
-          this.currentShopItem.OnItemBought -= new Action(this.RefreshView);
+        if (this.currentShopItem != null)
+          this.currentShopItem.OnItemBought -= this.RefreshView;
         this.currentShopItem = ShopDatabase.FindShopItemById(this.ships[shipIndex].shopId);
-        this.currentShopItem.OnItemBought += new Action(this.RefreshView);
+        this.currentShopItem.OnItemBought += this.RefreshView;
         this.UpdateLock(false, false);
         return false;
       }
-      if ((UnityEngine.Object) this.currentShopItem != (UnityEngine.Object) null)
+      if (this.currentShopItem != null)
       {
-        this.currentShopItem.OnItemBought -= new Action(this.RefreshView);
-        this.currentShopItem = (ShopItem) null;
+        this.currentShopItem.OnItemBought -= this.RefreshView;
+        this.currentShopItem = null;
       }
       this.UpdateLock(true, true);
       return true;
@@ -255,14 +255,14 @@ namespace PlanetWars.GUI
     public void RefreshView()
     {
       this.OnItemBought(this.currentShopItem);
-      if ((UnityEngine.Object) this.currentShopItem != (UnityEngine.Object) null && this.currentShopItem.itemType == ItemType.SHIP)
+      if (this.currentShopItem != null && this.currentShopItem.itemType == ItemType.SHIP)
       {
         // After a ship purchase, lastShipIndex is set to the bought ship so it stays selected when
         // the panel is hidden.
-        this.lastShipIndex = this.ships.FindIndex((Predicate<ShipDescription>) (x => x.shopId == this.currentShopItem.productId));
+        this.lastShipIndex = this.ships.FindIndex(x => x.shopId == this.currentShopItem.productId);
         PlayerData.Data.firstShipBought = 1;
         WorkshopPanel.OnNewShipSelected(WorkshopPanel.selectedShip);
-        this.currentShopItem = (ShopItem) null;
+        this.currentShopItem = null;
       }
       this.UpdateLock(true, true);
     }
@@ -273,7 +273,7 @@ namespace PlanetWars.GUI
     /// </summary>
     public static void SpawnShip()
     {
-      UnityEngine.Object.Destroy((UnityEngine.Object) WorkshopPanel.currentShip);
+      UnityEngine.Object.Destroy(WorkshopPanel.currentShip);
       List<ShipDescription> ships = DataCenter.shipsDatabase.Get.ships;
       WorkshopPanel.currentShip = UnityEngine.Object.Instantiate<GameObject>(ships[WorkshopPanel.shipIndex].prefab, Singleton<MainMenuRefsCenter>.Instance.shipRoot.transform.position, Singleton<MainMenuRefsCenter>.Instance.shipRoot.transform.rotation);
       WorkshopPanel.currentShip.transform.SetParent(Singleton<MainMenuRefsCenter>.Instance.shipRoot.transform);
@@ -284,7 +284,7 @@ namespace PlanetWars.GUI
       // read from the new ship before any listeners run.
       WorkshopPanel.lastSkinId = WorkshopPanel.selectedShip.Data.skinIndex;
       component.cameraRoot.gameObject.SetActive(false);
-      UnityEngine.Object.Destroy((UnityEngine.Object) WorkshopPanel.currentShip.GetComponent<Rigidbody>());
+      UnityEngine.Object.Destroy(WorkshopPanel.currentShip.GetComponent<Rigidbody>());
       foreach (MonoBehaviour monoBehaviour in WorkshopPanel.currentShip.GetComponents<MonoBehaviour>())
         monoBehaviour.enabled = false;
       foreach (ParticleSystem particleSystem in WorkshopPanel.currentShip.GetComponentsInChildren<ParticleSystem>())
@@ -303,8 +303,8 @@ namespace PlanetWars.GUI
     public void UpdateContent(PlayerShip ship)
     {
       base.UpdateContent();
-      ShipDescription ship1 = this.ships[WorkshopPanel.shipIndex];
-      this.shipname.text = string.Format("{0} {1}", (object) ship1.skins[WorkshopPanel.lastSkinId].skinName, (object) ship1.shipName);
+      ShipDescription shipDescription = this.ships[WorkshopPanel.shipIndex];
+      this.shipname.text = string.Format("{0} {1}", shipDescription.skins[WorkshopPanel.lastSkinId].skinName, shipDescription.shipName);
       this.ActivateTierUpButton();
       this.SetTierDesc();
     }
@@ -336,9 +336,9 @@ namespace PlanetWars.GUI
     /// </summary>
     public void ActivateTierUpButton()
     {
-      if ((UnityEngine.Object) this.tierUpButtonParrent != (UnityEngine.Object) null)
+      if (this.tierUpButtonParrent != null)
         this.tierUpButtonParrent.SetActive(true);
-      if ((UnityEngine.Object) WorkshopPanel.selectedShip != (UnityEngine.Object) null && (UnityEngine.Object) this.tierUpButtonParrent != (UnityEngine.Object) null)
+      if (WorkshopPanel.selectedShip != null && this.tierUpButtonParrent != null)
       {
         if (WorkshopPanel.selectedShip.Data.shipTier < 2 && PlayerData.HasNonConsumableItem(this.ships[WorkshopPanel.shipIndex].shopId) && this.isSkinActive())
         {
@@ -374,14 +374,14 @@ namespace PlanetWars.GUI
     {
       // Exact float comparison with 5. The stat levels have to be stored as whole numbers for this
       // to pass.
-      if ((double) WorkshopPanel.selectedShip.Data.shipLevels.health == 5.0 && (double) WorkshopPanel.selectedShip.Data.shipLevels.shield == 5.0)
-        return (double) WorkshopPanel.selectedShip.Data.shipLevels.speed == 5.0;
+      if (WorkshopPanel.selectedShip.Data.shipLevels.health == 5.0 && WorkshopPanel.selectedShip.Data.shipLevels.shield == 5.0)
+        return WorkshopPanel.selectedShip.Data.shipLevels.speed == 5.0;
       return false;
     }
 
     public void SetTierDesc()
     {
-      if ((UnityEngine.Object) WorkshopPanel.selectedShip == (UnityEngine.Object) null || WorkshopPanel.selectedShip.Data == null || ((UnityEngine.Object) this.nextTierIcon == (UnityEngine.Object) null || (UnityEngine.Object) this.actualTierText == (UnityEngine.Object) null) || (UnityEngine.Object) this.actualTierIcon == (UnityEngine.Object) null)
+      if (WorkshopPanel.selectedShip == null || WorkshopPanel.selectedShip.Data == null || (this.nextTierIcon == null || this.actualTierText == null) || this.actualTierIcon == null)
         return;
       int shipTier = WorkshopPanel.selectedShip.Data.shipTier;
       this.nextTierIcon.gameObject.SetActive(true);
