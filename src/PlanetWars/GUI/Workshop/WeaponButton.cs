@@ -5,6 +5,7 @@ using PlanetWars.Popups;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,18 +62,18 @@ namespace PlanetWars.GUI.Workshop
     public void Reload()
     {
       // Only non-primary weapons show ammo controls, and only once the weapon is owned.
-      bool flag = this.weaponInfo.WeaponScript.equipmentType == EquipmentType.PRIMARY_WEAPON;
+      bool isPrimary = this.weaponInfo.WeaponScript.equipmentType == EquipmentType.PRIMARY_WEAPON;
       this.weaponNameLabel.Key = this.weaponInfo.shopId;
       this.weaponDescription.Key = this.weaponInfo.descriptionKey;
       this.ammoLabel.transform.GetChild(0).GetComponent<Text>().text = this.weaponInfo.WeaponScript.Data.ammoCount.ToString();
       // The coroutine waits for the end of the frame and then toggles the fitter, so the ammo
       // label is resized after its new text has been laid out.
       this.StartCoroutine(this.Resize());
-      this.ammoLabel.SetActive(!flag && this.IsWeaponAvailable(this.weaponInfo));
+      this.ammoLabel.SetActive(!isPrimary && this.IsWeaponAvailable(this.weaponInfo));
       this.levelLabel.FillText(this.weaponInfo.WeaponScript.Data.level);
       this.upgradeLabel.FillText(this.CalcPrice(this.weaponInfo.WeaponScript.Data.level + 1));
       this.icon.sprite = this.weaponInfo.WeaponScript.weaponIconWithBorder;
-      this.ammoButton.SetActive(!flag && this.IsWeaponAvailable(this.weaponInfo));
+      this.ammoButton.SetActive(!isPrimary && this.IsWeaponAvailable(this.weaponInfo));
       this.ChangeButtonText();
       this.UpdateStars();
     }
@@ -123,14 +124,14 @@ namespace PlanetWars.GUI.Workshop
     {
       // WeaponBought is unsubscribed when the purchase is cancelled or completed.
       this.currentShopItem = PlanetWars.Data.ShopDatabase.FindShopItemById(this.weaponInfo.shopId);
-      this.currentShopItem.OnItemBought += new Action(this.WeaponBought);
-      this.currentShopItem.OnBuyCancelled += (Action) (() => this.currentShopItem.OnItemBought -= new Action(this.WeaponBought));
+      this.currentShopItem.OnItemBought += this.WeaponBought;
+      this.currentShopItem.OnBuyCancelled += () => this.currentShopItem.OnItemBought -= this.WeaponBought;
       this.currentShopItem.PrepareToBuy(BuyType.GOLD);
     }
 
     private void WeaponBought()
     {
-      this.currentShopItem.OnItemBought -= new Action(this.WeaponBought);
+      this.currentShopItem.OnItemBought -= this.WeaponBought;
       if (this.weaponInfo.WeaponScript.equipmentType == EquipmentType.PRIMARY_WEAPON)
         PlayerData.Data.primaryWeapons.Add(this.weaponInfo.weaponID);
       if (this.weaponInfo.WeaponScript.equipmentType == EquipmentType.SECONDARY_WEAPON)
@@ -138,7 +139,7 @@ namespace PlanetWars.GUI.Workshop
         PlayerData.Data.secondaryWeapons.Add(this.weaponInfo.weaponID);
         // The achievement fires when the owned secondary count equals the number of secondary
         // weapons in the database. This assumes the list holds no duplicate IDs.
-        if (PlayerData.Data.secondaryWeapons.Count == System.Linq.Enumerable.Count<PlanetWars.Data.WeaponInfo>(System.Linq.Enumerable.Where<PlanetWars.Data.WeaponInfo>(DataCenter.weaponsDatabase.Get.weapons, (Func<PlanetWars.Data.WeaponInfo, bool>) (x => x.WeaponScript.equipmentType == EquipmentType.SECONDARY_WEAPON))))
+        if (PlayerData.Data.secondaryWeapons.Count == DataCenter.weaponsDatabase.Get.weapons.Where(x => x.WeaponScript.equipmentType == EquipmentType.SECONDARY_WEAPON).Count())
           GameServicesWrapper.UnlockAchievement(21);
       }
       this.Reload();
@@ -146,17 +147,17 @@ namespace PlanetWars.GUI.Workshop
 
     public void OnLevelUp()
     {
-      int num = this.CalcPrice(this.weaponInfo.WeaponScript.Data.level + 1);
+      int price = this.CalcPrice(this.weaponInfo.WeaponScript.Data.level + 1);
       // On failure the level stays the same and the button is greyed out. Reload then recomputes
       // interactable from the current gold.
-      if (PlayerData.TryBuy(num))
+      if (PlayerData.TryBuy(price))
       {
         ++this.weaponInfo.WeaponScript.Data.level;
         AnalyticsWrapper.LogEvent("weaponUpgrade", new Dictionary<string, object>()
         {
           {
             "weapon",
-            (object) this.weaponInfo.name
+            this.weaponInfo.name
           }
         });
         TrophiesController.OnTrophyUpdate(TrophiesNames.Wyposazony);
@@ -185,7 +186,7 @@ namespace PlanetWars.GUI.Workshop
       AmmoPopup ammoPopup = PopupsManager.ammoPopup.Get;
       ammoPopup.Setup(this.weaponInfo.weaponID);
       // A new Reload handler is added each time the popup opens.
-      ammoPopup.OnAmmoPackageBought += new Action(this.Reload);
+      ammoPopup.OnAmmoPackageBought += this.Reload;
     }
 
     protected override void OnClick()
