@@ -39,15 +39,14 @@ namespace PlanetWars.NewUI
         {
             base.OnEnable();
             border = GetComponent<Image>();
-            // Despite its name, this handler serves the secondary cooldown event.
-            OnSecondaryWeaponBarUpdate += HandleOnPrimaryWeaponBarUpdate;
+            OnSecondaryWeaponBarUpdate += HandleOnSecondaryWeaponBarUpdate;
             OnSecondaryWeaponAmmoUpdate += HandleOnSecondaryWeaponAmmoUpdate;
         }
 
         protected override void OnDisable()
         {
             base.OnDisable();
-            OnSecondaryWeaponBarUpdate -= HandleOnPrimaryWeaponBarUpdate;
+            OnSecondaryWeaponBarUpdate -= HandleOnSecondaryWeaponBarUpdate;
             OnSecondaryWeaponAmmoUpdate -= HandleOnSecondaryWeaponAmmoUpdate;
         }
 
@@ -120,7 +119,7 @@ namespace PlanetWars.NewUI
         /// <summary>
         /// Mirrors the primary button's handler but also skips updates while out of ammo.
         /// </summary>
-        private void HandleOnPrimaryWeaponBarUpdate(float fillValue, bool isBlocked)
+        private void HandleOnSecondaryWeaponBarUpdate(float fillValue, bool isBlocked)
         {
             if (GetButtonMaterial == null)
                 return;
