@@ -186,8 +186,7 @@ namespace PlanetWars.GUI
 			// False keeps the prefab's local layout instead of its world position.
 			go.transform.SetParent(toggleGroup.transform, false);
 
-			MissionButton	button = go.GetComponent<MissionButton>();
-			return button;
+			return go.GetComponent<MissionButton>();
 		}
 
 		protected override void SetContent( bool active )
@@ -205,11 +204,11 @@ namespace PlanetWars.GUI
 		{
 			PlayerData.Data.menuTutorialCompleted = 1;
 			SerializationSystem.SaveData();
-			int energy = RefsCenter.CurrentMission.energyCostIndex;
+			int costIndex = RefsCenter.CurrentMission.energyCostIndex;
 			// The mission's cost index is clamped into the cost table, so an index of 9 with four
 			// entries uses entry 3.
-			int maxCost = Mathf.Clamp(energy, 0, DataCenter.coreData.Get.energy.energyMissionCost.Count - 1);
-			int energyCost = DataCenter.coreData.Get.energy.energyMissionCost[maxCost];
+			int clampedCostIndex = Mathf.Clamp(costIndex, 0, DataCenter.coreData.Get.energy.energyMissionCost.Count - 1);
+			int energyCost = DataCenter.coreData.Get.energy.energyMissionCost[clampedCostIndex];
 			// Check if can start mission
 			if (EnergyController.IsEnoughEnergy(energyCost))
 			{
