@@ -21,7 +21,7 @@ namespace PlanetWars.GUI
 			base.ShowContent();
 			if (!shop)
 			{
-				shop = (Instantiate(shopCanvas) as GameObject).GetComponent<ShopManager>();
+				shop = Instantiate(shopCanvas).GetComponent<ShopManager>();
 			}
 			shop.gameObject.SetActive(true);
 			shop.GenerateShopContent(whatToOpen);
