@@ -1,4 +1,5 @@
 using ElsaFen.UI;
+using PlanetWars.InputControl;
 using PlanetWars.Tutorial;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,7 +50,7 @@ namespace PlanetWars.GUI
 
         public void SetModeToGyro()
         {
-            modeSelected = 0;
+            modeSelected = (int)InputType.accelerometer;
             // The chosen mode's button is disabled, so it reads as selected and cannot be pressed
             // twice.
             gyroButton.interactable = false;
@@ -60,7 +61,7 @@ namespace PlanetWars.GUI
 
         public void SetModeToJoy()
         {
-            modeSelected = 1;
+            modeSelected = (int)InputType.classicStick;
             gyroButton.interactable = true;
             joyButton.interactable = false;
             if (!acceptButton.interactable)
@@ -89,7 +90,7 @@ namespace PlanetWars.GUI
             waiter.SetActive(false);
 
             // Any value other than 0 is logged as Joy.
-            string strMode = modeSelected == 0 ? "Gyroscope" : "Joy";
+            string strMode = modeSelected == (int)InputType.accelerometer ? "Gyroscope" : "Joy";
             AnalyticsWrapper.LogEvent("ChoosedInputMode", new Dictionary<string, object>{{"mode", strMode}});
         }
     }
