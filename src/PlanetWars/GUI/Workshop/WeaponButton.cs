@@ -147,10 +147,10 @@ namespace PlanetWars.GUI.Workshop
 
     public void OnLevelUp()
     {
-      int price = this.CalcPrice(this.weaponInfo.WeaponScript.Data.level + 1);
+      int num = this.CalcPrice(this.weaponInfo.WeaponScript.Data.level + 1);
       // On failure the level stays the same and the button is greyed out. Reload then recomputes
       // interactable from the current gold.
-      if (PlayerData.TryBuy(price))
+      if (PlayerData.TryBuy(num))
       {
         ++this.weaponInfo.WeaponScript.Data.level;
         AnalyticsWrapper.LogEvent("weaponUpgrade", new Dictionary<string, object>()
